@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class BattlePreLoadComponent : MonoBehaviour
+{
+    public UILabel m_Tips;
+
+    private BattlePreLoadManager m_Manager;
+
+    private void Start()
+    {
+        m_Manager = new BattlePreLoadManager();
+        m_Manager.Start();
+    }
+
+    void Update()
+    {
+        if (m_Manager != null)
+        {
+            // Progress is a fraction, so 0.42 shows as "42 %".
+            m_Tips.text = (m_Manager.Progress*100).ToString() + " %";
+
+            if (!m_Manager.IsAllLoad)
+            {
+                m_Manager.Update();
+            }
+            else
+            {
+                m_Manager.Destroy();
+                // Clearing the manager makes the scene switch happen only once.
+                m_Manager = null;
+                SceneManager.Instance.gotoScene(SceneManager.Instance.TargetScene);
+            }
+        }
+
+    }
+
+
+}

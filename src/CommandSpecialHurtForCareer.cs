@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+public class CommandSpecialHurtForCareer : BaseCommand {
+	#region Protected Methods
+
+	protected override void OnExcuteCMD( UnitPropData Trigger, List<Unit> Targets, params object[] Params )
+	{
+		base.OnExcuteCMD(Trigger, Targets, Params);
+		SkillConfig skill = (SkillConfig)Params[0];
+		int cnt = skill.SkillLevel;
+		float value0 = (float)OPerationData.Parameter1;
+		float value = (float)OPerationData.Parameter2;
+		UnitPropType type = UnitPropType.RESTRAIN_CAREER;
+		// Ext must parse as a float naming the career to restrain; Parameter1 sets flat extra
+		// damage and Parameter2 the percentage.
+		Trigger.SetBaseProp (type, float.Parse (OPerationData.Ext));
+		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT, value0);
+		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT_PERCENT, value);
+	}
+	#endregion
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class DonotDestroyMono : MonoBehaviour
+{
+    private void Start()
+    {
+    }
+
+    private void Update()
+    {
+    }
+}

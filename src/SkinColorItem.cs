@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class SkinColorItem
+{
+    private List<Color> OriginColorList;
+
+    private Color ToColor;
+
+    private float ChangeRate;
+
+    private Renderer[] SkinComponentList;
+
+    public Transform Owner;
+
+    private float CountTime;
+
+    public bool IsStart;
+
+    public void ChangeColor(Transform Target, Color _ToColor, float _LastTime = 0.5f)
+    {
+        Owner = Target;
+        SkinComponentList = GetRenderComponentByTransform(Target);
+        // Colours are saved in renderer order, and the restore loop in Update relies on that same
+        // order.
+        SaveOriginColor();
+        ToColor = _ToColor;
+        ChangeRate = _LastTime;
+        IsStart = true;
+    }
+
+    public void Update()
+    {
+        if (IsStart)
+        {
+            bool flag = false;
+            Renderer[] skinComponentList = SkinComponentList;
+            foreach (Renderer renderer in skinComponentList)
+            {
+                // Reading .material gives each renderer its own material instance.
+                renderer.material.color = Color.Lerp(renderer.material.color, ToColor, ChangeRate);
+                if (renderer.material.color == ToColor)
+                {
+                    flag = true;
+                }
+            }
+            // Once any single renderer compares equal to ToColor, every renderer is restored to
+            // its saved colour.
+            if (flag)
+            {
+                IsStart = false;
+                int num = 0;
+                Renderer[] skinComponentList2 = SkinComponentList;
+                foreach (Renderer renderer2 in skinComponentList2)
+                {
+                    renderer2.material.color = OriginColorList[num];
+                    num++;
+                }
+            }
+        }
+    }
+
+    private Renderer[] GetRenderComponentByTransform(Transform Target)
+    {
+        Renderer[] componentsInChildren = Target.GetComponentsInChildren<Renderer>();
+        return componentsInChildren;
+    }
+
+    private void SaveOriginColor()
+    {
+        OriginColorList = new List<Color>();
+        Renderer[] skinComponentList = SkinComponentList;
+        foreach (Renderer renderer in skinComponentList)
+        {
+            OriginColorList.Add(renderer.material.color);
+        }
+    }
+}
