@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using EnumLibrary;
+using static EnumLibrary;
 
 /// <summary>
 /// Base AI behaviour of a unit. By default no skill may fire, there is no move target and targets

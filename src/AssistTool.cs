@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using EnumLibrary;
+using static EnumLibrary;
 using UnityEngine;
 
 /// <summary>

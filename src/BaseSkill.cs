@@ -17,7 +17,7 @@ public class BaseSkill
     /// <summary>
     /// store for effect
     /// </summary>
-    protected List<Effect> m_Effects;
+    protected List<ModelEffect> m_Effects;
     /// <summary>
     /// Skill Trigger
     /// </summary>
@@ -344,7 +344,7 @@ public class BaseSkill
         // Runs from the base constructor, so subclass fields are not yet initialised here;
         // overrides must not rely on them.
         CurCD = m_Config.initCD;
-        m_Effects = new List<Effect>();
+        m_Effects = new List<ModelEffect>();
         m_Trigger = Factory.CreateSkillTrigger(m_Config.triggerType, m_Config.triggerConfig, this);
         m_SkillSelectorConfig = TargetSelectorConfig.dic[m_Config.skillTargetSelector];
         m_CmdSelectorConfig = TargetSelectorConfig.dic[m_Config.cmdTargetSelector];
@@ -597,7 +597,7 @@ public class BaseSkill
             }
         }
     }
-    private void OnEffectLoaded(Effect effect)
+    private void OnEffectLoaded(ModelEffect effect)
     {
         // Effects load asynchronously; only loaded ones are kept and can be removed on Break.
         m_Effects.Add(effect);

@@ -4,11 +4,11 @@ public class BattlePreLoadComponent : MonoBehaviour
 {
     public UILabel m_Tips;
 
-    private BattlePreLoadManager m_Manager;
+    private PreLoadInterface m_Manager;
 
     private void Start()
     {
-        m_Manager = new BattlePreLoadManager();
+        m_Manager = SceneManager.Instance.GetCurPreLoadManager();
         m_Manager.Start();
     }
 
@@ -28,7 +28,7 @@ public class BattlePreLoadComponent : MonoBehaviour
                 m_Manager.Destroy();
                 // Clearing the manager makes the scene switch happen only once.
                 m_Manager = null;
-                SceneManager.Instance.gotoScene(SceneManager.Instance.TargetScene);
+                SceneManager.Instance.PreLoadComplete();
             }
         }
 

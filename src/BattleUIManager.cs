@@ -1208,7 +1208,7 @@ public class BattleUIManager : MonoBehaviour
         // its display mode is Never.
         if (unit.AttributeComp.Prop.InitSide == UnitSideType.Left)
         {
-            if (BattleApp.Instance.OurSideHpBarDisplayModel == HpBarDisplayModel.Never)
+            if (BattleApp.Instance.OurSideHpBarDisplayModel == BattleHPBarDisplayModel.Never)
             {
                 return;
             }
@@ -1219,7 +1219,7 @@ public class BattleUIManager : MonoBehaviour
         }
         else
         {
-            if (BattleApp.Instance.EnemyHpBarDisplayModel == HpBarDisplayModel.Never)
+            if (BattleApp.Instance.EnemyHpBarDisplayModel == BattleHPBarDisplayModel.Never)
             {
                 return;
             }

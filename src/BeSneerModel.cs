@@ -3,7 +3,7 @@ using UnityEngine;
 /// 被嘲讽Model
 /// </summary>
 using System.Collections.Generic;
-using EnumLibrary;
+using static EnumLibrary;
 
 public class BeSneerModel : ActionModel
 {

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Spine.Unity;
 
 /// <summary>
 /// Applies a fixed sorting order and render queue at Start. Later changes to the fields have no

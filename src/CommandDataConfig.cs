@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class CommandDataConfig {
+public class CommandDataConfigItem {
 	#region Public Fields
 
 	public int CId;

@@ -400,7 +400,7 @@ public class GameTools
 	// 获取屏幕中心点
 	public static Vector3 GetScreenCenterPosition()
 	{
-		Vector3 ScreenPosition = new Vector3(Screen.width, Screen.height, 0.0f);
+		Vector3 ScreenPosition = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0.0f);
 		return CPanelManager.Instance.MainUICamera.ScreenToWorldPoint(ScreenPosition);
 	}
 	// 屏幕坐标点转换为世界坐标点
@@ -713,6 +713,7 @@ public class GameTools
 		var des3 = new System.Security.Cryptography.TripleDESCryptoServiceProvider()
 		{
 			Key = System.Text.Encoding.ASCII.GetBytes(key),
+			IV = new byte[8],
 			Mode = System.Security.Cryptography.CipherMode.CBC,
 			Padding = System.Security.Cryptography.PaddingMode.PKCS7
 		};
@@ -727,6 +728,7 @@ public class GameTools
 		var des3 = new System.Security.Cryptography.TripleDESCryptoServiceProvider()
 		{
 			Key = System.Text.Encoding.ASCII.GetBytes(key),
+			IV = new byte[8],
 			Mode = System.Security.Cryptography.CipherMode.CBC,
 			Padding = System.Security.Cryptography.PaddingMode.PKCS7
 		};
@@ -793,7 +795,7 @@ public class GameTools
             tdsp.Padding = PaddingMode.PKCS7;
             CryptoStream cStream = new CryptoStream(mStream, tdsp.CreateDecryptor(key, iv), CryptoStreamMode.Read);
             byte[] tmp = new byte[data.Length];
-            int length = cStream.Read(tmp, 0, tmp.Length);
+            int length = cStream.ReadAtLeast(tmp, tmp.Length, false);
             return System.Text.Encoding.UTF8.GetString(tmp, 0, length);
         }
         catch (CryptographicException)

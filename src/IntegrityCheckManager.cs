@@ -12,6 +12,8 @@ public class IntegrityCheckManager
 
     private bool m_Runnable = false;
 
+    public List<UpgradeFileInfo> MissingFiles = new List<UpgradeFileInfo>();
+
     public void Destroy()
     {
     }
@@ -22,9 +24,20 @@ public class IntegrityCheckManager
         // Assigned after LoadFilePaths starts; this relies on the manifest callback firing later.
         ResPathManager.onFilesLoaded = delegate(List<UpgradeFileInfo> infos)
         {
-            DirectoryInfo dir = new DirectoryInfo(ResPathManager.ResPersistentRootPath);
+            DirectoryInfo dir = new DirectoryInfo(ResPathManager.ResDicCheckPath);
             List<string> files = new List<string>();
             FileTool.GetFiles(dir, ref files, true);
+            // Missing: neither in the persistent folder nor in the package (a bundle is a folder).
+            foreach (UpgradeFileInfo info in infos)
+            {
+                string path = Path.GetFullPath(ResPathManager.ResDicCheckPath + info.TypeFolder + "/" + info.FileName);
+                string packaged = LResources.LocalPath(info.URL);
+                if (!files.Exists(f => f == path || f.StartsWith(path + "/")) && !File.Exists(packaged) && !Directory.Exists(packaged))
+                {
+                    MissingFiles.Add(info);
+                }
+            }
+            m_Runnable = true;
         };
 	}
 
@@ -34,5 +47,7 @@ public class IntegrityCheckManager
 		{
 			return;
 		}
+		m_Runnable = false;
+		onFinish();
 	}
 }

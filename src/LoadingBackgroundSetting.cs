@@ -8,14 +8,14 @@ public class LoadingBackgroundSetting : MonoBehaviour {
     void Start() {
         UISprite sp = this.GetComponent<UISprite>();
         switch (BattleApp.BattleModel) {
-            case BattleApp.BattleType.SpecialStage:
-            case BattleApp.BattleType.WeeklyBoss:
-            case BattleApp.BattleType.Groggy:
-            case BattleApp.BattleType.MonsterHouse:
+            case BattleModel.SpecialStage:
+            case BattleModel.WeeklyBoss:
+            case BattleModel.Groggy:
+            case BattleModel.MonsterHouse:
                 sp.spriteName = "6918";
                 break;
-            case BattleApp.BattleType.MultiplayerArenaRealTimePVP:
-            case BattleApp.BattleType.EmeryMaze:
+            case BattleModel.MultiplayerArenaRealTimePVP:
+            case BattleModel.EmeryMaze:
                 sp.spriteName = "6917";
                 break;
             default:

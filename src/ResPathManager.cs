@@ -173,7 +173,7 @@ public class ResPathManager
     }
 
     /// <summary>
-    /// Records which files exist locally per type folder; entries are only added, never removed, so
+    /// Records which files (and bundle folders) exist locally per type folder; entries are only added, never removed, so
     /// deleted files stay listed.
     /// </summary>
     public static void RefreshResDic()
@@ -184,7 +184,7 @@ public class ResPathManager
             var dir = new DirectoryInfo(ResDicCheckPath + k.Key);
             if (dir.Exists)
             {
-                var subFiles = dir.GetFiles();
+                var subFiles = dir.GetFileSystemInfos();
                 foreach (var subFile in subFiles)
                 {
                     // Unity .meta files are skipped so they never appear as resources or atlases.

@@ -96,14 +96,14 @@ public class spreateTexture : MonoBehaviour
                 newTexture = new Texture2D(picWidth, picHeight);
 
                 // point counts rows from the atlas top while Texture2D counts from the bottom, so
-                // rows are flipped on read, e.g. atlas height 256 and h 10 reads row 246.
+                // rows are flipped on read, e.g. atlas height 256 and h 10 reads row 245.
                 // resTexture must be imported as readable for GetPixel.
                 for (int h = picPos_y; h < picPos_y + picHeight; h++)
                 {
                     for (int w = picPos_x; w < picPos_x + picWidth; w++)
                     {
-                        color = resTexture.GetPixel(w, resTexture.height - h);
-                        newTexture.SetPixel(w - picPos_x, picHeight - (h - picPos_y), color);
+                        color = resTexture.GetPixel(w, resTexture.height - 1 - h);
+                        newTexture.SetPixel(w - picPos_x, picHeight - 1 - (h - picPos_y), color);
                     }
                 }
                 newTexture.Apply();

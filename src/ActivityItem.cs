@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ActivityItem
+{
+    public int id;
+}

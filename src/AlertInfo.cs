@@ -1,0 +1,7 @@
+/// <summary>
+/// What an alert says.
+/// </summary>
+public class AlertInfo
+{
+    public string Content = string.Empty;
+}

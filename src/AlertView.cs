@@ -1,0 +1,45 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Shows a short notice view over the screen; one instance per view name is reused.
+/// </summary>
+public class AlertView
+{
+    /// <summary>
+    /// Close type: the notice hides itself after CloseDelay seconds; any other type hides it on a tap.
+    /// </summary>
+    public const string CLOSE_TIME = "CLOSE_TIME";
+    public const float CloseDelay = 2f;
+
+    private static AlertView m_Instance;
+    private Dictionary<string, GameObject> m_Views = new Dictionary<string, GameObject>();
+
+    public static AlertView GetInstance()
+    {
+        if (m_Instance == null)
+        {
+            m_Instance = new AlertView();
+        }
+        return m_Instance;
+    }
+
+    public void Alert(string view, AlertInfo info, string closeType)
+    {
+        GameObject go;
+        if (!m_Views.TryGetValue(view, out go) || go == null)
+        {
+            go = GameTools.LoadUI(view, false);
+            go.transform.parent = GameObject.Find("UIRoot").transform;
+            go.transform.localPosition = Vector3.zero;
+            go.transform.localScale = Vector3.one;
+            go.AddMissingComponent<BattleCommonEffect>().m_LifeTime = CloseDelay;
+            UIEventListener.Get(go).onClick = (g) => g.SetActive(false);
+            m_Views[view] = go;
+        }
+        go.GetComponentInChildren<UILabel>().text = info.Content;
+        BattleCommonEffect timer = go.GetComponent<BattleCommonEffect>();
+        timer.enabled = closeType == CLOSE_TIME;
+        timer.Play();
+    }
+}

@@ -1,0 +1,9 @@
+[System.Serializable]
+public class AvatarTipsItem
+{
+    public int Id;
+    public int CardId;
+    public int Profession;
+    public int Type;
+    public string Content;
+}

@@ -1,0 +1,128 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A command built by CommandLibrary from one operation row. Its own work is the row's property
+/// change: Type 1 changes ChangeProperty by Calculate at once, Type 2 puts the row's buff on the
+/// targets, which makes the change for its time; Type 0 leaves all work to the subclass.
+/// </summary>
+public class BaseCommand
+{
+    public int Cid;
+    public int OPid;
+    public OperationDataConfigItem OPerationData;
+    public BuffConfig BuffInfo;
+    /// <summary>
+    /// Index among the skill's commands of one execute time (matches the bullet config order).
+    /// </summary>
+    public int CommandIndex;
+    public int CommandLevel = 1;
+
+    public UnitPropType CalPropType
+    {
+        get { return (UnitPropType)OPerationData.ChangeProperty; }
+    }
+
+    public SkillAndBuffPropType SkillProp
+    {
+        get { return (SkillAndBuffPropType)OPerationData.ChangeProperty; }
+    }
+
+    /// <summary>
+    /// Params[0] is the skill id (bullet-less steps), the skill (bullet steps) or the SkillConfig
+    /// (before the fight); the rest is the bullet config and step flags.
+    /// </summary>
+    public void ExcuteCMD(UnitPropData Trigger, List<Unit> Targets, params object[] Params)
+    {
+        OnExcuteCMD(Trigger, Targets, Params);
+    }
+
+    protected virtual void OnExcuteCMD(UnitPropData Trigger, List<Unit> Targets, params object[] Params)
+    {
+        if (Targets == null) return;
+        SkillConfig skill = GetSkillConfig(Trigger, Params);
+        foreach (Unit target in Targets.ToArray())
+        {
+            if (OPerationData.Type == (int)EnumLibrary.CMDRunType.CMD_IMEDIA)
+            {
+                ChangeProperty(Trigger, target, (float)Calculate(target.UID, Trigger), skill);
+            }
+            else if (OPerationData.Type == (int)EnumLibrary.CMDRunType.CMD_BUFF)
+            {
+                float time = string.IsNullOrEmpty(OPerationData.LastTime) ? BuffInfo.lastTime : float.Parse(OPerationData.LastTime);
+                target.BuffComp.Add(BuffInfo.id, Trigger.Uid, CommandLevel, time);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The change of ChangeProperty on the target (Params[0]: the trigger's UnitPropData). CUR_HP:
+    /// minus (Parameter1 x the trigger's ATK_PHY + Parameter2), so positive values hurt; other
+    /// properties: Parameter1 + Parameter2 x the target's base value. A buff row (Type 2) holds the
+    /// buff id in Parameter1, which then counts 0.
+    /// </summary>
+    public virtual object Calculate(int TargetId, params object[] Params)
+    {
+        float flat = OPerationData.Type == (int)EnumLibrary.CMDRunType.CMD_BUFF ? 0f : OPerationData.Parameter1;
+        if (CalPropType == UnitPropType.CUR_HP)
+        {
+            UnitPropData attacker = Params.Length > 0 ? Params[0] as UnitPropData : null;
+            float atk = attacker != null ? (float)attacker.GetRealProp(UnitPropType.ATK_PHY) : 0f;
+            return -(flat * atk + OPerationData.Parameter2);
+        }
+        Unit target = UnitManager.GetInstance().GetUnitByUID(TargetId);
+        return flat + OPerationData.Parameter2 * (float)target.AttributeComp.Prop.GetBaseProp(CalPropType);
+    }
+
+    /// <summary>
+    /// Applies a change of ChangeProperty: CUR_HP as a hurt (or cure) the target receives, any
+    /// other property on the target's base value.
+    /// </summary>
+    public void ChangeProperty(UnitPropData Trigger, Unit target, float value, SkillConfig skill)
+    {
+        if (CalPropType == UnitPropType.CUR_HP)
+        {
+            HurtInfo hurtInfo = new HurtInfo();
+            hurtInfo.Attacker = Trigger;
+            hurtInfo.Target = target;
+            hurtInfo.HurtType = value < 0 ? HurtType.HURT_NORMAL : HurtType.HURT_CURE;
+            hurtInfo.Value = Mathf.Abs(value);
+            hurtInfo.Skill = skill;
+            BroatcastHurtInfo(new List<HurtInfo> { hurtInfo });
+        }
+        else
+        {
+            UnitPropData prop = target.AttributeComp.Prop;
+            prop.SetBaseProp(CalPropType, (float)prop.GetBaseProp(CalPropType) + value);
+        }
+    }
+
+    protected void BroatcastHurtInfo(List<HurtInfo> hurtInfos)
+    {
+        foreach (HurtInfo hurtInfo in hurtInfos)
+        {
+            if (hurtInfo.Target != null)
+            {
+                hurtInfo.Target.ReceiveHurt(hurtInfo);
+            }
+        }
+    }
+
+    private static SkillConfig GetSkillConfig(UnitPropData Trigger, object[] Params)
+    {
+        if (Params.Length == 0) return null;
+        if (Params[0] is BaseSkill) return ((BaseSkill)Params[0]).Config;
+        if (Params[0] is int && Trigger != null && Trigger.Owner != null)
+        {
+            BaseSkill skill = Trigger.Owner.SkillComp.GetSkillById((int)Params[0]);
+            return skill != null ? skill.Config : null;
+        }
+        return Params[0] as SkillConfig;
+    }
+
+    public virtual void Dispose()
+    {
+        OPerationData = null;
+        BuffInfo = null;
+    }
+}

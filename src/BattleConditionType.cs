@@ -1,0 +1,8 @@
+public enum BattleConditionType
+{
+    Time,
+    ActiveSkillTriggerCount,
+    GameOverWithActiveSkill,
+    Combos,
+    DeadCount,
+}

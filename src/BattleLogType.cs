@@ -1,0 +1,8 @@
+public enum BattleLogType
+{
+    Normal,
+    TriggerSkill,
+    Hurt,
+    Dead,
+    Result,
+}

@@ -1,0 +1,13 @@
+[System.Serializable]
+public class BuffInfoItem
+{
+    public int BuffId;
+    public string BuffName;
+    public int BuffType;
+    public bool IsDebuff;
+    public float LastTime;
+    public float Interval;
+    public int StateType;
+    public int ExcuteId;
+    public string EffectName;
+}

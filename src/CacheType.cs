@@ -1,0 +1,6 @@
+public enum CacheType
+{
+    CACHE_UI,
+    CACHE_MODEL,
+    CACHE_EFFECT
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class CardBornItem
+{
+    public int BornId;
+}

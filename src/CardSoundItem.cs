@@ -1,0 +1,5 @@
+[System.Serializable]
+public class CardSoundItem
+{
+    public int CardId;
+}

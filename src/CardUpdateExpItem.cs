@@ -1,0 +1,5 @@
+[System.Serializable]
+public class CardUpdateExpItem
+{
+    public int Level;
+}

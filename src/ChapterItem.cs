@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ChapterItem
+{
+    public int Id;
+}

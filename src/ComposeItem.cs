@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ComposeItem
+{
+    public int CompId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ConsumeInfoItem
+{
+    public int ItemId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class DialogueExItem
+{
+    public int Id;
+}

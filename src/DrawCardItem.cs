@@ -1,0 +1,5 @@
+[System.Serializable]
+public class DrawCardItem
+{
+    public int type;
+}

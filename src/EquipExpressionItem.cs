@@ -1,0 +1,5 @@
+[System.Serializable]
+public class EquipExpressionItem
+{
+    public int CompId;
+}

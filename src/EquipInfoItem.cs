@@ -1,0 +1,6 @@
+[System.Serializable]
+public class EquipInfoItem
+{
+    public int ItemId;
+    public int ExcudeId;
+}

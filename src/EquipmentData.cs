@@ -1,0 +1,5 @@
+[System.Serializable]
+public class EquipmentData
+{
+    public int suitId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class FetterShow
+{
+    public int index;
+}

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The tables of the GameData bundle, one list of rows per table.
+/// </summary>
+public class GameDataScriptable : ScriptableObject
+{
+    public List<SkillInfoItem> SkillDictionary = new List<SkillInfoItem>();
+    public List<BuffInfoItem> BuffDictionary = new List<BuffInfoItem>();
+    public List<CardPropertyItem> CardInfoDictionary = new List<CardPropertyItem>();
+    public List<TeamUpdateExpItem> TeamUpdateExpDictionary = new List<TeamUpdateExpItem>();
+    public List<CardUpdateExpItem> CardUpdateExpDictionary = new List<CardUpdateExpItem>();
+    public List<CommandDataConfigItem> CommandDictionary = new List<CommandDataConfigItem>();
+    public List<OperationDataConfigItem> OperationDictionary = new List<OperationDataConfigItem>();
+    public List<ConsumeInfoItem> ConsumeItemDictionary = new List<ConsumeInfoItem>();
+    public List<EquipInfoItem> EquipDictionary = new List<EquipInfoItem>();
+    public List<ToolInfoItem> ToolItemDictionary = new List<ToolInfoItem>();
+    public List<StoneInfoItem> StoneItemDictionary = new List<StoneInfoItem>();
+    public List<RewardMissionInfoItem> RewardMissionDictionary = new List<RewardMissionInfoItem>();
+    public List<HunterExploreDstItem> HunterExploreDstDictionary = new List<HunterExploreDstItem>();
+    public List<HunterExploreSpecialtyItem> HunterExploreSpecialtyDictionary = new List<HunterExploreSpecialtyItem>();
+    public List<SpecialtyItem> SpecialtyDictionary = new List<SpecialtyItem>();
+    public List<HunterExploreFettersItem> HunterExploreFettersDictionary = new List<HunterExploreFettersItem>();
+    public List<UIGuideItem> UIGuideDictionary = new List<UIGuideItem>();
+    public List<UIGroupGuideItem> UIGroupGuideDictionary = new List<UIGroupGuideItem>();
+    public List<TargetSelectorItem> TargetSelectorDictionary = new List<TargetSelectorItem>();
+    public List<VipUpgrad> VipDiamond = new List<VipUpgrad>();
+    public List<WorldBossSkills> WorldBossSkillsDictionary = new List<WorldBossSkills>();
+    public List<HunterMapItem> HunterMapItemDictionary = new List<HunterMapItem>();
+    public List<MindRankItem> MindRankItemDictionary = new List<MindRankItem>();
+    public List<GuildBuild> GuildBuildDictionary = new List<GuildBuild>();
+    public List<GuildBuildLv> GuildBuildLvDictionary = new List<GuildBuildLv>();
+    public List<RobResourceData> RobResourceDictionary = new List<RobResourceData>();
+    public List<MainMenuAdventureTime> MainMenuAdventureTimeDictionary = new List<MainMenuAdventureTime>();
+    public List<FetterShow> FetterShowDictionary = new List<FetterShow>();
+    public List<EquipmentData> EquimentDataDictionary = new List<EquipmentData>();
+    public List<SystemSettingPicture> SystemSettingPictureDictionary = new List<SystemSettingPicture>();
+    public List<VipPrivilege> PrivilegeDictionary = new List<VipPrivilege>();
+    public List<MapStageItem> MapStageDictionary = new List<MapStageItem>();
+    public List<ShopItem> ShopItemDictionary = new List<ShopItem>();
+    public List<SkillEditorProtocol> SkillEditorDictionary = new List<SkillEditorProtocol>();
+    public List<WndLayoutItem> WndLayoutDictionary = new List<WndLayoutItem>();
+    public List<SpineData> SpineDataDictionary = new List<SpineData>();
+    public List<DialogueExItem> DialogueExDictionary = new List<DialogueExItem>();
+    public List<ChapterItem> ChapterDictionary = new List<ChapterItem>();
+    public List<MapOwnItem> MapOwnItemDictionary = new List<MapOwnItem>();
+    public List<StageItem> StageDictionary = new List<StageItem>();
+    public List<TextLibItem> TextLibDictionary = new List<TextLibItem>();
+    public List<AvatarTipsItem> AvatarTipsDictionary = new List<AvatarTipsItem>();
+    public List<LoadingTipsItem> LoadingTipsDictionary = new List<LoadingTipsItem>();
+    public List<LineupItem> LineupDictionary = new List<LineupItem>();
+    public List<CardBornItem> CardBornDictionary = new List<CardBornItem>();
+    public List<DialogueInfoItem> DialogueDictionary = new List<DialogueInfoItem>();
+    public List<StepInfoItem> StepDictionary = new List<StepInfoItem>();
+    public List<StepGroupInfoItem> StepGroupDictionary = new List<StepGroupInfoItem>();
+    public List<EquipExpressionItem> EquipComposeDictionary = new List<EquipExpressionItem>();
+    public List<UpdateStarItem> UpdateStarDictionary = new List<UpdateStarItem>();
+    public List<UpdateQualityItem> UpdateQualityDictionary = new List<UpdateQualityItem>();
+    public List<UpdateSkillItem> UpdateSkillDictionary = new List<UpdateSkillItem>();
+    public List<CardSoundItem> CardSoundDictionary = new List<CardSoundItem>();
+    public List<ModuleOpenItem> ModuleOpenDictionary = new List<ModuleOpenItem>();
+    public List<mainMenuOpenItem> MainMenuOpenDictionary = new List<mainMenuOpenItem>();
+    public List<bloodypalaceItem> BloodypalaceDictionary = new List<bloodypalaceItem>();
+    public List<ComposeItem> ComposeDataDictionary = new List<ComposeItem>();
+    public List<assistanceGroup> AssistanceGroupDictionary = new List<assistanceGroup>();
+    public List<DrawCardItem> DrawCardDictionary = new List<DrawCardItem>();
+    public List<ActivityItem> ActivityDictionary = new List<ActivityItem>();
+    public List<PreviewItem> PreviewDictionary = new List<PreviewItem>();
+    public List<GuildStageItem> GuildStageDictionary = new List<GuildStageItem>();
+    public List<GuildMonsterItem> GuildMonsterDictionary = new List<GuildMonsterItem>();
+    public List<TripleItem> TripleItemDictionary = new List<TripleItem>();
+    public List<GuildInspireItem> GuildInspireDictionary = new List<GuildInspireItem>();
+    public List<GuildStageDetailItem> GuildStageDetailDictionary = new List<GuildStageDetailItem>();
+    public List<TrainingStrengthItem> TrainingStrengthItemDictionary = new List<TrainingStrengthItem>();
+    public List<LittleHelperItem> LittleHelperDictionary = new List<LittleHelperItem>();
+    public List<MazeEventItem> MazeEventDictionary = new List<MazeEventItem>();
+    public List<MazeMonsters> MazeMonstersDictionary = new List<MazeMonsters>();
+    public List<MazeAnswerItem> MazeAnswerItemDictionary = new List<MazeAnswerItem>();
+    public List<LangItem> LangItemDictionary = new List<LangItem>();
+}

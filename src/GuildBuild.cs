@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GuildBuild
+{
+    public int id;
+}

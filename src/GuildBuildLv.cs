@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GuildBuildLv
+{
+    public int keyLv;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GuildInspireItem
+{
+    public int InspireId;
+}

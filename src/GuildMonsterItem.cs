@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GuildMonsterItem
+{
+    public int BossId;
+}

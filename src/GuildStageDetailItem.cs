@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GuildStageDetailItem
+{
+    public int FloorId;
+}

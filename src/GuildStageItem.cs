@@ -1,0 +1,5 @@
+[System.Serializable]
+public class GuildStageItem
+{
+    public int StageId;
+}

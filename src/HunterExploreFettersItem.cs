@@ -1,0 +1,5 @@
+[System.Serializable]
+public class HunterExploreFettersItem
+{
+    public int JbId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class HunterExploreSpecialtyItem
+{
+    public int heroId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class HunterMapItem
+{
+    public int hunterMapID;
+}

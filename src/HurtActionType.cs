@@ -1,0 +1,6 @@
+public enum HurtActionType
+{
+    ACTION_NONE,
+    ACTION_POFANG,
+    ACTION_YINGZHI,
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class LangItem
+{
+    public int id;
+}

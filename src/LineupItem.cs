@@ -1,0 +1,5 @@
+[System.Serializable]
+public class LineupItem
+{
+    public int Id;
+}

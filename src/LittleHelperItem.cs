@@ -1,0 +1,5 @@
+[System.Serializable]
+public class LittleHelperItem
+{
+    public int Id;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class LoadingTipsItem
+{
+    public int Id;
+}

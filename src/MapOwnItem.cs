@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MapOwnItem
+{
+    public int mapId;
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class MapStageItem
+{
+    public int MapStageId;
+    public int ChapterId;
+    public string Monsters;
+}

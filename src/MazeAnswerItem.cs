@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MazeAnswerItem
+{
+    public int id;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MazeEventItem
+{
+    public int _EventId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MazeMonsters
+{
+    public int id;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class MindRankItem
+{
+    public int rankBegin;
+}

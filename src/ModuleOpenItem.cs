@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ModuleOpenItem
+{
+    public int Level;
+}

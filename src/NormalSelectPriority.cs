@@ -1,0 +1,12 @@
+public enum NormalSelectPriority
+{
+    Nearest = 1,
+    Farthest,
+    HpValueLowest,
+    HpValueHighest,
+    Random,
+    HpPercentLowest,
+    HpPercentHighest,
+    DebuffMost,
+    LastAttacker,
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class PreviewItem
+{
+    public int num;
+}

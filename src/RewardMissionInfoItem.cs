@@ -1,0 +1,5 @@
+[System.Serializable]
+public class RewardMissionInfoItem
+{
+    public int MissionId;
+}

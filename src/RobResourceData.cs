@@ -1,0 +1,5 @@
+[System.Serializable]
+public class RobResourceData
+{
+    public int id;
+}

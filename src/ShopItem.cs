@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ShopItem
+{
+    public int GoodsId;
+}

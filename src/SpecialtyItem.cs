@@ -1,0 +1,5 @@
+[System.Serializable]
+public class SpecialtyItem
+{
+    public int goodid;
+}

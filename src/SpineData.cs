@@ -1,0 +1,5 @@
+[System.Serializable]
+public class SpineData
+{
+    public int SkillId;
+}

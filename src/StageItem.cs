@@ -1,0 +1,7 @@
+[System.Serializable]
+public class StageItem
+{
+    public int StageId;
+    public string RecommendFightValue;
+    public string PassCondition;
+}

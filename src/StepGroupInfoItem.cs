@@ -1,0 +1,6 @@
+[System.Serializable]
+public class StepGroupInfoItem
+{
+    public int Id;
+    public string Steps;
+}

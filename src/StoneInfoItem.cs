@@ -1,0 +1,5 @@
+[System.Serializable]
+public class StoneInfoItem
+{
+    public int ItemId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class SystemSettingPicture
+{
+    public int cardID;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class TeamUpdateExpItem
+{
+    public int Level;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class TextLibItem
+{
+    public int Id;
+}

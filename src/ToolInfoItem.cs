@@ -1,0 +1,5 @@
+[System.Serializable]
+public class ToolInfoItem
+{
+    public int ItemId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class TrainingStrengthItem
+{
+    public int id;
+}

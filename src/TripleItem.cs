@@ -1,0 +1,5 @@
+[System.Serializable]
+public class TripleItem
+{
+    public int index;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class UIGroupGuideItem
+{
+    public int Id;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class UIGuideItem
+{
+    public int Id;
+}

@@ -1,0 +1,5 @@
+public enum UnitLifeState
+{
+    Living,
+    Dead,
+}

@@ -1,0 +1,5 @@
+public enum UnitSideType
+{
+    Left,
+    Right,
+}

@@ -1,0 +1,12 @@
+public enum UnitStateType
+{
+    Idle,
+    Move,
+    Attack,
+    ActiveSkill,
+    YingZhi,
+    PoFang,
+    FuKong,
+    FuKongBeHit,
+    Dead,
+}

@@ -1,0 +1,5 @@
+public enum UnitType
+{
+    Hero = 1,
+    Monster = 2,
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class UpdateQualityItem
+{
+    public int QualityLevel;
+}

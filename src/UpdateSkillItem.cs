@@ -1,0 +1,5 @@
+[System.Serializable]
+public class UpdateSkillItem
+{
+    public int SkillLevel;
+}

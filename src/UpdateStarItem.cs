@@ -1,0 +1,5 @@
+[System.Serializable]
+public class UpdateStarItem
+{
+    public int StarLevel;
+}

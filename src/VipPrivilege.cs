@@ -1,0 +1,5 @@
+[System.Serializable]
+public class VipPrivilege
+{
+    public int number;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class VipUpgrad
+{
+    public int vipLv;
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class WndLayoutItem
+{
+    public string WindowName;
+    public int LayoutId;
+    public bool IsMutex;
+}

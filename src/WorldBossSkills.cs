@@ -1,0 +1,6 @@
+[System.Serializable]
+public class WorldBossSkills
+{
+    public int bossId;
+    public string bossAvatarId;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class bloodypalaceItem
+{
+    public int floor;
+}

@@ -1,0 +1,5 @@
+[System.Serializable]
+public class mainMenuOpenItem
+{
+    public int buttonId;
+}

@@ -1,0 +1,40 @@
+// Stands in for NGUI's UIDragDropItem: an object that a drag (allowed by its restriction) picks up and moves, and
+// the release drops on the object under the touch.
+using UnityEngine;
+
+public class UIDragDropItem : MonoBehaviour
+{
+    public enum Restriction { None, Horizontal, Vertical, PressAndHold }
+
+    public Restriction restriction = Restriction.None;
+    protected bool mDragging;
+
+    void OnDrag(Vector2 delta)
+    {
+        if (!enabled) return;
+        if (!mDragging)
+        {
+            if (restriction == Restriction.Horizontal && Mathf.Abs(delta.x) < Mathf.Abs(delta.y)) return;
+            if (restriction == Restriction.Vertical && Mathf.Abs(delta.y) < Mathf.Abs(delta.x)) return;
+            mDragging = true;
+            OnDragDropStart();
+        }
+        OnDragDropMove(delta);
+    }
+
+    void OnPress(bool isPressed)
+    {
+        if (isPressed || !mDragging) return;
+        mDragging = false;
+        OnDragDropRelease(UICamera.currentTouch != null ? UICamera.currentTouch.current : null);
+    }
+
+    protected virtual void OnDragDropStart() { }
+
+    protected virtual void OnDragDropMove(Vector2 delta)
+    {
+        transform.localPosition = transform.localPosition + new Vector3(delta.x, delta.y, 0f);
+    }
+
+    protected virtual void OnDragDropRelease(GameObject surface) { }
+}

@@ -1,0 +1,2 @@
+PACKAGE_VERSION=1
+FIRST_ZIP=first.zip

@@ -1,0 +1,1 @@
+AtlasConfig.txt:86:2

@@ -1,0 +1,437 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+using TT = EnumLibrary.SkillTriggerType;
+using P = UnitPropType;
+
+public class SkillsTests
+{
+    static UnitManager UM { get { return UnitManager.GetInstance(); } }
+    static Unit Hero { get { return UM.GetInitLeftHeros()[0]; } }   // 1001 melee: 101 Slash, 201 Whirlwind
+    static Unit Archer { get { return UM.GetInitLeftHeros()[1]; } } // 1002 ranged: 102 Arrow, 202 Arrow Rain
+    static Unit E0 { get { return UM.GetInitRightMonsters()[0]; } }
+    static Unit E1 { get { return UM.GetInitRightMonsters()[1]; } }
+
+    // The Battle scene as the example builds it: stage 101, both heroes against both monsters.
+    static BattleApp Battle()
+    {
+        Startup.Reset();
+        UM.Destroy();
+        BattleConditionManager.GetInstance().Destroy();
+        BattleStatisticalManager.GetInstance().Destroy();
+        LEventManager.GetInstance().Destroy();
+        foreach (Type t in new[] { typeof(CountdownManager), typeof(NewMapStageModel), typeof(GameData), typeof(EffectManager) }) Startup.Static(t, "m_Instance", null);
+        Startup.Static(typeof(CommandLibrary), "Instance", null);
+        Startup.Static(typeof(ConfigFiles), "IsLoaded", false);
+        new ExcelParseWorker((GameDataScriptable)Startup.Bundle("GameData").Load("GameData", typeof(GameDataScriptable))).ExecuteThreadedWork();
+        ResManager.GetInstance().RegisteResourcesPackage("uiPrefab", Startup.Bundle("uiPrefab"));
+        NewMapStageModel.GetInstance().FightStageId = 101;
+        Leader.Instance.CardList = new System.Collections.ArrayList(Leader.Instance.AllHeroList);
+        Leader.Instance.EnemyList = MapStageConfig.dic[101].CreateEnemyList();
+        GameObject ui = new GameObject("BattleUi");
+        ui.transform.parent = new GameObject("UIRoot").transform;
+        GameObject pool = new GameObject("PoolContainer");
+        pool.transform.parent = ui.transform;
+        ui.AddComponent<BattleUIManager>().m_UiPoolContainer = pool.transform;
+        BattleApp app = new GameObject("BattleApp").AddComponent<BattleApp>();
+        EngineLoop.RunFrame();
+        Freeze();
+        foreach (Unit u in UM.GetAllUnits()) u.BreakSkill();   // the first frame's attacks
+        return app;
+    }
+
+    static bool RunUntil(Func<bool> done, float seconds)
+    {
+        for (int i = 0; i < seconds * 30 && !done(); i++) EngineLoop.RunFrame();
+        return done();
+    }
+
+    // Everyone but the given units stands still and casts nothing.
+    static void Freeze(params Unit[] except)
+    {
+        foreach (Unit u in UM.GetAllUnits()) u.StateComp.OutOfControl = Array.IndexOf(except, u) < 0;
+    }
+
+    static void Near(Unit u, Unit to, float dx = 1f, float dz = 0f) { u.SteeringComp.SetPosition(to.GetPosition() + new Vector3(dx, 0, dz)); }
+    static float Hp(Unit u) { return u.AttributeComp.Prop.GetRealProp(P.CUR_HP); }
+    static float Prop(Unit u, P type) { return u.AttributeComp.Prop.GetRealProp(type); }
+    static List<Unit> L(params Unit[] units) { return new List<Unit>(units); }
+    static GameObject Find(string name) { return GameObject.Find(name); }
+
+    static List<string> Listen()
+    {
+        List<string> events = new List<string>();
+        foreach (string type in new[] { SkillEvent.ENG_FULL, SkillEvent.ACTIVE_SKILL_RELEASE_COMPLETED })
+            LEventManager.GetInstance().AddEventListener(type, e => { if (((SkillEvent)e).TriggerUid == Hero.UID) events.Add(e.EventType); });
+        return events;
+    }
+
+    // A command as CommandLibrary builds it, from an operation row.
+    static T Cmd<T>(int type, float p1, float p2 = 0, string ext = "", string last = "", string rel = "0", int prop = 0) where T : BaseCommand, new()
+    {
+        T cmd = new T();
+        cmd.OPerationData = new OperationDataConfigItem { Type = type, Parameter1 = p1, Parameter2 = p2, Ext = ext, LastTime = last, RalateSkillList = rel, ChangeProperty = prop };
+        return cmd;
+    }
+
+    static List<Unit> Sel(TargetSelectorConfig config, Unit center = null)
+    {
+        return Factory.CreateTargetSelector(config.aOEType).Select(config, Hero.AttributeComp.Prop, null, center);
+    }
+
+    [Fact]
+    public void Job1_TapFiresTheActiveSkillThroughItsStepsAndBreakRemovesItsEffects()
+    {
+        Battle();
+        Unit hero = Hero;
+        Near(E0, hero);
+        Freeze(hero);
+        List<string> events = Listen();
+        BaseSkill skill = hero.SkillComp.GetActiveSkill();
+        hero.SkillComp.TriggerActiveSkill();
+        EngineLoop.RunFrame();
+        Assert.NotSame(skill, hero.AiComp.CurSkill);          // still cooling down
+        skill.ChangeCdByPercent(1);
+        EngineLoop.RunFrame();
+        Assert.Equal(new[] { SkillEvent.ENG_FULL }, events);
+        float hp = Hp(E0);
+        hero.SkillComp.TriggerActiveSkill();                  // gives the running normal attack's place up
+        Assert.Same(skill, hero.AiComp.CurSkill);
+        Assert.False(skill.IsActive);
+        Assert.Equal(120, Prop(hero, P.ATK_PHY));             // the skill-before Battle Cry: +20%
+        Assert.True(RunUntil(() => Hp(E0) < hp, 2));
+        Assert.Equal(hp - 2 * 120, Hp(E0));                   // hit: 2 x ATK at ExploreDelayTime
+        Assert.True(RunUntil(() => events.Count == 2, 2));
+        Assert.Equal(SkillEvent.ACTIVE_SKILL_RELEASE_COMPLETED, events[1]);
+        Assert.NotSame(skill, hero.AiComp.CurSkill);
+
+        skill.ChangeCdByPercent(1);
+        hero.SkillComp.TriggerActiveSkill();
+        Assert.True(RunUntil(() => Find("Eff_Cast") != null, 1));
+        hero.BreakSkill();
+        EngineLoop.RunFrame();
+        Assert.Null(Find("Eff_Cast"));
+
+        // a hero's passive skill shows the passive banner
+        hero.SkillComp.GetSkillById(101).Config.type = EnumLibrary.SkillType.SKILL_NORMAL;
+        PassiveSkillTips tips = BattleUIManager.Instance.GetComponentInChildren<PassiveSkillTips>();
+        Assert.True(RunUntil(() => tips.m_SkillName.text == "Slash", 3));
+    }
+
+    [Fact]
+    public void Check_AnswersFiredCountUsedUpTriggerFailedAndNoTarget()
+    {
+        Battle();
+        Unit hero = Hero;
+        SkillConfig config = SkillConfig.dic[101].Clone();
+        config.triggerType = TT.WhenHpDown;
+        config.triggerConfig = "underparent=0.5";
+        config.triggerCount = 1;
+        BaseSkill skill = new NormalSkill(config, hero);
+        Assert.Equal(3, skill.Check());
+        hero.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 400);
+        Assert.Equal(4, skill.Check());                       // nobody within reach
+        Near(E0, hero);
+        Assert.Equal(1, skill.Check());
+        skill.Execute();
+        Assert.Equal(2, skill.Check());
+    }
+
+    [Fact]
+    public void Job2_TriggersCheckTheirConditionsAndResetOnFiring()
+    {
+        Battle();
+        Unit hero = Hero;
+        BaseSkill skill = hero.SkillComp.GetSkillById(101);
+        Func<TT, string, SkillTrigger> T = (type, content) => Factory.CreateSkillTrigger(type, content, skill);
+        StatistilcalComp stat = hero.StatistilcalComp;
+        Assert.True(T(TT.WhenNormalAttack, "rate=1.01").Check());
+        Assert.False(T(TT.WhenBeConvergingAttack, "rate=0.000000001").Check());
+        stat.WhenHurtAccumulatedDmg = 300;
+        Assert.False(T(TT.WhenAfterHurt, "damgevalue=200").Check());
+        Assert.True(T(TT.WhenAfterHurt, "damgevalue=400").Check());
+        Assert.True(T(TT.WhenAfterHurt, "damgepercent=0.2").Check());   // 300 of 1000
+        Assert.False(T(TT.WhenBeforeHurt, "damgepercent=0.5").Check());
+        stat.LastAttackerUid = E0.UID;                                   // melee
+        Assert.True(T(TT.WhenAfterHurt, "meleeattack").Check());
+        stat.LastAttackerUid = E1.UID;
+        Assert.False(T(TT.WhenAfterHurt, "meleeattack").Check());
+        Assert.True(T(TT.WhenEnemyCountMoreThanSomeValue, "number=1").Check());
+        Assert.False(T(TT.WhenEnemyCountMoreThanSomeValue, "number=2").Check());
+        Assert.True(T(TT.WhenEnterSomeState, "state=2|5").Check(5));
+        Assert.False(T(TT.WhenEnterSomeState, "state=2|5").Check(3));
+        Assert.False(T(TT.WhenExitSomeState, "state=2").Check());
+        Assert.True(T(TT.WhenExitSomeState, "state=2").Check(2));
+        BuffConfig.dic[9] = new BuffConfig { id = 9, isDebuff = true, lastTime = 5 };
+        Assert.False(T(TT.WhenFriendSideHaveDebuff, "number=1").Check());
+        Archer.BuffComp.Add(9, E0.UID, 1, 5);
+        Assert.True(T(TT.WhenFriendSideHaveDebuff, "number=1").Check());
+        Assert.False(T(TT.WhenFriendSideHaveDebuff, "number=2").Check());
+        hero.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 400);
+        Assert.True(T(TT.WhenHpDown, "underparent=0.5").Check());
+        Assert.False(T(TT.WhenHpDown, "underparent=0.3").Check());
+        Assert.True(T(TT.WhenHpDown, "undervalue=500").Check());
+        Assert.False(T(TT.WhenHpDown, "undervalue=300").Check());
+        foreach (TT type in new[] { TT.WhenClick, TT.WhenBorn, TT.WhenEdgeDead, TT.WhenKillSomeOne, TT.WhenHpToZero, TT.WhenSkillHurt, TT.WhenTeammateDead, TT.WhenRestrictiveBehaviorByBuff, TT.WhenHpDown })
+            Assert.True(T(type, "").Check());
+
+        T(TT.WhenAfterHurt, "damgepercent=0.2").WhenSkillTrigger();
+        Assert.Equal(0, stat.WhenHurtAccumulatedDmg);
+        stat.WhenHurtAccumulatedDmg = 300;
+        T(TT.WhenBeforeHurt, "damgepercent=0.2").WhenSkillTrigger();
+        T(TT.WhenAfterHurt, "rate=1").WhenSkillTrigger();
+        Assert.Equal(300, stat.WhenHurtAccumulatedDmg);
+        T(TT.WhenBeforeHurt, "damgevalue=1").WhenSkillTrigger();
+        Assert.Equal(0, stat.WhenHurtAccumulatedDmg);
+    }
+
+    [Fact]
+    public void Job3_CooldownAccumulatesChangesByPercentAndFreezesAtTheTriggerLimit()
+    {
+        Battle();
+        Unit hero = Hero;
+        BaseSkill skill = hero.SkillComp.GetActiveSkill();    // cd 8 from 0
+        EngineLoop.RunSeconds(4);
+        Assert.InRange(skill.CurCD, 3.9f, 4.1f);
+        Assert.False(skill.IsActive);
+        skill.ChangeCdByPercent(-1);
+        Assert.Equal(0, skill.CurCD);
+        skill.ChangeCdByPercent(0.5f);
+        Assert.Equal(4, skill.CurCD);
+        EngineLoop.RunSeconds(4.5f);
+        Assert.Equal(8, skill.CurCD);
+        Assert.True(skill.IsActive);
+
+        // a trigger skill id fires that skill too; the last allowed firing freezes the cooldown
+        skill.Config.SetBaseProperty(SkillAndBuffPropType.TRIGGER_SKILL_ID, 101);
+        skill.Config.triggerCount = 1;
+        int attacks = hero.StatistilcalComp.NorAtkCount;
+        skill.FindTargetsBySkill();
+        skill.Execute();
+        Assert.Equal(attacks + 1, hero.StatistilcalComp.NorAtkCount);
+        Assert.False(skill.IsActive);
+        skill.CurCD = 0;
+        skill.ChangeCdByPercent(1);
+        EngineLoop.RunSeconds(9);
+        Assert.False(skill.IsActive);
+        Assert.Equal(8, skill.CurCD);
+        Assert.Equal(2, skill.Check());
+    }
+
+    [Fact]
+    public void Job4_MovementCommandsMoveTheCasterAndItsTargets()
+    {
+        Battle();
+        Unit hero = Hero;
+        UnitPropData p = hero.AttributeComp.Prop;
+        Cmd<CommandTraction>(0, 1, 2).ExcuteCMD(p, L(E0, E1), 201);
+        foreach (Unit u in L(E0, E1))
+        {
+            Vector3 d = u.GetPosition() - hero.GetPosition();
+            Assert.InRange(Mathf.Abs(d.x), 1, 2);
+            Assert.InRange(Mathf.Abs(d.z), 1, 2);
+            Assert.Equal(UnitStateType.YingZhi, u.StateComp.CurState.State);
+        }
+        E0.SteeringComp.SetPosition(new Vector3(3, 0, 0));
+        hero.SteeringComp.SetPosition(new Vector3(-3, 0, 0));
+        Cmd<CommandTargetBlink>(0, 0).ExcuteCMD(p, L(E0), 201);
+        Assert.Equal(2f, hero.GetPosition().x, 3);           // touching: radii 0.5 + 0.5
+        Assert.NotNull(Find("20029"));
+        Cmd<CommandSelfRetreat>(0, 3).ExcuteCMD(p, L(E0), 201);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.True(hero.GetPosition().x < 1.9f);             // backwards, away from the enemy faced
+
+        Cmd<CommandRush>(0, 8, 1, "delayTime=0.1#acceleration=2").ExcuteCMD(p, L(E0), 201);
+        Assert.IsType<RushModel>(hero.AiComp.CurModel);
+        Cmd<CommandWhirlPegTopModel>(0, 4, 1).ExcuteCMD(p, L(E0), 201);
+        Assert.IsType<WhirlPegTopModel>(hero.AiComp.CurModel);
+        BaseSkill rain = Archer.SkillComp.GetSkillById(202);
+        Cmd<CommandLinePegTopModel>(0, 6).ExcuteCMD(Archer.AttributeComp.Prop, L(E0), rain, rain.SkillEditorConfig.BulletConfig[0]);
+        Assert.IsType<LinePegTopModel>(Archer.AiComp.CurModel);
+    }
+
+    [Fact]
+    public void Job5_SneerTauntsWhatItsSelectorPicksAndPoFangYingZhiStagger()
+    {
+        Battle();
+        Unit hero = Hero;
+        Near(E0, hero);
+        E1.SteeringComp.SetPosition(new Vector3(6, 0, 3));
+        Cmd<CommandSneer>(0, 2, 3).ExcuteCMD(hero.AttributeComp.Prop, L(), 201);   // selector 2, 3 s
+        Assert.Same(hero, Assert.IsType<BeSneerModel>(E0.AiComp.CurModel).Target);
+        Assert.IsType<AttackNearestModel>(E1.AiComp.CurModel);
+        float hp = Hp(E0);
+        Cmd<CommandPoFang>(0, 0).ExcuteCMD(hero.AttributeComp.Prop, L(E0), 201);
+        Cmd<CommandYingZhi>(0, 0).ExcuteCMD(hero.AttributeComp.Prop, L(E1), 201);
+        Assert.Equal(UnitStateType.PoFang, E0.StateComp.CurState.State);
+        Assert.Equal(UnitStateType.YingZhi, E1.StateComp.CurState.State);
+        Assert.Equal(hp, Hp(E0));
+    }
+
+    [Fact]
+    public void Job6_SelfAddBuffLastsItsTimeAndRemoveBuffTakesEveryBuffOfThatId()
+    {
+        Battle();
+        Unit hero = Hero;
+        UnitPropData p = hero.AttributeComp.Prop;
+        Cmd<CommandSelfAddBuff>(0, 1, last: "2").ExcuteCMD(p, L(), 201);   // Battle Cry, 2 s
+        Assert.Equal(120, Prop(hero, P.ATK_PHY), 3);
+        EngineLoop.RunSeconds(1.9f);
+        Assert.Single(hero.BuffComp.Buffs);
+        EngineLoop.RunSeconds(0.2f);
+        Assert.Empty(hero.BuffComp.Buffs);
+        Assert.Equal(100, Prop(hero, P.ATK_PHY), 3);
+
+        BuffConfig.dic[9] = new BuffConfig { id = 9, type = 1, lastTime = 5 };
+        hero.BuffComp.Add(1, hero.UID, 1, 5);
+        hero.BuffComp.Add(1, hero.UID, 1, 5);
+        hero.BuffComp.Add(9, hero.UID, 1, 5);
+        Cmd<CommandRemoveBuff>(0, 1).ExcuteCMD(p, L(hero), 201);
+        Assert.Equal(new[] { 9 }, hero.BuffComp.Buffs.ConvertAll(b => b.Config.id));
+        Assert.Equal(100, Prop(hero, P.ATK_PHY), 3);
+    }
+
+    [Fact]
+    public void Job7_SkillChangingCommands()
+    {
+        Battle();
+        Unit hero = Hero;
+        UnitPropData p = hero.AttributeComp.Prop;
+        int lastTime = (int)SkillAndBuffPropType.SKILL_LAST_TIME;
+        SkillConfig own = SkillConfig.dic[201].Clone();
+        Cmd<CommandSkillGrow>(0, 3, prop: lastTime).ExcuteCMD(p, L(hero), own);
+        Assert.Equal(3, own.GetBaseProperty(SkillAndBuffPropType.SKILL_LAST_TIME));
+        Cmd<CommandSkillGrow>(0, 1.6f, rel: "101#201", prop: lastTime).ExcuteCMD(p, L(hero), own);
+        Assert.Equal(3, own.GetBaseProperty(SkillAndBuffPropType.SKILL_LAST_TIME));
+        foreach (int id in new[] { 101, 201 })
+            Assert.Equal(1.6f, hero.SkillComp.GetSkillById(id).Config.GetBaseProperty(SkillAndBuffPropType.SKILL_LAST_TIME));
+
+        int attacks = hero.StatistilcalComp.NorAtkCount;
+        Cmd<CommandTriggerOtherSkillAttack>(0, 101).ExcuteCMD(p, L(hero), 201);   // frequency 0: once
+        EngineLoop.RunSeconds(2);
+        Assert.Equal(attacks + 1, hero.StatistilcalComp.NorAtkCount);
+        hero.SkillComp.GetSkillById(201).Config.SetBaseProperty(SkillAndBuffPropType.SKILL_TRIGGER_FREQUENCY, 0.5f);
+        Cmd<CommandTriggerOtherSkillAttack>(0, 101).ExcuteCMD(p, L(hero), 201);   // every 0.5 s for 1.6 s
+        EngineLoop.RunSeconds(1.2f);
+        Assert.Equal(attacks + 3, hero.StatistilcalComp.NorAtkCount);
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(attacks + 4, hero.StatistilcalComp.NorAtkCount);
+
+        BaseSkill slash = hero.SkillComp.GetSkillById(101);
+        slash.CurCD = 0;
+        Cmd<CommandResetAttackInterval>(0, 0).ExcuteCMD(p, L(hero), 101);
+        Assert.True(slash.IsActive);
+
+        Cmd<CommandSpecialHurtForCareer>(0, 50, 0.3f, ext: "2").ExcuteCMD(p, L(hero), own);
+        Assert.Equal(new[] { 2f, 50f, 0.3f }, new[] { p.GetBaseProp(P.RESTRAIN_CAREER), p.GetBaseProp(P.RESTRAIN_EXTRA_HURT), p.GetBaseProp(P.RESTRAIN_EXTRA_HURT_PERCENT) });
+
+        p.SetBaseProp(P.BLOCK_MAX_DAMAGE, 80);
+        BaseCommand reset = Cmd<CommandResetMaxBlockDemage>(1, 0, prop: (int)P.BLOCK_MAX_DAMAGE);
+        Assert.Equal(-80f, (float)reset.Calculate(hero.UID));
+        reset.ExcuteCMD(p, L(hero), 201);
+        Assert.Equal(0, Prop(hero, P.BLOCK_MAX_DAMAGE));
+
+        Unit archer = Archer;
+        archer.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 0);
+        Assert.Equal(UnitLifeState.Dead, archer.LifeState);
+        Cmd<CommandRelive>(0, 50, 0.1f).ExcuteCMD(archer.AttributeComp.Prop, L(archer), 202);
+        Assert.Equal(UnitLifeState.Living, archer.LifeState);
+        Assert.Equal(150, Hp(archer));                        // 50 + HP_MAX 1000 x 0.1
+    }
+
+    [Fact]
+    public void Job8_ShootFiresABulletPerTargetAtOnceAndIntervalShootSpacesThem()
+    {
+        Battle();
+        UnitPropData p = Archer.AttributeComp.Prop;
+        BaseSkill rain = Archer.SkillComp.GetSkillById(202);
+        BulletEditorConfigItem bullet = rain.SkillEditorConfig.BulletConfig[0];
+        Func<int> bullets = () => UnityEngine.Object.FindObjectsOfType<Bullet>().Length;
+        float hp = Hp(E0);
+        Cmd<CommandShoot>(0, 0).ExcuteCMD(p, L(E0, E1), rain, bullet);
+        Assert.Equal(2, bullets());
+        Assert.True(RunUntil(() => bullets() == 0, 1));
+        Assert.Equal(new[] { hp - 150, hp - 150 }, new[] { Hp(E0), Hp(E1) });   // hit op: 1.5 x ATK each
+
+        Cmd<CommandIntervalShoot>(0, 0.2f).ExcuteCMD(p, L(E0, E1), rain, bullet);
+        EngineLoop.RunFrame();
+        Assert.Equal(1, bullets());
+        EngineLoop.RunSeconds(0.2f);
+        Assert.Equal(2, bullets());
+        Assert.True(RunUntil(() => bullets() == 0, 1));
+        Assert.Equal(new[] { hp - 300, hp - 300 }, new[] { Hp(E0), Hp(E1) });
+    }
+
+    [Fact]
+    public void Job9_SkillEffectsAndCameraShakesComeAtTheirTimes()
+    {
+        Battle();
+        Unit hero = Hero;
+        Near(E0, hero);
+        Freeze(hero);
+        GameObject cam = new GameObject("Main Camera");
+        cam.AddComponent<Camera>();
+        cam.tag = "MainCamera";
+        BaseSkill skill = hero.SkillComp.GetActiveSkill();
+        skill.ChangeCdByPercent(1);
+        float hp = Hp(E0);
+        hero.SkillComp.TriggerActiveSkill();
+        EngineLoop.RunSeconds(0.1f);
+        Assert.Null(Find("Eff_Cast"));                         // at 0.2
+        Assert.True(RunUntil(() => Find("Eff_Cast") != null, 0.5f));
+        Assert.Equal(Vector3.zero, cam.transform.localPosition);  // the shake comes with the hit at 0.8
+        Assert.Equal(hp, Hp(E0));
+        Assert.True(RunUntil(() => cam.transform.localPosition != Vector3.zero, 1.5f));
+        Assert.Equal(hp - 240, Hp(E0));
+        Assert.True(RunUntil(() => cam.transform.localPosition == Vector3.zero, 0.5f));
+    }
+
+    [Fact]
+    public void BaseCommand_ChangesItsPropertyAtOnceOrThroughItsBuff()
+    {
+        Battle();
+        UnitPropData p = Hero.AttributeComp.Prop;
+        float hp = Hp(E0);
+        Cmd<BaseCommand>(1, 2, 30, prop: (int)P.CUR_HP).ExcuteCMD(p, L(E0), 201);   // 2 x ATK + 30
+        Assert.Equal(hp - 230, Hp(E0));
+        Assert.Equal(201, E0.StatistilcalComp.LastAttackedSkill.id);
+        Cmd<BaseCommand>(1, -0.5f, 0, prop: (int)P.CUR_HP).ExcuteCMD(p, L(E0), Hero.SkillComp.GetSkillById(201), null);
+        Assert.Equal(hp - 180, Hp(E0));                       // negative heals
+        Cmd<BaseCommand>(1, 5, 0.5f, prop: (int)P.MOV_SPEED).ExcuteCMD(p, L(E0), SkillConfig.dic[201]);
+        Assert.Equal(2 + 5 + 1, Prop(E0, P.MOV_SPEED));       // flat + half the base
+        Cmd<BaseCommand>(0, 5, 0.5f, prop: (int)P.MOV_SPEED).ExcuteCMD(p, L(E0), 201);
+        Assert.Equal(8, Prop(E0, P.MOV_SPEED));               // Type 0: the subclass's work only
+
+        BaseCommand buff = Cmd<BaseCommand>(2, 1, 0.2f, last: "1", prop: (int)P.ATK_PHY);
+        buff.BuffInfo = BuffConfig.dic[1];
+        buff.ExcuteCMD(p, L(E0), 201);
+        Assert.Equal(120, Prop(E0, P.ATK_PHY), 3);
+        Assert.Equal(Hero.UID, E0.BuffComp.Buffs[0].SourceUid);
+        EngineLoop.RunSeconds(1.1f);
+        Assert.Empty(E0.BuffComp.Buffs);
+        Assert.Equal(100, Prop(E0, P.ATK_PHY), 3);
+        buff.OPerationData.LastTime = "";
+        buff.ExcuteCMD(p, L(E0), 201);
+        Assert.Equal(5, E0.BuffComp.Buffs[0].LastTime);      // the buff's own time
+    }
+
+    [Fact]
+    public void TargetSelector_PicksByAoeTypeWithinReachUpToTargetNum()
+    {
+        Battle();
+        TargetSelectorConfig single = TargetSelectorConfig.dic[1], circle = TargetSelectorConfig.dic[2];
+        Assert.Empty(Sel(single));                            // nobody within ATK_DISTANCE
+        Assert.Equal(L(E1), Sel(single, E1));                 // around a bullet's target
+        Near(E0, Hero);
+        Near(E1, E0, 0, 2.5f);
+        Assert.Equal(L(E0), Sel(single));
+        Assert.Equal(2, Sel(circle).Count);
+        circle.targetNum = 1;
+        Assert.Single(Sel(circle));
+        TargetSelectorConfig all = new TargetSelectorConfig { aOEType = TargetSelector.AOE_ALL, targetType = TargetType.OwnSide };
+        Assert.Equal(L(Hero, Archer), Sel(all));
+        E0.StateComp.NotBeTarget = true;
+        Assert.Empty(Sel(single));
+    }
+}

@@ -1,0 +1,358 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using Garvavik.Threading;
+using Garvavik.Threading.Internal;
+using UnityEngine;
+using Xunit;
+
+public class WidgetsTests : System.IDisposable
+{
+    public void Dispose()
+    {
+        GameApp.IsResourceLoad = false;
+        Debuger.EnableLog = false;
+    }
+
+    static readonly string Data = Path.Combine(TestHost.Root, "tests", "data", "widgets", "Assets");
+
+    static void Reset(bool ownAssets = true)
+    {
+        TestHost.Reset();
+        if (ownAssets) EngineLoop.Setup(Data, TestHost.Persistent);
+        GameApp.IsResourceLoad = false;
+        Debuger.EnableLog = false;
+        UICamera.currentTouch = new UICamera.MouseOrTouch();
+    }
+
+    static T Add<T>(string name, Transform parent = null) where T : Component
+    {
+        var go = new GameObject(name);
+        if (parent != null) go.transform.parent = parent;
+        return go.AddComponent<T>();
+    }
+
+    // Job 1: a hold toggles once, release over the object reports release.
+    [Fact]
+    public void LongPress_HoldTogglesOnceThenReleaseOnSelf()
+    {
+        Reset();
+        var lp = Add<LongPressListener>("Btn");
+        var got = new List<int>();
+        lp.Init(new LongPressListener.ToggleLongPress((g, s) => got.Add(s)), 0.5f);
+        EngineLoop.RunFrame();
+        UIEventListener.Get(lp.gameObject).onPress(lp.gameObject, true);
+        EngineLoop.RunSeconds(1f);
+        UICamera.currentTouch.current = lp.gameObject;
+        UIEventListener.Get(lp.gameObject).onPress(lp.gameObject, false);
+        Assert.Equal(new[] { LongPressListener.TOGGLE_LONG_PRESS, LongPressListener.RELEASE_LONG_PRESS }, got);
+    }
+
+    [Fact]
+    public void LongPress_ShortTapIsSilentAndReleaseElsewhereCancels()
+    {
+        Reset();
+        var lp = Add<LongPressListener>("Btn");
+        var got = new List<int>();
+        lp.Init(new LongPressListener.ToggleLongPress((g, s) => got.Add(s)), 0.5f);
+        EngineLoop.RunFrame();
+        var listener = UIEventListener.Get(lp.gameObject);
+        listener.onPress(lp.gameObject, true);
+        EngineLoop.RunSeconds(0.2f);
+        listener.onPress(lp.gameObject, false);
+        EngineLoop.RunSeconds(1f);
+        Assert.Empty(got);
+        listener.onPress(lp.gameObject, true);
+        EngineLoop.RunSeconds(0.6f);
+        UICamera.currentTouch.current = new GameObject("Other");
+        listener.onPress(lp.gameObject, false);
+        Assert.Equal(new[] { LongPressListener.TOGGLE_LONG_PRESS, LongPressListener.CANCEL_LONG_PRESS }, got);
+    }
+
+    [Theory]
+    [InlineData(10f, 30f, SlideScreenListener.SLIDE_2_TOP)]
+    [InlineData(20f, 30f, SlideScreenListener.SLIDE_2_TOP_RIGHT)]
+    [InlineData(-80f, 5f, SlideScreenListener.SLIDE_2_LEFT)]
+    [InlineData(-40f, -60f, SlideScreenListener.SLIDE_2_BOTTOM_LEFT)]
+    [InlineData(50f, -60f, SlideScreenListener.SLIDE_2_BOTTOM_RIGHT)]
+    [InlineData(-60f, 50f, SlideScreenListener.SLIDE_2_TOP_LEFT)]
+    public void SlideScreen_DirectionFromDragSum_OncePerPress(float x, float y, int expected)
+    {
+        Reset();
+        var sl = Add<SlideScreenListener>("Screen");
+        var lua = new LuaInterface.LuaState();
+        lua.DoString("n = 0 function f(e) n = n + 1 dir = e end");
+        sl.BindSlideScreenEvent(lua.GetFunction("f"), 30f, 0.5f, 2f);
+        var l = UIEventListener.Get(sl.gameObject);
+        l.onPress(sl.gameObject, true);
+        for (int i = 0; i < 4; i++) l.onDrag(sl.gameObject, new Vector2(x / 2, y / 2));
+        Assert.Equal((double)expected, lua["dir"]);
+        l.onPress(sl.gameObject, true);
+        EngineLoop.RunSeconds(0.6f);
+        l.onDrag(sl.gameObject, new Vector2(x * 2, y * 2));
+        Assert.Equal(1L, System.Convert.ToInt64(lua["n"]));
+    }
+
+    // Job 2: digit after digit, each settles on its sprite; extra children hidden; callback at the end.
+    [Fact]
+    public void NumberRoll_SettlesEachDigitThenCallsBack()
+    {
+        Reset();
+        var roll = Add<NumberRollComponent>("Roll");
+        var sprites = new List<UISprite>();
+        for (int i = 0; i < 4; i++) sprites.Add(Add<UISprite>("D" + i, roll.transform));
+        var res = new Dictionary<int, int>();
+        for (int d = 0; d < 10; d++) res[d] = 100 + d;
+        int calls = 0;
+        roll.PlayRollEffect(405, null, res, new UIEventListener.VoidDelegate(g => calls++));
+        Assert.False(sprites[3].gameObject.activeSelf);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.Equal("104", sprites[0].spriteName);
+        Assert.Equal(0, calls);
+        EngineLoop.RunSeconds(1.5f);
+        Assert.Equal(new[] { "104", "100", "105" }, sprites.GetRange(0, 3).ConvertAll(s => s.spriteName));
+        Assert.Equal(1, calls);
+    }
+
+    // Job 3: view plus two tiles one cell apart; the first tile is recycled to the end once scrolled out.
+    [Fact]
+    public void ScrollItems_FillViewAndRecycleFirstTile()
+    {
+        Reset();
+        GameApp.IsResourceLoad = true;
+        var panel = Add<UIPanel>("Scroll");
+        panel.clipping = UIDrawCall.Clipping.SoftClip;
+        panel.baseClipRegion = new Vector4(0, 0, 500, 100);
+        var view = panel.gameObject.AddComponent<UIScrollView>();
+        var mgr = panel.gameObject.AddComponent<ScrollItemManager>();
+        mgr.initScrollItemManager("ScrollTile");
+        mgr.loadScrollItemManager();
+        var tiles = new List<Transform>();
+        foreach (Transform t in view.transform) tiles.Add(t);
+        Assert.Equal(new[] { 0f, 200f, 400f, 600f, 800f }, tiles.ConvertAll(t => t.localPosition.x));
+        view.MoveRelative(new Vector3(-150, 0, 0));
+        Assert.Equal(0f, tiles[0].localPosition.x);
+        view.MoveRelative(new Vector3(-100, 0, 0));
+        Assert.Equal(1000f, tiles[0].localPosition.x);
+        Assert.Equal(5, view.transform.childCount);
+    }
+
+    // Job 4: a portrait cloned with its stars, level, avatar and quality; its button adds the hero while there is room.
+    [Fact]
+    public void Avatar_ClonedPortraitAndButtonAddsHeroWhileRoom()
+    {
+        Reset();
+        var template = Resources.LoadAssetAtPath<GameObject>("Assets/RawRes/ui/layout2/AvatarItem.prefab").transform;
+        var list = new GameObject("List").transform;
+        var lineup = Add<LineupActivityHandler>("Lineup");
+        lineup.m_MaxHeroOnFieldNum = 2;
+        var avatars = new List<Avatar>();
+        for (int i = 0; i < 3; i++)
+        {
+            var a = new Avatar(template, list, 3, 12, 4, "hero" + i, "", 7 + i, i);
+            a.bindButton(i, lineup.gameObject);
+            avatars.Add(a);
+        }
+        Transform go = avatars[0].go;
+        Assert.Same(list, go.parent);
+        Assert.Equal(30f, go.Find("Panel_StarX5").position.x);
+        Assert.True(go.Find("Panel_StarX5/Sprite_Star2").GetComponent<UISprite>().enabled);
+        Assert.False(go.Find("Panel_StarX5/Sprite_Star3").GetComponent<UISprite>().enabled);
+        Assert.Equal("12", go.Find("Sprite_LVBorder/Label").GetComponent<UILabel>().text);
+        Assert.Equal("hero0", go.Find("Sprite_Avatar").GetComponent<UISprite>().spriteName);
+        Assert.Equal("4", go.Find("Sprite_Quality_purple").GetComponent<UISprite>().spriteName);
+        Assert.Equal(UIDragDropItem.Restriction.Horizontal, go.GetComponent<AvatarDragDrop>().restriction);
+        foreach (var a in avatars) UICamera.Notify(a.go.gameObject, "OnClick", null);
+        Assert.Equal(2, lineup.getCurHeroOnFieldNum());
+        Assert.False(lineup.IsOnField(2));
+    }
+
+    [Fact]
+    public void PrefabCard_StarsClampedAndCentred_MapTextureById()
+    {
+        Reset();
+        var card = Add<PrefabCard>("Card");
+        card.tStarRoot = new GameObject("Stars").transform;
+        card.spStars = new UISprite[5];
+        for (int i = 0; i < 5; i++) card.spStars[i] = Add<UISprite>("S" + i, card.tStarRoot);
+        card.spCardFrame = card.spFrame1 = card.spTypeIcon = card.spAvatar = Add<UISprite>("Sp");
+        card.lbLevel = Add<UILabel>("Lv");
+        card.lbGrade = Add<UILabel>("Gr");
+        card.centerX = 100; card.deltaX = 20;
+        card.SetCard(0, 9, 1, 2, 3, 4, 0);
+        Assert.Equal("", card.lbLevel.text);
+        Assert.Equal(60f, card.tStarRoot.localPosition.x);
+        card.SetCard(3, 0, 1, 2, 3, 4, 2);
+        Assert.Equal(new[] { true, false, false, false, false }, System.Array.ConvertAll(card.spStars, s => s.enabled));
+        Assert.Equal(100f, card.tStarRoot.localPosition.x);
+        Assert.Equal("+2", card.lbGrade.text);
+
+        var map = Add<UITexture>("Map").gameObject.AddComponent<MapMaterialComponent>();
+        map.SetMapId(1);
+        Assert.NotNull(map.GetComponent<UITexture>().mainTexture);
+        map.SetMapId(0);
+        Assert.Null(map.GetComponent<UITexture>().mainTexture);
+    }
+
+    // Job 5: a shake jitters the target and restores its pose once the intensity has decayed.
+    [Fact]
+    public void ShakeEffect_JitterDecaysAndPoseRestored()
+    {
+        Reset();
+        var shaker = Add<ShakeEffect>("Shaker");
+        var target = new GameObject("Target").transform;
+        target.localPosition = new Vector3(1, 2, 3);
+        EngineLoop.RunFrame();
+        ShakeEffect.Instance.Shake(target, 0.5f, 0.1f);
+        EngineLoop.RunFrame();
+        Assert.NotEqual(new Vector3(1, 2, 3), target.localPosition);
+        EngineLoop.RunFrames(10);
+        Assert.Equal(new Vector3(1, 2, 3), target.localPosition);
+        Assert.Equal(Quaternion.identity, target.localRotation);
+    }
+
+    [Fact]
+    public void SkinColor_OneChangePerTargetThenColoursRestored()
+    {
+        Reset();
+        Add<SkinColorAnimation>("Skin");
+        var body = Add<MeshRenderer>("Body");
+        body.material.color = Color.blue;
+        EngineLoop.RunFrame();
+        SkinColorAnimation.Instance.SetSkinColorAnimation(body.transform, Color.red, 0.5f);
+        SkinColorAnimation.Instance.SetSkinColorAnimation(body.transform, Color.green, 0.5f);
+        EngineLoop.RunFrame();
+        Color mid = body.material.color;
+        Assert.True(mid.r > 0.4f && mid.g == 0f);
+        EngineLoop.RunFrames(40);
+        Assert.Equal(Color.blue, body.material.color);
+        Assert.False(SkinColorAnimation.Instance.CheckExist(body.transform));
+    }
+
+    // Job 6: a spine effect from the pool under the spine camera on layer 8, placed by its data, gone after LastTime.
+    [Fact]
+    public void SpineEffect_ShownUnderSpineCameraThenDespawned()
+    {
+        Reset();
+        var mgr = Add<SpinePlayManager>("Spine");
+        var data = new SpineEffectData { EffectResName = "SpineFx", LastTime = 1f, X = 1, Y = 2, Z = 3, RotationY = 90, ScaleX = 2, ScaleY = 2, ScaleZ = 2 };
+        mgr.PlayEffect(data);
+        Transform shown = mgr.ShowCamera.transform.Find("SpineFx");
+        Assert.True(shown.gameObject.activeInHierarchy);
+        Assert.Equal(8, shown.Find("Body").gameObject.layer);
+        Assert.Equal(new Vector3(1, 2, 3), shown.position);
+        Assert.Equal(new Vector3(2, 2, 2), shown.localScale);
+        Assert.Equal(90f, shown.eulerAngles.y, 3);
+        EngineLoop.RunSeconds(1.1f);
+        Assert.False(shown.gameObject.activeSelf);
+        mgr.PlayEffect(data);
+        Assert.True(shown.gameObject.activeSelf);
+    }
+
+    // Job 7: the atlas pieces named in the XML for this texture are cut out, rows kept the right way up.
+    [Fact]
+    public void SpreateTexture_CutsNamedPiecesOfTheAtlas()
+    {
+        Reset(false);
+        string assets = Path.Combine(TestHost.Persistent, "Assets");
+        Directory.CreateDirectory(Path.Combine(assets, "Resources"));
+        File.WriteAllText(Path.Combine(assets, "Resources", "img.xml"),
+            "<MyGUI><Resource name=\"a\"><Group texture=\"atlas.png\" size=\"2 2\"><Index><Frame point=\"1 1\"/></Index></Group></Resource>" +
+            "<Resource name=\"b\"><Group texture=\"other.png\" size=\"3 3\"><Index><Frame point=\"0 0\"/></Index></Group></Resource></MyGUI>");
+        EngineLoop.Setup(assets, TestHost.Persistent);
+        var atlas = new Texture2D(4, 4);
+        for (int y = 0; y < 4; y++) for (int x = 0; x < 4; x++) atlas.SetPixel(x, y, new Color(x / 4f, y / 4f, 0));
+        var sp = Add<spreateTexture>("Cutter");
+        sp.resTexture = atlas;
+        sp.pngFile = "atlas.png";
+        typeof(spreateTexture).GetMethod("Separate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(sp, null);
+        Assert.Equal(new[] { "2 2" }, File.ReadAllLines(Path.Combine(assets, "outp.txt")));
+        var piece = (Texture2D)typeof(spreateTexture).GetField("newTexture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp);
+        // Top-left piece at (1,1) from the top of a 4-high atlas: its top row is atlas row 2 from the bottom.
+        Assert.Equal(atlas.GetPixel(1, 2), piece.GetPixel(0, 1));
+        Assert.Equal(atlas.GetPixel(2, 1), piece.GetPixel(1, 0));
+    }
+
+    // Job 8: GameTools' loaders through the editor path and the bundle path, with the components they add.
+    [Fact]
+    public void GameTools_LoadersThroughBothPathsAndComponents()
+    {
+        Reset();
+        GameApp.IsResourceLoad = true;
+        GameObject tile = GameTools.LoadUI("ScrollTile");
+        Assert.Equal("ScrollTile", tile.name);
+        Assert.Equal(200, tile.GetComponent<UITexture>().width);
+        GameApp.IsResourceLoad = false;
+        ResManager.GetInstance().RegisteResourcesPackage("uiPrefab", AssetBundle.CreateFromFile(Path.Combine(Data, "RawRes", "ui", "layout2")));
+        GameObject item = GameTools.LoadUI("AvatarItem");
+        Assert.NotNull(item.transform.Find("Sprite_Avatar").GetComponent<UISprite>());
+        var model = (GameObject)GameTools.LoadModel("Card");
+        Assert.Equal("Card", model.name);
+        Assert.NotNull(model.GetComponent<CardAnimationComponent>());
+        Assert.NotNull(model.GetComponent<RenderQManager>());
+        Assert.Equal(Vector3.zero, GameTools.ScreenPositionToWorldPosition(1280, 360, 0));
+        var cam = new GameObject("UIRoot").AddComponent<Camera>();
+        cam.orthographic = true;
+        cam.orthographicSize = 1;
+        CPanelManager.Instance.setRoot(cam.gameObject);
+        Assert.Equal(new Vector3(1280f / 720f, 0, 0), GameTools.ScreenPositionToWorldPosition(1280, 360, 0));
+        Assert.Equal(Vector3.zero, GameTools.GetScreenCenterPosition());
+        Assert.IsType<UISprite>(GameTools.CreateGameObject("Made", "UISprite"));
+        Assert.IsType<SpineEffectData>(GameTools.NewClass("SpineEffectData"));
+    }
+
+    [Fact]
+    public void GameTools_CipherRoundTripsAndTimeFormats()
+    {
+        Assert.Equal("héllo", GameTools.Base64Decrypt(GameTools.Base64Encrypt("héllo")));
+        Assert.Equal("secret text", GameTools.DESDecrypt(GameTools.DESEncrypt("secret text", "12345678", "abcdefgh"), "12345678", "abcdefgh"));
+        Assert.Equal("secret text", GameTools.DES3Decrypt(GameTools.DES3Encrypt("secret text", "123456789012345678901234"), "123456789012345678901234"));
+        string key = System.Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("abcdefghijklmnopqrstuvwx"));
+        string longText = new string('x', 300) + "ü";
+        Assert.Equal(longText, GameTools.Des3DecodeCBC(GameTools.Des3EncodeCBC(longText, key), key));
+        Assert.Equal("900150983cd24fb0d6963f7d28e17f72", GameTools.MD5Encrypt("abc"));
+        Assert.Equal("00:00", GameTools.GetFormatTimeBySecond(-5));
+        Assert.Equal("59:59", GameTools.GetFormatTimeBySecond(3599));
+        Assert.Equal("01:00:01", GameTools.GetFormatTimeBySecond(3601));
+        Assert.Equal("26:00:00", GameTools.GetFormatTimeByMilliSecond(93600000));
+        Assert.Equal(new Dictionary<int, int> { { 1, 2 }, { 3, 4 } }, GameTools.SplitStringToDic("1=2;3=4"));
+    }
+
+    // Job 9: work queued from another thread runs on the main thread through the helper's pump.
+    [Fact]
+    public void MainThreadHelper_PumpsDispatcherAndKeepsFrameCount()
+    {
+        Reset();
+        new GameObject("Dispatch").AddComponent<MainThreadDispatchHelper>();
+        int ranOn = -1;
+        var worker = new Thread(() => MainThreadDispatcher.DispatchToMainThread(() => ranOn = Thread.CurrentThread.ManagedThreadId));
+        worker.Start();
+        worker.Join();
+        Assert.Equal(-1, ranOn);
+        EngineLoop.RunFrames(3);
+        Assert.Equal(Thread.CurrentThread.ManagedThreadId, ranOn);
+        Assert.Equal(Time.frameCount, MainThreadDispatcher.currentFrame);
+    }
+
+    [Fact]
+    public void Debuger_AndAndroidBridge_ReachTheirTargets()
+    {
+        Reset(false);
+        var log = new StringWriter();
+        TextWriter old = System.Console.Out;
+        System.Console.SetOut(log);
+        Debuger.Log("hidden");
+        Debuger.EnableLog = true;
+        Debuger.LogWarning("shown");
+        System.Console.SetOut(old);
+        Assert.Equal("[Warning] shown", log.ToString().Trim());
+
+        AndroidJavaObject.Calls.Clear();
+        AndroidBridge.Pay("1;2", ";");
+        AndroidBridge.Call("Share", "a", 3);
+        var last = AndroidJavaObject.Calls[AndroidJavaObject.Calls.Count - 1];
+        Assert.Equal("Share", last.Method);
+        Assert.Equal(new object[] { "a", 3 }, last.Args);
+        Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "Pay" && (string)c.Args[0] == "1;2");
+    }
+}
