@@ -1,8 +1,10 @@
 // Plays the engine's part for the game, and no more: builds the first scene (denglu, with GameApp),
 // runs frames, builds each scene the game loads, and prints the log. Where the game's Lua screens
 // (content this project does not hold) would act, it enters the main scene, then stage 101's battle,
-// plays it to its result and goes back. The resource server stand-in must run first (see README).
+// plays it to its result and goes back ("tutorial": a tutorial battle, whose steps it taps through).
+// The resource server stand-in must run first (see README).
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -11,6 +13,7 @@ using UnityEngine;
 static class Program
 {
     const string MainScene = "zhujiemian_Lua_new";
+    static bool s_Tutorial;
 
     static int Main(string[] args)
     {
@@ -20,11 +23,13 @@ static class Program
         EngineLoop.Setup(Path.Combine(root, "Assets"), persistent);
         Application.platform = RuntimePlatform.Android;
         EngineLoop.LevelLoaded = BuildScene;
+        s_Tutorial = Array.IndexOf(args, "tutorial") >= 0;
         try
         {
             Application.LoadLevel("denglu");
             if (!RunUntil("data loaded", () => GameApp.Instance.IsDataLoaded, 60)) return 1;
 
+            Leader.Instance.PlayerName = "Player";
             SceneManager.Instance.gotoScene(MainScene);
             if (!RunUntil("main scene", () => InScene(MainScene) && CPanelManager.Instance.MainRoot != null, 30)) return 1;
 
@@ -77,6 +82,11 @@ static class Program
                 GameObject pool = new GameObject("PoolContainer");
                 pool.transform.parent = battleUi.transform;
                 battleUi.AddComponent<BattleUIManager>().m_UiPoolContainer = pool.transform;
+                if (s_Tutorial)
+                {
+                    battleUi.AddComponent<BattleTutorialController>().driveDatas = new List<DriveData>
+                        { new DriveData { type = BattleEventType.Timing, targetId = 1009, stepGroupId = 1 } };
+                }
                 break;
             case MainScene:
                 GameObject main = new GameObject("UIRoot");
@@ -99,9 +109,32 @@ static class Program
                 return false;
             }
             EngineLoop.RunFrame();
+            if (s_Tutorial) Tap();
             Thread.Sleep(1);
         }
         Console.WriteLine("[Host] " + what);
         return true;
+    }
+
+    // The player's taps, one a second while the tutorial's curtain is up: the curtain, then the widget
+    // a step marks.
+    static void Tap()
+    {
+        GameObject mask = GameObject.Find("UIRoot/BattleUi/FightMask");
+        if (mask == null || !mask.activeInHierarchy || Time.frameCount % 30 != 0) return;
+        Click(mask);
+        foreach (UIWidget widget in GameObject.Find("UIRoot/BattleUi").GetComponentsInChildren<UIWidget>())
+            foreach (StepConfig step in StepConfig.dic.Values)
+                if (step.markednessWidgets.Contains(widget.name)) Click(widget.gameObject);
+    }
+
+    static void Click(GameObject go)
+    {
+        UIEventListener.VoidDelegate click = UIEventListener.Get(go).onClick;
+        if (click != null)
+        {
+            Console.WriteLine("[Host] tap " + go.name);
+            click(go);
+        }
     }
 }

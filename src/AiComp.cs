@@ -33,8 +33,10 @@ public class AiComp
     }
 
     /// <summary>
-    /// Builds the model the value names with the caller's arguments. The old model is destroyed
-    /// on the next update, since a model often switches itself from inside its own methods.
+    /// Builds the model the value names with the caller's arguments; values no model class holds
+    /// (pathing, move forward, lock attack, fear) attack the nearest unit. The old model is
+    /// destroyed on the next update, since a model often switches itself from inside its own
+    /// methods.
     /// </summary>
     public void ChangeActionModel(EnumLibrary.ActionModel type, params object[] pas)
     {

@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Shows a short notice view over the screen; one instance per view name is reused.
+/// Shows a short notice view on the tips layer (UIRoot when there is none); one instance per view
+/// name is reused.
 /// </summary>
 public class AlertView
 {
@@ -30,7 +31,8 @@ public class AlertView
         if (!m_Views.TryGetValue(view, out go) || go == null)
         {
             go = GameTools.LoadUI(view, false);
-            go.transform.parent = GameObject.Find("UIRoot").transform;
+            GameObject layer = UIManager.GetInstance().TipsLayer;
+            go.transform.parent = layer != null ? layer.transform : GameObject.Find("UIRoot").transform;
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
             go.AddMissingComponent<BattleCommonEffect>().m_LifeTime = CloseDelay;

@@ -9,12 +9,11 @@ public class Buff
 {
     public BuffConfig Config;
     public int SourceUid;
-    public int Level;
     public float LastTime;
-    public float PassTime;
 
     private Unit m_Owner;
     private BaseCommand m_Cmd;
+    private float m_PassTime;
     private float m_Applied;
     private float m_TickTime;
 
@@ -23,7 +22,6 @@ public class Buff
         Config = config;
         m_Owner = owner;
         SourceUid = sourceUid;
-        Level = level;
         LastTime = lastTime > 0 ? lastTime : config.lastTime;
         m_Cmd = CommandLibrary.GetIntance().GetBaseCommandByBuffId(config.excuteId, config.id);
         if (m_Cmd != null)
@@ -38,12 +36,12 @@ public class Buff
 
     public bool IsEnd
     {
-        get { return PassTime >= LastTime; }
+        get { return m_PassTime >= LastTime; }
     }
 
     public void Update(float deltaTime)
     {
-        PassTime += deltaTime;
+        m_PassTime += deltaTime;
         if (m_Cmd == null || Config.type != (int)EnumLibrary.BuffType.BUFF_TYPE_INJURE || Config.interval <= 0) return;
         m_TickTime += deltaTime;
         while (m_TickTime >= Config.interval && m_Owner != null && !m_Owner.StateComp.GetDeadState())

@@ -22,7 +22,6 @@ public class BuffConfig
     /// Operation id of the buff's own commands; 0 for none.
     /// </summary>
     public int excuteId;
-    public string effectName;
 
     public static Dictionary<int, BuffConfig> dic = new Dictionary<int, BuffConfig>();
 
@@ -40,7 +39,6 @@ public class BuffConfig
             config.interval = row.Interval;
             config.stateType = row.StateType;
             config.excuteId = row.ExcuteId;
-            config.effectName = row.EffectName;
             dic[config.id] = config;
         }
     }

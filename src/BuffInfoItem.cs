@@ -9,5 +9,4 @@ public class BuffInfoItem
     public float Interval;
     public int StateType;
     public int ExcuteId;
-    public string EffectName;
 }

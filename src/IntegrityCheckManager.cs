@@ -3,7 +3,8 @@ using System.IO;
 using UnityEngine;
 
 /// <summary>
-/// Gathers the persistent resource file list once the manifest is loaded.
+/// Gathers the persistent resource file list once the manifest is loaded, and lists the manifest's
+/// files found neither there nor in the package (MissingFiles); the next Update reports the end.
 /// </summary>
 public class IntegrityCheckManager
 {
@@ -27,7 +28,7 @@ public class IntegrityCheckManager
             DirectoryInfo dir = new DirectoryInfo(ResPathManager.ResDicCheckPath);
             List<string> files = new List<string>();
             FileTool.GetFiles(dir, ref files, true);
-            // Missing: neither in the persistent folder nor in the package (a bundle is a folder).
+            // A bundle is a folder: any file under it counts.
             foreach (UpgradeFileInfo info in infos)
             {
                 string path = Path.GetFullPath(ResPathManager.ResDicCheckPath + info.TypeFolder + "/" + info.FileName);

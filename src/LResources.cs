@@ -102,6 +102,8 @@ public class LResources : MonoBehaviour
 
     private IEnumerator Wait(string url, Task<byte[]> task, Action<byte[]> callback, LOnFailedCallback failed)
     {
+        // Like the engine's loader, an answer never comes within the request's own call.
+        yield return null;
         while (!task.IsCompleted)
         {
             yield return null;

@@ -2,13 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// A stage's battle: its chapter and monsters. Loaded after every table, since its enemies
+/// A stage's battle: its monsters. Loaded after every table, since its enemies
 /// need the cards, skills and commands.
 /// </summary>
 public class MapStageConfig
 {
     public int id;
-    public int chapterId;
     public List<int> monsterIds;
 
     public static Dictionary<int, MapStageConfig> dic = new Dictionary<int, MapStageConfig>();
@@ -20,7 +19,6 @@ public class MapStageConfig
         {
             MapStageConfig config = new MapStageConfig();
             config.id = row.MapStageId;
-            config.chapterId = row.ChapterId;
             config.monsterIds = SwitchUtil.Split2Int(row.Monsters, '#');
             dic[config.id] = config;
         }

@@ -2,6 +2,5 @@
 public class MapStageItem
 {
     public int MapStageId;
-    public int ChapterId;
     public string Monsters;
 }

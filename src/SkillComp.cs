@@ -19,11 +19,6 @@ public class SkillComp
         m_Skills = new List<BaseSkill>();
     }
 
-    public List<BaseSkill> Skills
-    {
-        get { return m_Skills; }
-    }
-
     /// <summary>
     /// Active skills and normal attacks are NormalSkills (their cooldown runs each frame); the
     /// others are BaseSkills. Then each skill's EXCUTE_START_BEFORE commands run on the unit.

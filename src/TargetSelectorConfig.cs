@@ -14,7 +14,6 @@ public class TargetSelectorConfig
     public float minDistance;
     public float maxDistance;
     public float aOEParam1;
-    public float aOEParam2;
     /// <summary>
     /// Most targets picked; 0 for no limit.
     /// </summary>
@@ -37,7 +36,6 @@ public class TargetSelectorConfig
             config.minDistance = row.MinDistance;
             config.maxDistance = row.MaxDistance;
             config.aOEParam1 = row.AOEParam1;
-            config.aOEParam2 = row.AOEParam2;
             config.targetNum = row.TargetNum;
             dic[config.id] = config;
         }

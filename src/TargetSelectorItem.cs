@@ -10,6 +10,5 @@ public class TargetSelectorItem
     public float MinDistance;
     public float MaxDistance;
     public float AOEParam1;
-    public float AOEParam2;
     public int TargetNum;
 }

@@ -140,6 +140,7 @@ public class BattleCoreTests
         foreach (Unit u in Enemies) Kill(u);
         Assert.Equal(BattleApp.BattleState.Win, app.aBattleState);
         foreach (Unit u in Heroes) Kill(u);
+        Assert.True(Ui("UnitAvatar0").GetComponent<BattleUnitAvatar>().m_KO.activeSelf);
         Assert.Equal(BattleApp.BattleState.Win, app.aBattleState);
         Assert.Equal(1, Results(app));
 
@@ -375,10 +376,9 @@ public class BattleCoreTests
         UnitPropData p = hero.AttributeComp.Prop;
         p.SetBaseProp(UnitPropType.CUR_HP, 5000);
         Assert.Equal(1000f, Hp(hero));
+        hero.SteeringComp.SetPosition(Enemies[0].GetPosition() + Vector3.left);
         hero.SkillComp.GetActiveSkill().ChangeCdByPercent(1);
-        System.Console.WriteLine("DBG " + hero.SkillComp.GetActiveSkill().IsActive + " " + hero.AiComp.CanTriggerSkill(hero.SkillComp.GetActiveSkill()) + " " + hero.StateComp.CurState.State + " " + hero.AiComp.CurSkill);
         hero.SkillComp.TriggerActiveSkill();
-        System.Console.WriteLine("DBG2 " + hero.AnimationComp.IsPlaying + " " + hero.StateComp.CurState.State);
         Assert.NotNull(hero.AiComp.CurSkill);
         hero.StateComp.ChangeState(UnitStateType.YingZhi);
         Assert.Null(hero.AiComp.CurSkill);

@@ -95,8 +95,10 @@ public class ScenesTests
         Assert.Equal("TRANSFER_SCENE:" + Main, Startup.Lua("notifications[#notifications - 1]"));
         Assert.Equal("NewStageItem:SHOW_VIEW", Startup.Lua("notifications[#notifications]"));
         SceneManager.Instance.Clear();
+        UpgradeTips.Instance.SetTips("login");
         Go("denglu");
         Go(Main);
+        Assert.False(CPanelManager.Instance.LoginRoot.activeSelf);
         Assert.Equal("Loading", m_Loaded[m_Loaded.Count - 2]);
     }
 

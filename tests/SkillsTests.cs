@@ -14,7 +14,7 @@ public class SkillsTests
     static Unit E1 { get { return UM.GetInitRightMonsters()[1]; } }
 
     // The Battle scene as the example builds it: stage 101, both heroes against both monsters.
-    static BattleApp Battle()
+    static BattleApp Battle(Action tables = null)
     {
         Startup.Reset();
         UM.Destroy();
@@ -25,6 +25,7 @@ public class SkillsTests
         Startup.Static(typeof(CommandLibrary), "Instance", null);
         Startup.Static(typeof(ConfigFiles), "IsLoaded", false);
         new ExcelParseWorker((GameDataScriptable)Startup.Bundle("GameData").Load("GameData", typeof(GameDataScriptable))).ExecuteThreadedWork();
+        if (tables != null) tables();
         ResManager.GetInstance().RegisteResourcesPackage("uiPrefab", Startup.Bundle("uiPrefab"));
         NewMapStageModel.GetInstance().FightStageId = 101;
         Leader.Instance.CardList = new System.Collections.ArrayList(Leader.Instance.AllHeroList);
@@ -95,6 +96,8 @@ public class SkillsTests
         skill.ChangeCdByPercent(1);
         EngineLoop.RunFrame();
         Assert.Equal(new[] { SkillEvent.ENG_FULL }, events);
+        UISprite sp = BattleUIManager.Instance.GetComponentsInChildren<BattleUnitAvatar>()[0].m_SP;
+        Assert.Equal(1f, sp.fillAmount);                      // the SP gauge follows the cooldown
         float hp = Hp(E0);
         hero.SkillComp.TriggerActiveSkill();                  // gives the running normal attack's place up
         Assert.Same(skill, hero.AiComp.CurSkill);
@@ -105,6 +108,7 @@ public class SkillsTests
         Assert.True(RunUntil(() => events.Count == 2, 2));
         Assert.Equal(SkillEvent.ACTIVE_SKILL_RELEASE_COMPLETED, events[1]);
         Assert.NotSame(skill, hero.AiComp.CurSkill);
+        Assert.InRange(sp.fillAmount, 0.1f, 0.3f);            // about 2 s of 8
 
         skill.ChangeCdByPercent(1);
         hero.SkillComp.TriggerActiveSkill();
@@ -295,9 +299,14 @@ public class SkillsTests
     [Fact]
     public void Job7_SkillChangingCommands()
     {
-        Battle();
+        Battle(() =>   // skill 201 gets a command run before the fight, on its SkillConfig
+        {
+            CommandLibrary.GetIntance().InitCmdData(new List<CommandDataConfigItem> { new CommandDataConfigItem { CId = 9, ExcuteClass = "CommandSpecialHurtForCareer" } });
+            CommandLibrary.GetIntance().InitOperationData(new List<OperationDataConfigItem> { new OperationDataConfigItem { OPId = 201, ExcuteCMDId = 9, ExcuteTime = 1, Parameter1 = 50, Parameter2 = 0.3f, Ext = "2" } });
+        });
         Unit hero = Hero;
         UnitPropData p = hero.AttributeComp.Prop;
+        Assert.Equal(new[] { 2f, 50f, 0.3f }, new[] { p.GetBaseProp(P.RESTRAIN_CAREER), p.GetBaseProp(P.RESTRAIN_EXTRA_HURT), p.GetBaseProp(P.RESTRAIN_EXTRA_HURT_PERCENT) });
         int lastTime = (int)SkillAndBuffPropType.SKILL_LAST_TIME;
         SkillConfig own = SkillConfig.dic[201].Clone();
         Cmd<CommandSkillGrow>(0, 3, prop: lastTime).ExcuteCMD(p, L(hero), own);
@@ -322,9 +331,6 @@ public class SkillsTests
         slash.CurCD = 0;
         Cmd<CommandResetAttackInterval>(0, 0).ExcuteCMD(p, L(hero), 101);
         Assert.True(slash.IsActive);
-
-        Cmd<CommandSpecialHurtForCareer>(0, 50, 0.3f, ext: "2").ExcuteCMD(p, L(hero), own);
-        Assert.Equal(new[] { 2f, 50f, 0.3f }, new[] { p.GetBaseProp(P.RESTRAIN_CAREER), p.GetBaseProp(P.RESTRAIN_EXTRA_HURT), p.GetBaseProp(P.RESTRAIN_EXTRA_HURT_PERCENT) });
 
         p.SetBaseProp(P.BLOCK_MAX_DAMAGE, 80);
         BaseCommand reset = Cmd<CommandResetMaxBlockDemage>(1, 0, prop: (int)P.BLOCK_MAX_DAMAGE);

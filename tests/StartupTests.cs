@@ -9,7 +9,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-// Start-up helpers; ResServer runs the resource server stand-in on a free port.
+// Start-up helpers; ResServer: the resource server stand-in on a free port.
 static class Startup
 {
     public static string Res { get { return TestHost.Persistent + "/res/"; } }
@@ -25,7 +25,7 @@ static class Startup
         foreach (Type t in new[] { typeof(UIManager), typeof(CacheManager), typeof(AtlasLibrary) }) Static(t, "m_Instance", null);
         VersionConfig.IsNeedInitRes = VersionConfig.IsNeedLoadZip = false;
         mainLuaState.L = null;
-        ActivityHandler.IsMainInit = false;
+        ActivityHandler.IsMainInit = GameApp.IsResourceLoad = false;
         ChannelConfig.CHANNEL_ID = 0;
         Leader.Instance.CardList.Clear();
         Leader.Instance.EnemyList.Clear();

@@ -1,5 +1,5 @@
 // Stands in for NGUI's UIDragDropItem: an object that a drag (allowed by its restriction) picks up and moves, and
-// the release drops on the object under the touch.
+// the release drops on the object under the touch. While it is dragged, its drag-scroll-view does not scroll.
 using UnityEngine;
 
 public class UIDragDropItem : MonoBehaviour
@@ -17,6 +17,7 @@ public class UIDragDropItem : MonoBehaviour
             if (restriction == Restriction.Horizontal && Mathf.Abs(delta.x) < Mathf.Abs(delta.y)) return;
             if (restriction == Restriction.Vertical && Mathf.Abs(delta.y) < Mathf.Abs(delta.x)) return;
             mDragging = true;
+            SetScrollEnabled(false);
             OnDragDropStart();
         }
         OnDragDropMove(delta);
@@ -26,7 +27,14 @@ public class UIDragDropItem : MonoBehaviour
     {
         if (isPressed || !mDragging) return;
         mDragging = false;
+        SetScrollEnabled(true);
         OnDragDropRelease(UICamera.currentTouch != null ? UICamera.currentTouch.current : null);
+    }
+
+    void SetScrollEnabled(bool value)
+    {
+        UIDragScrollView dsv = GetComponent<UIDragScrollView>();
+        if (dsv != null) dsv.enabled = value;
     }
 
     protected virtual void OnDragDropStart() { }
