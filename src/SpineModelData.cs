@@ -1,19 +1,8 @@
 /// <summary>
-/// Where and how long a spine model shows: its prefab name, world place, turn (degrees), size and
-/// LastTime in seconds.
+/// Where and how long a spine model shows: the same prefab name, place, turn, size and LastTime as a
+/// spine effect's.
 /// </summary>
 [System.Serializable]
-public class SpineModelData
+public class SpineModelData : SpineEffectData
 {
-    public string EffectResName;
-    public float LastTime;
-    public float X;
-    public float Y;
-    public float Z;
-    public float RotationX;
-    public float RotationY;
-    public float RotationZ;
-    public float ScaleX = 1f;
-    public float ScaleY = 1f;
-    public float ScaleZ = 1f;
 }
