@@ -10,8 +10,6 @@ public class StatistilcalComp
     public int NorAtkCount;
     public int SkillTriggerCount;
     public float WhenHurtAccumulatedDmg;
-    public float TotalDamage;
-    public float TotalHurt;
 
     public StatistilcalComp(Unit owner)
     {

@@ -208,12 +208,7 @@ public class Unit : MonoBehaviour
             case HurtType.HURT_NORMAL:
             case HurtType.HURT_CRIT:
                 StatistilcalComp.WhenHurtAccumulatedDmg += info.Value;
-                StatistilcalComp.TotalHurt += info.Value;
                 SkillComp.TriggerSkills(EnumLibrary.SkillTriggerType.WhenAfterHurt);
-                if (info.Attacker != null && info.Attacker.Owner != null)
-                {
-                    info.Attacker.Owner.StatistilcalComp.TotalDamage += info.Value;
-                }
                 if (info.HurtType == HurtType.HURT_CRIT)
                 {
                     ui.ShowCrit((int)info.Value, GetModelPosition(), info.Skill != null && info.Skill.type == EnumLibrary.SkillType.SKILL_ACTIVE, prop.InitSide);
