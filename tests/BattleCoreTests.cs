@@ -6,7 +6,7 @@ using Xunit;
 
 public class BattleCoreTests
 {
-    static UnitManager UM { get { return UnitManager.GetInstance(); } }
+    internal static UnitManager UM { get { return UnitManager.GetInstance(); } }
     static List<Unit> Heroes { get { return UM.GetInitLeftHeros(); } }
     static List<Unit> Enemies { get { return UM.GetInitRightMonsters(); } }
 
@@ -18,7 +18,7 @@ public class BattleCoreTests
         BattleConditionManager.GetInstance().Destroy();
         BattleStatisticalManager.GetInstance().Destroy();
         LEventManager.GetInstance().Destroy();
-        foreach (Type t in new[] { typeof(CountdownManager), typeof(NewMapStageModel), typeof(GameData) }) Startup.Static(t, "m_Instance", null);
+        foreach (Type t in new[] { typeof(CountdownManager), typeof(NewMapStageModel), typeof(GameData), typeof(EffectManager) }) Startup.Static(t, "m_Instance", null);
         Startup.Static(typeof(ConfigFiles), "IsLoaded", false);
         Startup.Static(typeof(CommandLibrary), "Instance", null);
         BattleApp.BattleModel = BattleModel.Model_Story;
@@ -26,10 +26,11 @@ public class BattleCoreTests
     }
 
     // The Battle scene as the example builds it: stage 101 with the given pass condition, the two
-    // heroes against the stage's first `enemies` monsters.
-    static BattleApp Battle(string cond = "", int enemies = 2)
+    // heroes against the stage's first `enemies` monsters; `tables` changes the tables before it.
+    internal static BattleApp Battle(string cond = "", int enemies = 2, Action tables = null)
     {
         Reset();
+        if (tables != null) tables();
         ResManager.GetInstance().RegisteResourcesPackage("uiPrefab", Startup.Bundle("uiPrefab"));
         ((StageItem)GameData.Instance.StageDictionary[101]).PassCondition = cond;
         NewMapStageModel.GetInstance().FightStageId = 101;
@@ -47,19 +48,19 @@ public class BattleCoreTests
         return app;
     }
 
-    static bool RunUntil(Func<bool> done, float seconds)
+    internal static bool RunUntil(Func<bool> done, float seconds)
     {
         for (int i = 0; i < seconds * 30 && !done(); i++) EngineLoop.RunFrame();
         return done();
     }
 
     static void Kill(Unit u) { u.AttributeComp.Prop.SetBaseProp(UnitPropType.CUR_HP, 0); }
-    static float Hp(Unit u) { return u.AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP); }
+    internal static float Hp(Unit u) { return u.AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP); }
     static int Results(BattleApp app) { return app.BattleLogs.FindAll(l => l.StartsWith("[Result]")).Count; }
     static GameObject Ui(string path) { return BattleUIManager.Instance.transform.Find(path).gameObject; }
 
     // Everyone but the given units stands still and casts nothing.
-    static void Freeze(params Unit[] except)
+    internal static void Freeze(params Unit[] except)
     {
         foreach (Unit u in UM.GetAllUnits()) u.StateComp.OutOfControl = Array.IndexOf(except, u) < 0;
     }

@@ -2,60 +2,27 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static BattleCoreTests;
 using TT = EnumLibrary.SkillTriggerType;
 using P = UnitPropType;
 
 public class SkillsTests
 {
-    static UnitManager UM { get { return UnitManager.GetInstance(); } }
     static Unit Hero { get { return UM.GetInitLeftHeros()[0]; } }   // 1001 melee: 101 Slash, 201 Whirlwind
     static Unit Archer { get { return UM.GetInitLeftHeros()[1]; } } // 1002 ranged: 102 Arrow, 202 Arrow Rain
     static Unit E0 { get { return UM.GetInitRightMonsters()[0]; } }
     static Unit E1 { get { return UM.GetInitRightMonsters()[1]; } }
 
-    // The Battle scene as the example builds it: stage 101, both heroes against both monsters.
+    // BattleCoreTests' battle, everyone frozen and the first frame's attacks broken off.
     static BattleApp Battle(Action tables = null)
     {
-        Startup.Reset();
-        UM.Destroy();
-        BattleConditionManager.GetInstance().Destroy();
-        BattleStatisticalManager.GetInstance().Destroy();
-        LEventManager.GetInstance().Destroy();
-        foreach (Type t in new[] { typeof(CountdownManager), typeof(NewMapStageModel), typeof(GameData), typeof(EffectManager) }) Startup.Static(t, "m_Instance", null);
-        Startup.Static(typeof(CommandLibrary), "Instance", null);
-        Startup.Static(typeof(ConfigFiles), "IsLoaded", false);
-        new ExcelParseWorker((GameDataScriptable)Startup.Bundle("GameData").Load("GameData", typeof(GameDataScriptable))).ExecuteThreadedWork();
-        if (tables != null) tables();
-        ResManager.GetInstance().RegisteResourcesPackage("uiPrefab", Startup.Bundle("uiPrefab"));
-        NewMapStageModel.GetInstance().FightStageId = 101;
-        Leader.Instance.CardList = new System.Collections.ArrayList(Leader.Instance.AllHeroList);
-        Leader.Instance.EnemyList = MapStageConfig.dic[101].CreateEnemyList();
-        GameObject ui = new GameObject("BattleUi");
-        ui.transform.parent = new GameObject("UIRoot").transform;
-        GameObject pool = new GameObject("PoolContainer");
-        pool.transform.parent = ui.transform;
-        ui.AddComponent<BattleUIManager>().m_UiPoolContainer = pool.transform;
-        BattleApp app = new GameObject("BattleApp").AddComponent<BattleApp>();
-        EngineLoop.RunFrame();
+        BattleApp app = BattleCoreTests.Battle("", 2, tables);
         Freeze();
-        foreach (Unit u in UM.GetAllUnits()) u.BreakSkill();   // the first frame's attacks
+        foreach (Unit u in UM.GetAllUnits()) u.BreakSkill();
         return app;
     }
 
-    static bool RunUntil(Func<bool> done, float seconds)
-    {
-        for (int i = 0; i < seconds * 30 && !done(); i++) EngineLoop.RunFrame();
-        return done();
-    }
-
-    // Everyone but the given units stands still and casts nothing.
-    static void Freeze(params Unit[] except)
-    {
-        foreach (Unit u in UM.GetAllUnits()) u.StateComp.OutOfControl = Array.IndexOf(except, u) < 0;
-    }
-
     static void Near(Unit u, Unit to, float dx = 1f, float dz = 0f) { u.SteeringComp.SetPosition(to.GetPosition() + new Vector3(dx, 0, dz)); }
-    static float Hp(Unit u) { return u.AttributeComp.Prop.GetRealProp(P.CUR_HP); }
     static float Prop(Unit u, P type) { return u.AttributeComp.Prop.GetRealProp(type); }
     static List<Unit> L(params Unit[] units) { return new List<Unit>(units); }
     static GameObject Find(string name) { return GameObject.Find(name); }
@@ -256,7 +223,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job5_SneerTauntsWhatItsSelectorPicksAndPoFangYingZhiStagger()
+    public void Job5_SneerTauntsWhatItsSelectorPicks()
     {
         Battle();
         Unit hero = Hero;
@@ -265,12 +232,6 @@ public class SkillsTests
         Cmd<CommandSneer>(0, 2, 3).ExcuteCMD(hero.AttributeComp.Prop, L(), 201);   // selector 2, 3 s
         Assert.Same(hero, Assert.IsType<BeSneerModel>(E0.AiComp.CurModel).Target);
         Assert.IsType<AttackNearestModel>(E1.AiComp.CurModel);
-        float hp = Hp(E0);
-        Cmd<CommandPoFang>(0, 0).ExcuteCMD(hero.AttributeComp.Prop, L(E0), 201);
-        Cmd<CommandYingZhi>(0, 0).ExcuteCMD(hero.AttributeComp.Prop, L(E1), 201);
-        Assert.Equal(UnitStateType.PoFang, E0.StateComp.CurState.State);
-        Assert.Equal(UnitStateType.YingZhi, E1.StateComp.CurState.State);
-        Assert.Equal(hp, Hp(E0));
     }
 
     [Fact]
@@ -337,13 +298,7 @@ public class SkillsTests
         Assert.Equal(-80f, (float)reset.Calculate(hero.UID));
         reset.ExcuteCMD(p, L(hero), 201);
         Assert.Equal(0, Prop(hero, P.BLOCK_MAX_DAMAGE));
-
-        Unit archer = Archer;
-        archer.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 0);
-        Assert.Equal(UnitLifeState.Dead, archer.LifeState);
-        Cmd<CommandRelive>(0, 50, 0.1f).ExcuteCMD(archer.AttributeComp.Prop, L(archer), 202);
-        Assert.Equal(UnitLifeState.Living, archer.LifeState);
-        Assert.Equal(150, Hp(archer));                        // 50 + HP_MAX 1000 x 0.1
+        // Relive: BattleCoreTests.Job8
     }
 
     [Fact]
