@@ -191,19 +191,26 @@ public class BattleCoreTests
     public void Job5_PauseStopsUnitsCountdownAndBarsUntilResume()
     {
         BattleApp app = Battle();
-        Unit enemy = Enemies[0];
+        Unit enemy = Enemies[0], hero = Heroes[0];
+        Enemies[1].SteeringComp.SetPosition(hero.GetPosition() + Vector3.right);
+        hero.SkillComp.GetActiveSkill().ChangeCdByPercent(1);
+        hero.SkillComp.TriggerActiveSkill();
         EngineLoop.RunFrames(5);
         app.Pause();
         Vector3 at = enemy.GetPosition();
         float left = CountdownManager.GetInstance().RemainTime;
+        UISlider cast = hero.SkillProgressBar.GetComponent<UISlider>();
+        float casted = cast.value;
         EngineLoop.RunSeconds(1);
         Assert.True(app.IsPause);
         Assert.Equal(at, enemy.GetPosition());
         Assert.Equal(left, CountdownManager.GetInstance().RemainTime);
+        Assert.Equal(casted, cast.value);
         app.Resume();
         EngineLoop.RunSeconds(0.5f);
         Assert.NotEqual(at, enemy.GetPosition());
         Assert.True(CountdownManager.GetInstance().RemainTime < left);
+        Assert.True(cast.value > casted);
     }
 
     [Fact]
