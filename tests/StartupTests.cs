@@ -22,7 +22,7 @@ static class Startup
         Static(typeof(ResPathManager), "ResDic", new Dictionary<string, Dictionary<string, int>>());
         Static(typeof(SystemConfig), "m_ConfigDic", new Dictionary<string, string>());
         Static(typeof(VersionConfig), "m_ConfigDic", new Dictionary<string, string>());
-        foreach (Type t in new[] { typeof(UIManager), typeof(CacheManager), typeof(AtlasLibrary) }) Static(t, "m_Instance", null);
+        foreach (Type t in new[] { typeof(UIManager), typeof(AtlasLibrary) }) Static(t, "m_Instance", null);
         VersionConfig.IsNeedInitRes = VersionConfig.IsNeedLoadZip = false;
         mainLuaState.L = null;
         ActivityHandler.IsMainInit = GameApp.IsResourceLoad = false;
