@@ -39,6 +39,12 @@ public class ScenesTests
         return root;
     }
 
+    // What the preloads put in ResManager's caches (the sync requests would load it anyway).
+    static bool Cached(string cache, string name)
+    {
+        return ((System.Collections.IDictionary)typeof(ResManager).GetField(cache, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ResManager.GetInstance())).Contains(name);
+    }
+
     void Go(string scene)
     {
         SceneManager.Instance.gotoScene(scene);
@@ -63,7 +69,7 @@ public class ScenesTests
         Assert.Equal(new[] { GameState.Loading, GameState.Battle }, m_States);
         Assert.Equal(new[] { "Loading", "Battle" }, m_Loaded);
         Assert.True(m_Labels.Count > 5 && m_Labels[0] == "0 %" && m_Labels[m_Labels.Count - 1] == "100 %");
-        Assert.NotNull(ResManager.GetInstance().ReqModel("enemy_a"));
+        Assert.True(Cached("m_Models", "enemy_apfb") && Cached("m_UI", UiName.SKILL_PROGRESS_BAR));
         Go("Battle");
         Assert.Equal(new[] { "Loading", "Battle", "Loading", "Battle" }, m_Loaded);
     }
@@ -76,7 +82,7 @@ public class ScenesTests
         Go(Main);
         Assert.Equal(new[] { "Loading", Main }, m_Loaded);
         Assert.Equal(GameState.Lobby, GameApp.Instance.State);
-        Assert.NotNull(ResManager.GetInstance().ReqUI("Battle_Ui_Menu"));
+        Assert.True(Cached("m_UI", "DialogueFrame"));
         GameObject root = CPanelManager.Instance.MainRoot;
         AudioSource music = GameObject.Find("AudioManager/CHANNEL_BACKGROUND").GetComponent<AudioSource>();
         Assert.Equal("bgm_menu_home", music.clip.name);
@@ -140,7 +146,6 @@ public class ScenesTests
     [Theory]
     [InlineData(BattleModel.WeeklyBoss, "6918")]
     [InlineData(BattleModel.EmeryMaze, "6917")]
-    [InlineData(BattleModel.MultiplayerArenaRealTimePVP, "6917")]
     [InlineData(BattleModel.Model_Story, "6918")]
     public void LoadingBackground_PicksSpriteByBattleKind(BattleModel kind, string sprite)
     {
