@@ -246,6 +246,26 @@ public class StartupTests
         }
     }
 
+    [Fact]
+    public void IntegrityCheck_FetchesFilesFoundNowhere()
+    {
+        Startup.Reset(RuntimePlatform.Android);
+        string dir = ResServer.Copy();
+        File.WriteAllText(Path.Combine(dir, "extra.txt"), "x");
+        using (ResServer server = new ResServer(dir))
+        {
+            UpgradeManager manager = LoadedUpgradeManager(server.Port, "2");
+            Startup.Write("manifest2.txt", "AtlasConfig.txt:0:1\nextra.txt:0:1\n");
+            ResPathManager.RefreshResDic();
+            bool finished = false;
+            manager.onFinishUpgrade = manager.IntegrityCheck;
+            manager.onFinishIntegrityCheck = () => finished = true;
+            manager.QueryPackageUpgradeInfo();
+            Assert.True(Run(manager, () => finished));
+            Assert.True(Startup.Read("extra.txt") == "x" && !File.Exists(Startup.Res + "AtlasConfig.txt"));
+        }
+    }
+
     // Issue 3, job 5.
     [Fact]
     public void FirstRun_UnpacksZipInitialisesThenPreloads()
