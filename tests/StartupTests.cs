@@ -22,7 +22,7 @@ static class Startup
         Static(typeof(ResPathManager), "ResDic", new Dictionary<string, Dictionary<string, int>>());
         Static(typeof(SystemConfig), "m_ConfigDic", new Dictionary<string, string>());
         Static(typeof(VersionConfig), "m_ConfigDic", new Dictionary<string, string>());
-        foreach (Type t in new[] { typeof(UIManager), typeof(CacheManager), typeof(AtlasLibrary) }) Static(t, "m_Instance", null);
+        foreach (Type t in new[] { typeof(UIManager), typeof(AtlasLibrary) }) Static(t, "m_Instance", null);
         VersionConfig.IsNeedInitRes = VersionConfig.IsNeedLoadZip = false;
         mainLuaState.L = null;
         ActivityHandler.IsMainInit = GameApp.IsResourceLoad = false;
@@ -243,6 +243,26 @@ public class StartupTests
             Assert.True(Run(manager, () => finished == 2));
             Assert.False(File.Exists(Startup.Res + "AtlasConfig.txt"));
             Assert.Equal("已是最新版本", Startup.Tips());
+        }
+    }
+
+    [Fact]
+    public void IntegrityCheck_FetchesFilesFoundNowhere()
+    {
+        Startup.Reset(RuntimePlatform.Android);
+        string dir = ResServer.Copy();
+        File.WriteAllText(Path.Combine(dir, "extra.txt"), "x");
+        using (ResServer server = new ResServer(dir))
+        {
+            UpgradeManager manager = LoadedUpgradeManager(server.Port, "2");
+            Startup.Write("manifest2.txt", "AtlasConfig.txt:0:1\nextra.txt:0:1\n");
+            ResPathManager.RefreshResDic();
+            bool finished = false;
+            manager.onFinishUpgrade = manager.IntegrityCheck;
+            manager.onFinishIntegrityCheck = () => finished = true;
+            manager.QueryPackageUpgradeInfo();
+            Assert.True(Run(manager, () => finished));
+            Assert.True(Startup.Read("extra.txt") == "x" && !File.Exists(Startup.Res + "AtlasConfig.txt"));
         }
     }
 
