@@ -1,8 +1,6 @@
 /// <summary>
-/// A spine display played by SpinePlayManager: Update returns false once it is over and given back.
+/// A spine display shown over the scene: SpineEffect or SpineModel.
 /// </summary>
 public interface SpineInterface
 {
-    bool Update();
-    void Dispose();
 }

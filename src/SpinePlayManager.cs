@@ -1,9 +1,7 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
-/// Shows spine effects and models over the scene: they go under ShowCamera, which draws only layer 8,
-/// and each is updated every frame until its LastTime is over.
+/// Shows spine effects and models over the scene: they go under ShowCamera, which draws only layer 8.
 /// </summary>
 public class SpinePlayManager : MonoBehaviour
 {
@@ -12,8 +10,6 @@ public class SpinePlayManager : MonoBehaviour
     public static SpinePlayManager Instance;
 
     public Camera ShowCamera;
-
-    private List<SpineInterface> m_Playing = new List<SpineInterface>();
 
     void Awake()
     {
@@ -25,31 +21,6 @@ public class SpinePlayManager : MonoBehaviour
             go.layer = SHOW_LAYER;
             ShowCamera = go.AddComponent<Camera>();
             ShowCamera.cullingMask = 1 << SHOW_LAYER;
-        }
-    }
-
-    public SpineEffect PlayEffect(SpineEffectData data)
-    {
-        SpineEffect effect = new SpineEffect(data);
-        m_Playing.Add(effect);
-        return effect;
-    }
-
-    public SpineModel PlayModel(SpineModelData data)
-    {
-        SpineModel model = new SpineModel(data);
-        m_Playing.Add(model);
-        return model;
-    }
-
-    void Update()
-    {
-        for (int i = m_Playing.Count - 1; i >= 0; i--)
-        {
-            if (!m_Playing[i].Update())
-            {
-                m_Playing.RemoveAt(i);
-            }
         }
     }
 

@@ -238,24 +238,36 @@ public class WidgetsTests : System.IDisposable
         Assert.False(SkinColorAnimation.Instance.CheckExist(body.transform));
     }
 
-    // Job 6: a spine effect from the pool under the spine camera on layer 8, placed by its data, gone after LastTime.
+    // Job 6: spine effects and models from the pool under the spine camera on layer 8, placed by their data, gone after LastTime.
     [Fact]
-    public void SpineEffect_ShownUnderSpineCameraThenDespawned()
+    public void Spine_ShownUnderSpineCameraThenDespawned()
     {
         Reset();
         var mgr = Add<SpinePlayManager>("Spine");
         var data = new SpineEffectData { EffectResName = "SpineFx", LastTime = 1f, X = 1, Y = 2, Z = 3, RotationY = 90, ScaleX = 2, ScaleY = 2, ScaleZ = 2 };
-        mgr.PlayEffect(data);
+        var effect = new SpineEffect(data);
         Transform shown = mgr.ShowCamera.transform.Find("SpineFx");
         Assert.True(shown.gameObject.activeInHierarchy);
         Assert.Equal(8, shown.Find("Body").gameObject.layer);
         Assert.Equal(new Vector3(1, 2, 3), shown.position);
         Assert.Equal(new Vector3(2, 2, 2), shown.localScale);
         Assert.Equal(90f, shown.eulerAngles.y, 3);
-        EngineLoop.RunSeconds(1.1f);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.True(effect.Update());
+        EngineLoop.RunSeconds(0.6f);
+        Assert.False(effect.Update());
         Assert.False(shown.gameObject.activeSelf);
-        mgr.PlayEffect(data);
-        Assert.True(shown.gameObject.activeSelf);
+        // A model taken again from the pool plays its animation from the start.
+        var modelData = new SpineModelData { EffectResName = "SpineHero", LastTime = 1f };
+        var model = new SpineModel(modelData);
+        var anim = mgr.ShowCamera.transform.Find("SpineHero").GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
+        anim.AnimationName = "idle";
+        EngineLoop.RunSeconds(1.1f);
+        Assert.False(model.Update());
+        Assert.False(anim.gameObject.activeInHierarchy);
+        new SpineModel(modelData);
+        Assert.True(anim.gameObject.activeInHierarchy);
+        Assert.Equal(0f, anim.time);
     }
 
     // Job 7: the atlas pieces named in the XML for this texture are cut out, rows kept the right way up.
