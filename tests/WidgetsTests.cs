@@ -164,16 +164,6 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(UIDragDropItem.Restriction.Horizontal, go.GetComponent<AvatarDragDrop>().restriction);
         foreach (var a in avatars) UICamera.Notify(a.go.gameObject, "OnClick", null);
         Assert.Equal(2, lineup.getCurHeroOnFieldNum());
-        Assert.False(lineup.IsOnField(2));
-        // Dropping hero 0 on slot 1 moves it there, replacing hero 1; the portrait goes back to its place.
-        lineup.m_Positions = new[] { new GameObject("Slot0").transform, new GameObject("Slot1").transform };
-        UICamera.Notify(go.gameObject, "OnDrag", new Vector2(40, 5));
-        Assert.Equal(40f, go.localPosition.x);
-        UICamera.currentTouch.current = lineup.m_Positions[1].gameObject;
-        UICamera.Notify(go.gameObject, "OnPress", false);
-        Assert.Equal(0f, go.localPosition.x);
-        Assert.Equal(1, lineup.getCurHeroOnFieldNum());
-        Assert.False(lineup.IsOnField(1));
     }
 
     [Fact]

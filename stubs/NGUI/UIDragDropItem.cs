@@ -1,5 +1,5 @@
-// Stands in for NGUI's UIDragDropItem: an object that a drag (allowed by its restriction) picks up and moves, and
-// the release drops on the object under the touch. While it is dragged, its drag-scroll-view does not scroll.
+// Stands in for NGUI's UIDragDropItem: an object that a drag (allowed by its restriction) picks up and moves until
+// the release. While it is dragged, its drag-scroll-view does not scroll.
 using UnityEngine;
 
 public class UIDragDropItem : MonoBehaviour
@@ -7,7 +7,7 @@ public class UIDragDropItem : MonoBehaviour
     public enum Restriction { None, Horizontal, Vertical, PressAndHold }
 
     public Restriction restriction = Restriction.None;
-    protected bool mDragging;
+    bool mDragging;
 
     void OnDrag(Vector2 delta)
     {
@@ -18,9 +18,8 @@ public class UIDragDropItem : MonoBehaviour
             if (restriction == Restriction.Vertical && Mathf.Abs(delta.y) < Mathf.Abs(delta.x)) return;
             mDragging = true;
             SetScrollEnabled(false);
-            OnDragDropStart();
         }
-        OnDragDropMove(delta);
+        transform.localPosition = transform.localPosition + new Vector3(delta.x, delta.y, 0f);
     }
 
     void OnPress(bool isPressed)
@@ -28,7 +27,6 @@ public class UIDragDropItem : MonoBehaviour
         if (isPressed || !mDragging) return;
         mDragging = false;
         SetScrollEnabled(true);
-        OnDragDropRelease(UICamera.currentTouch != null ? UICamera.currentTouch.current : null);
     }
 
     void SetScrollEnabled(bool value)
@@ -36,13 +34,4 @@ public class UIDragDropItem : MonoBehaviour
         UIDragScrollView dsv = GetComponent<UIDragScrollView>();
         if (dsv != null) dsv.enabled = value;
     }
-
-    protected virtual void OnDragDropStart() { }
-
-    protected virtual void OnDragDropMove(Vector2 delta)
-    {
-        transform.localPosition = transform.localPosition + new Vector3(delta.x, delta.y, 0f);
-    }
-
-    protected virtual void OnDragDropRelease(GameObject surface) { }
 }
