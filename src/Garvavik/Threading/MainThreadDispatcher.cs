@@ -4,7 +4,7 @@ using System.Collections.Generic;
 namespace Garvavik.Threading {
 	/// <summary>
 	/// Work handed to the main thread from any thread; Update (pumped by MainThreadDispatchHelper) runs it.
-	/// Work dispatched on the engine loop's own thread runs at once.
+	/// Work dispatched on the main thread (as MainThreadWatchdog knows it) runs at once.
 	/// </summary>
 	public class MainThreadDispatcher {
 		public static int currentFrame;
@@ -12,7 +12,7 @@ namespace Garvavik.Threading {
 		private static readonly Queue<Action> m_Actions = new Queue<Action>();
 
 		public static void DispatchToMainThread(Action action) {
-			if (UnityActivityWatchdog.CheckIfUnityThread()) {
+			if (Internal.MainThreadWatchdog.CheckIfMainThread()) {
 				action();
 				return;
 			}
