@@ -228,6 +228,97 @@ public class WidgetsTests : System.IDisposable
         Assert.False(SkinColorAnimation.Instance.CheckExist(body.transform));
     }
 
+    // Job 5: particles scaled and queued in front of the parent panel (or above the parent sprite's draw call); gone after LifeTime.
+    [Fact]
+    public void ModelEffect_ScaledAndQueuedOverParent_DestroyedAfterLifeTime()
+    {
+        Reset();
+        var panel = Add<UIPanel>("Panel");
+        Add<UISprite>("Back", panel.transform).depth = 3;
+        var icon = Add<UISprite>("Icon", panel.transform);
+        ModelEffect Effect(GameObject parent)
+        {
+            var fx = Add<ModelEffect>("Fx", parent.transform);
+            var ps = Add<ParticleSystem>("P", fx.transform);
+            ps.gameObject.AddComponent<ParticleSystemRenderer>();
+            ps.startSize = 2f;
+            fx.Init(new EffectEditorConfigItem { ScaleW = 1.5f, LifeTime = 0.5f }, parent);
+            return fx;
+        }
+        var onPanel = Effect(panel.gameObject);
+        var onIcon = Effect(icon.gameObject);
+        var particles = onPanel.GetComponentInChildren<ParticleSystem>();
+        Assert.Equal(3f, particles.startSize);
+        Assert.True(particles.isPlaying);
+        Assert.Equal(3002, particles.renderer.material.renderQueue);
+        Assert.Equal(3001, onIcon.GetComponentInChildren<ParticleSystem>().renderer.material.renderQueue);
+        EngineLoop.RunSeconds(0.4f);
+        Assert.True(onPanel != null);
+        EngineLoop.RunSeconds(0.2f);
+        Assert.True(onPanel == null && onIcon == null);
+    }
+
+    [Fact]
+    public void ParticleAndAnimation_PlaysOnceOnEnableThenLoops_NodeList()
+    {
+        Reset();
+        var root = new GameObject("Fx");
+        var ps = Add<ParticleSystem>("P", root.transform);
+        ps.startDelay = 0.3f;
+        var anim = Add<Animation>("A", root.transform);
+        anim.clip = new AnimationClip { name = "hit", length = 1f };
+        var animator = Add<Animator>("B", root.transform);
+        var pa = root.AddComponent<ParticleAndAnimation>();
+        Assert.False(ps.loop);
+        Assert.True(ps.isPlaying && anim.isPlaying);
+        Assert.Equal(WrapMode.Once, anim.wrapMode);
+        Assert.False(animator.enabled);
+        pa.PlayLoop();
+        Assert.True(ps.loop && animator.enabled);
+        Assert.Equal(WrapMode.Loop, anim.wrapMode);
+        pa.updatePars();
+        Assert.Same(ps, pa.mNodeAry[0].par);
+        Assert.Equal(0.3f, pa.mNodeAry[0].delay);
+        Assert.Same(animator, pa.mNodeAry[1].Ani);
+    }
+
+    // UV frames by time, an upright billboard, the sort order and queue, the viewport camera fitted to its markers.
+    [Fact]
+    public void EffectComponents_UvFramesBillboardSortOrderAndViewport()
+    {
+        Reset();
+        var uv = Add<MeshRenderer>("Uv");
+        var anim = uv.gameObject.AddComponent<UvAnimator>();
+        anim.tileX = 4; anim.tileY = 2;
+        var main = Add<Camera>("Main");
+        main.tag = "MainCamera";
+        main.orthographic = true;
+        main.orthographicSize = 1f;
+        main.transform.position = new Vector3(0, 5, -10);
+        var board = Add<Billboard>("Board");
+        var sorted = Add<MeshRenderer>("Sorted");
+        var spine = sorted.gameObject.AddComponent<Spine.Unity.SkeletonRenderer>();
+        var order = sorted.gameObject.AddComponent<ChangeSortOrder>();
+        order.m_Order = 5; order.m_RenderQ = 3100;
+        var view = Add<UIViewport>("View");
+        view.sourceCamera = main;
+        view.fullSize = 4f;
+        view.topLeft = new GameObject("TL").transform;
+        view.topLeft.position = new Vector3(0, 6, -10);
+        view.bottomRight = new GameObject("BR").transform;
+        view.bottomRight.position = new Vector3(main.aspect, 5, -10);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.Equal(new Vector2(0.25f, 0.5f), uv.material.GetTextureOffset("_MainTex"));
+        Assert.Equal(new Vector2(0.25f, 0.5f), uv.material.GetTextureScale("_MainTex"));
+        Assert.Equal(new Vector3(0, 0, -1), board.transform.forward);
+        Assert.Equal(5, sorted.sortingOrder);
+        Assert.Equal(3100, sorted.material.renderQueue);
+        Assert.Equal(3100, spine.RenderQ);
+        Camera cam = view.GetComponent<Camera>();
+        Assert.Equal(new Rect(0.5f, 0.5f, 0.5f, 0.5f), cam.rect);
+        Assert.Equal(2f, cam.orthographicSize);
+    }
+
     // Job 6: spine effects and models from the pool under the spine camera on layer 8, placed by their data, gone after LastTime.
     [Fact]
     public void Spine_ShownUnderSpineCameraThenDespawned()
