@@ -53,20 +53,21 @@ public class WidgetsTests : System.IDisposable
     {
         Reset();
         var lp = Add<LongPressListener>("Btn");
-        var got = new List<int>();
-        lp.Init(new LongPressListener.ToggleLongPress((g, s) => got.Add(s)), 0.5f);
+        var lua = new LuaInterface.LuaState();
+        lua.DoString("got = {} function f(go, s) got[#got + 1] = s end");
+        lp.Init(lua.GetFunction("f"), 0.5f);
         EngineLoop.RunFrame();
         var listener = UIEventListener.Get(lp.gameObject);
         listener.onPress(lp.gameObject, true);
         EngineLoop.RunSeconds(0.2f);
         listener.onPress(lp.gameObject, false);
         EngineLoop.RunSeconds(1f);
-        Assert.Empty(got);
+        Assert.Equal(0L, lua.DoString("return #got")[0]);
         listener.onPress(lp.gameObject, true);
         EngineLoop.RunSeconds(0.6f);
         UICamera.currentTouch.current = new GameObject("Other");
         listener.onPress(lp.gameObject, false);
-        Assert.Equal(new[] { LongPressListener.TOGGLE_LONG_PRESS, LongPressListener.CANCEL_LONG_PRESS }, got);
+        Assert.Equal(new object[] { (long)LongPressListener.TOGGLE_LONG_PRESS, (long)LongPressListener.CANCEL_LONG_PRESS }, lua.DoString("return got[1], got[2]"));
     }
 
     [Theory]
@@ -112,6 +113,27 @@ public class WidgetsTests : System.IDisposable
         EngineLoop.RunSeconds(1.5f);
         Assert.Equal(new[] { "104", "100", "105" }, sprites.GetRange(0, 3).ConvertAll(s => s.spriteName));
         Assert.Equal(1, calls);
+    }
+
+    [Fact]
+    public void NumberRoll_NewCallRestartsFromLuaTableWithLuaCallback()
+    {
+        Reset();
+        var roll = Add<NumberRollComponent>("Roll");
+        var sprites = new List<UISprite>();
+        for (int i = 0; i < 2; i++) sprites.Add(Add<UISprite>("D" + i, roll.transform));
+        var res = new Dictionary<int, int>();
+        for (int d = 0; d < 10; d++) res[d] = 100 + d;
+        int calls = 0;
+        roll.PlayRollEffect(12, null, res, new UIEventListener.VoidDelegate(g => calls++));
+        EngineLoop.RunSeconds(0.2f);
+        var lua = new LuaInterface.LuaState();
+        lua.DoString("t = {} for d = 0, 9 do t[d] = 'n' .. d end done = 0 function f() done = done + 1 end");
+        roll.PlayRollEffect(73, (LuaInterface.LuaTable)lua["t"], null, lua.GetFunction("f"));
+        EngineLoop.RunSeconds(2f);
+        Assert.Equal(new[] { "n7", "n3" }, sprites.ConvertAll(s => s.spriteName));
+        Assert.Equal(0, calls);
+        Assert.Equal(1L, System.Convert.ToInt64(lua["done"]));
     }
 
     // Job 3: view plus two tiles one cell apart; the first tile is recycled to the end once scrolled out.
@@ -390,8 +412,22 @@ public class WidgetsTests : System.IDisposable
         Assert.NotNull(item.transform.Find("Sprite_Avatar").GetComponent<UISprite>());
         var model = (GameObject)GameTools.LoadModel("Card");
         Assert.Equal("Card", model.name);
-        Assert.NotNull(model.GetComponent<CardAnimationComponent>());
-        Assert.NotNull(model.GetComponent<RenderQManager>());
+        // The model's default clip replays while idle; RenderQManager puts its renderers at m_RenderQ.
+        var clip = model.GetComponent<Animation>().clip = new AnimationClip { name = "idle", length = 0.5f };
+        model.GetComponent<RenderQManager>().m_RenderQ = 3200;
+        EngineLoop.RunSeconds(1f);
+        Assert.True(model.GetComponent<Animation>().isPlaying);
+        Assert.Equal(3200, model.GetComponent<MeshRenderer>().material.renderQueue);
+        GameTools.SetAnimation(model, "idle", false, 24);
+        Assert.Equal(WrapMode.Once, model.GetComponent<Animation>().wrapMode);
+        Assert.Equal(24f, clip.frameRate);
+        // A UI effect draws in front of the panel it is put under.
+        var panel = Add<UIPanel>("Panel");
+        GameObject glow = GameTools.LoadUIEffect("Glow");
+        glow.transform.parent = panel.transform;
+        EngineLoop.RunFrame();
+        Assert.Equal(panel.CurMaxRenderQ, glow.GetComponent<MeshRenderer>().material.renderQueue);
+        Assert.True(glow.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(Vector3.zero, GameTools.ScreenPositionToWorldPosition(1280, 360, 0));
         var cam = new GameObject("UIRoot").AddComponent<Camera>();
         cam.orthographic = true;
@@ -418,6 +454,9 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal("01:00:01", GameTools.GetFormatTimeBySecond(3601));
         Assert.Equal("26:00:00", GameTools.GetFormatTimeByMilliSecond(93600000));
         Assert.Equal(new Dictionary<int, int> { { 1, 2 }, { 3, 4 } }, GameTools.SplitStringToDic("1=2;3=4"));
+        Assert.Equal(new List<object> { 2, 4 }, GameTools.DictionaryConvertList(GameTools.SplitStringToDic("1=2;3=4")));
+        Assert.Equal(new System.DateTime(1970, 1, 2, 3, 4, 5, System.DateTimeKind.Utc).ToLocalTime().ToString("yyyy-MM-dd   HH:mm:ss"),
+            GameTools.ConvertTimeStamp("97445000"));
     }
 
     // Job 9: work queued from another thread runs on the main thread through the helper's pump.
