@@ -1,9 +1,7 @@
 // Stand-in for the Lua binding's LuaInterface.LuaFunction: a Lua function callable from C#, over NLua's LuaFunction.
-using System;
-
 namespace LuaInterface
 {
-    public class LuaFunction : IDisposable
+    public class LuaFunction
     {
         internal readonly NLua.LuaFunction m_Function;
 
@@ -16,8 +14,6 @@ namespace LuaInterface
             for (int i = 0; i < a.Length; i++) a[i] = Unwrap(a[i]);
             return WrapAll(m_Function.Call(a));
         }
-
-        public void Dispose() => m_Function.Dispose();
 
         internal static object Wrap(object o) =>
             o is NLua.LuaFunction f ? new LuaFunction(f) : o is NLua.LuaTable t ? new LuaTable(t) : o;

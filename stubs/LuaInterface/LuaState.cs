@@ -7,12 +7,7 @@ namespace LuaInterface
     {
         internal readonly NLua.Lua m_Lua;
 
-        // A new interpreter; its scripts can reach .NET types through `import` (NLua's CLR package).
-        public LuaState()
-        {
-            m_Lua = new NLua.Lua();
-            m_Lua.LoadCLRPackage();
-        }
+        public LuaState() { m_Lua = new NLua.Lua(); }
 
         // Runs a chunk of Lua and gives back what it returns.
         public object[] DoString(string chunk, string chunkName = "chunk") => LuaFunction.WrapAll(m_Lua.DoString(chunk, chunkName));
@@ -24,13 +19,8 @@ namespace LuaInterface
         }
 
         // A global value by name (or dotted path); tables and functions come as LuaTable and LuaFunction.
-        public object this[string name]
-        {
-            get => LuaFunction.Wrap(m_Lua[name]);
-            set => m_Lua[name] = LuaFunction.Unwrap(value);
-        }
+        public object this[string name] => LuaFunction.Wrap(m_Lua[name]);
 
-        public void Close() => Dispose();
         public void Dispose() => m_Lua.Dispose();
     }
 }

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class UIAtlas : MonoBehaviour
 {
-    public Material spriteMaterial;
     public List<UISpriteData> spriteList = new List<UISpriteData>();
 
     public UISpriteData GetSprite(string name)

@@ -7,11 +7,7 @@ public class UICamera : MonoBehaviour
 {
     public class MouseOrTouch
     {
-        public Vector2 pos;
-        public Vector2 delta;
-        public Vector2 totalDelta;
         public GameObject current;
-        public GameObject pressed;
     }
 
     // The touch of the event being handled; `current` is the object under it.

@@ -17,10 +17,7 @@ public abstract class UITweener : MonoBehaviour
     bool mStarted;
     float mDelayLeft;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
-
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
 
     public void Play(bool forward)
     {

@@ -9,8 +9,6 @@ namespace Spine.Unity
         string m_AnimationName;
         PlayClock m_Clock;
 
-        public bool loop;
-
         // another name plays that animation from its start
         public string AnimationName
         {

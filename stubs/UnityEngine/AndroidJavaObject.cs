@@ -1,18 +1,16 @@
 // Stand-in for the engine's UnityEngine.AndroidJavaObject: the device's Java side. Each call is recorded in Calls and
 // answers nothing (default values); only an answer typed as a Java object is a further stand-in, so chained calls go on.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         // Every call made on the device, in order.
         public static readonly List<(string ClassName, string Method, object[] Args)> Calls = new List<(string, string, object[])>();
 
         readonly string m_ClassName;
 
-        public AndroidJavaObject(string className, params object[] args) : this(className) => Record("<init>", args);
         protected AndroidJavaObject(string className) { m_ClassName = className; }
 
         T Record<T>(string member, object[] args)
@@ -23,10 +21,6 @@ namespace UnityEngine
         void Record(string member, object[] args) => Record<object>(member, args);
 
         public void Call(string methodName, params object[] args) => Record(methodName, args);
-        public T Call<T>(string methodName, params object[] args) => Record<T>(methodName, args);
-        public void CallStatic(string methodName, params object[] args) => Record(methodName, args);
-        public T CallStatic<T>(string methodName, params object[] args) => Record<T>(methodName, args);
         public T GetStatic<T>(string fieldName) => Record<T>(fieldName, null);
-        public void Dispose() => Record("Dispose", null);
     }
 }

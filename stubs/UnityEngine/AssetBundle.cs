@@ -21,7 +21,6 @@ namespace UnityEngine
         {
             return !string.IsNullOrEmpty(path) && Directory.Exists(path) ? new AssetBundle(path) : null;
         }
-        public static AssetBundle LoadFromFile(string path) { return CreateFromFile(path); }
 
         List<string> Files(Type type)
         {

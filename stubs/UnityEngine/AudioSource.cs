@@ -8,7 +8,6 @@ namespace UnityEngine
         bool m_Playing;
 
         public AudioClip clip;
-        public float volume = 1f;
         public bool loop;
 
         // Playback position in seconds within the clip.

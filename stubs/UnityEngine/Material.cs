@@ -45,8 +45,6 @@ namespace UnityEngine
 
         public void SetColor(string propertyName, Color value) => Props[propertyName] = value;
         public Color GetColor(string propertyName) => Get(propertyName, Color.white);
-        public void SetFloat(string propertyName, float value) => Props[propertyName] = value;
-        public float GetFloat(string propertyName) => Get(propertyName, 0f);
         public void SetTexture(string propertyName, Texture value) => Props[propertyName] = value;
         public Texture GetTexture(string propertyName) => Get<Texture>(propertyName, null);
         public void SetTextureOffset(string propertyName, Vector2 offset) => Props[propertyName + "_ST.offset"] = offset;

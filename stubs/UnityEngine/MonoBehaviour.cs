@@ -33,16 +33,9 @@ namespace UnityEngine
             if (co != null) co.m_MethodName = methodName;
             return co;
         }
-        public void StopCoroutine(string methodName) { EngineLoop.StopCoroutines(this, c => c.m_MethodName == methodName); }
-        public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, c => c.m_Routine == routine); }
-        public void StopCoroutine(Coroutine routine) { EngineLoop.StopCoroutines(this, c => c == routine); }
         public void StopAllCoroutines() { EngineLoop.StopCoroutines(this, c => true); }
 
         public void Invoke(string methodName, float time) { EngineLoop.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { EngineLoop.s_Invokes.RemoveAll(i => i.Owner == this); }
-        public void CancelInvoke(string methodName) { EngineLoop.s_Invokes.RemoveAll(i => i.Owner == this && i.Method == methodName); }
-        public bool IsInvoking() { return EngineLoop.s_Invokes.Exists(i => i.Owner == this); }
-        public bool IsInvoking(string methodName) { return EngineLoop.s_Invokes.Exists(i => i.Owner == this && i.Method == methodName); }
     }
 }

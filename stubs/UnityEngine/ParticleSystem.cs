@@ -13,7 +13,6 @@ namespace UnityEngine
         public float startDelay { get; set; }
         public float startLifetime { get; set; } = 5f;
         public float startSize { get; set; } = 1f;
-        public float playbackSpeed { get => m_Clock.speed; set => m_Clock.speed = value; }
 
         // Playback position in seconds within the current cycle.
         public float time

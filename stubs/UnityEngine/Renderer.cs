@@ -7,7 +7,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
 
         // A renderer without art gets a blank placeholder material.
         Material[] Materials => m_Materials != null && m_Materials.Length > 0 ? m_Materials : (m_Materials = new[] { new Material() });

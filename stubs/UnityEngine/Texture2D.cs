@@ -62,18 +62,6 @@ namespace UnityEngine
 
         static byte B(float v) => (byte)MathF.Round(Mathf.Clamp01(v) * 255f);
 
-        public Color[] GetPixels()
-        {
-            var result = new Color[m_Width * m_Height];
-            for (int i = 0; i < result.Length; i++) result[i] = GetPixel(i % m_Width, i / m_Width);
-            return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            for (int i = 0; i < colors.Length && i < m_Width * m_Height; i++) SetPixel(i % m_Width, i / m_Width, colors[i]);
-        }
-
         // Uploads the pixels; with makeNoLongerReadable the pixel data can no longer be read or written.
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false)
         {
