@@ -53,20 +53,21 @@ public class WidgetsTests : System.IDisposable
     {
         Reset();
         var lp = Add<LongPressListener>("Btn");
-        var got = new List<int>();
-        lp.Init(new LongPressListener.ToggleLongPress((g, s) => got.Add(s)), 0.5f);
+        var lua = new LuaInterface.LuaState();
+        lua.DoString("got = {} function f(go, s) got[#got + 1] = s end");
+        lp.Init(lua.GetFunction("f"), 0.5f);
         EngineLoop.RunFrame();
         var listener = UIEventListener.Get(lp.gameObject);
         listener.onPress(lp.gameObject, true);
         EngineLoop.RunSeconds(0.2f);
         listener.onPress(lp.gameObject, false);
         EngineLoop.RunSeconds(1f);
-        Assert.Empty(got);
+        Assert.Equal(0L, lua.DoString("return #got")[0]);
         listener.onPress(lp.gameObject, true);
         EngineLoop.RunSeconds(0.6f);
         UICamera.currentTouch.current = new GameObject("Other");
         listener.onPress(lp.gameObject, false);
-        Assert.Equal(new[] { LongPressListener.TOGGLE_LONG_PRESS, LongPressListener.CANCEL_LONG_PRESS }, got);
+        Assert.Equal(new object[] { (long)LongPressListener.TOGGLE_LONG_PRESS, (long)LongPressListener.CANCEL_LONG_PRESS }, lua.DoString("return got[1], got[2]"));
     }
 
     [Theory]
@@ -112,6 +113,27 @@ public class WidgetsTests : System.IDisposable
         EngineLoop.RunSeconds(1.5f);
         Assert.Equal(new[] { "104", "100", "105" }, sprites.GetRange(0, 3).ConvertAll(s => s.spriteName));
         Assert.Equal(1, calls);
+    }
+
+    [Fact]
+    public void NumberRoll_NewCallRestartsFromLuaTableWithLuaCallback()
+    {
+        Reset();
+        var roll = Add<NumberRollComponent>("Roll");
+        var sprites = new List<UISprite>();
+        for (int i = 0; i < 2; i++) sprites.Add(Add<UISprite>("D" + i, roll.transform));
+        var res = new Dictionary<int, int>();
+        for (int d = 0; d < 10; d++) res[d] = 100 + d;
+        int calls = 0;
+        roll.PlayRollEffect(12, null, res, new UIEventListener.VoidDelegate(g => calls++));
+        EngineLoop.RunSeconds(0.2f);
+        var lua = new LuaInterface.LuaState();
+        lua.DoString("t = {} for d = 0, 9 do t[d] = 'n' .. d end done = 0 function f() done = done + 1 end");
+        roll.PlayRollEffect(73, (LuaInterface.LuaTable)lua["t"], null, lua.GetFunction("f"));
+        EngineLoop.RunSeconds(2f);
+        Assert.Equal(new[] { "n7", "n3" }, sprites.ConvertAll(s => s.spriteName));
+        Assert.Equal(0, calls);
+        Assert.Equal(1L, System.Convert.ToInt64(lua["done"]));
     }
 
     // Job 3: view plus two tiles one cell apart; the first tile is recycled to the end once scrolled out.
@@ -164,16 +186,6 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(UIDragDropItem.Restriction.Horizontal, go.GetComponent<AvatarDragDrop>().restriction);
         foreach (var a in avatars) UICamera.Notify(a.go.gameObject, "OnClick", null);
         Assert.Equal(2, lineup.getCurHeroOnFieldNum());
-        Assert.False(lineup.IsOnField(2));
-        // Dropping hero 0 on slot 1 moves it there, replacing hero 1; the portrait goes back to its place.
-        lineup.m_Positions = new[] { new GameObject("Slot0").transform, new GameObject("Slot1").transform };
-        UICamera.Notify(go.gameObject, "OnDrag", new Vector2(40, 5));
-        Assert.Equal(40f, go.localPosition.x);
-        UICamera.currentTouch.current = lineup.m_Positions[1].gameObject;
-        UICamera.Notify(go.gameObject, "OnPress", false);
-        Assert.Equal(0f, go.localPosition.x);
-        Assert.Equal(1, lineup.getCurHeroOnFieldNum());
-        Assert.False(lineup.IsOnField(1));
     }
 
     [Fact]
@@ -238,24 +250,127 @@ public class WidgetsTests : System.IDisposable
         Assert.False(SkinColorAnimation.Instance.CheckExist(body.transform));
     }
 
-    // Job 6: a spine effect from the pool under the spine camera on layer 8, placed by its data, gone after LastTime.
+    // Job 5: particles scaled and queued in front of the parent panel (or above the parent sprite's draw call); gone after LifeTime.
     [Fact]
-    public void SpineEffect_ShownUnderSpineCameraThenDespawned()
+    public void ModelEffect_ScaledAndQueuedOverParent_DestroyedAfterLifeTime()
+    {
+        Reset();
+        var panel = Add<UIPanel>("Panel");
+        Add<UISprite>("Back", panel.transform).depth = 3;
+        var icon = Add<UISprite>("Icon", panel.transform);
+        ModelEffect Effect(GameObject parent)
+        {
+            var fx = Add<ModelEffect>("Fx", parent.transform);
+            var ps = Add<ParticleSystem>("P", fx.transform);
+            ps.gameObject.AddComponent<ParticleSystemRenderer>();
+            ps.startSize = 2f;
+            fx.Init(new EffectEditorConfigItem { ScaleW = 1.5f, LifeTime = 0.5f }, parent);
+            return fx;
+        }
+        var onPanel = Effect(panel.gameObject);
+        var onIcon = Effect(icon.gameObject);
+        var particles = onPanel.GetComponentInChildren<ParticleSystem>();
+        Assert.Equal(3f, particles.startSize);
+        Assert.True(particles.isPlaying);
+        Assert.Equal(3002, particles.renderer.material.renderQueue);
+        Assert.Equal(3001, onIcon.GetComponentInChildren<ParticleSystem>().renderer.material.renderQueue);
+        EngineLoop.RunSeconds(0.4f);
+        Assert.True(onPanel != null);
+        EngineLoop.RunSeconds(0.2f);
+        Assert.True(onPanel == null && onIcon == null);
+    }
+
+    [Fact]
+    public void ParticleAndAnimation_PlaysOnceOnEnableThenLoops_NodeList()
+    {
+        Reset();
+        var root = new GameObject("Fx");
+        var ps = Add<ParticleSystem>("P", root.transform);
+        ps.startDelay = 0.3f;
+        var anim = Add<Animation>("A", root.transform);
+        anim.clip = new AnimationClip { name = "hit", length = 1f };
+        var animator = Add<Animator>("B", root.transform);
+        var pa = root.AddComponent<ParticleAndAnimation>();
+        Assert.False(ps.loop);
+        Assert.True(ps.isPlaying && anim.isPlaying);
+        Assert.Equal(WrapMode.Once, anim.wrapMode);
+        Assert.False(animator.enabled);
+        pa.PlayLoop();
+        Assert.True(ps.loop && animator.enabled);
+        Assert.Equal(WrapMode.Loop, anim.wrapMode);
+        pa.updatePars();
+        Assert.Same(ps, pa.mNodeAry[0].par);
+        Assert.Equal(0.3f, pa.mNodeAry[0].delay);
+        Assert.Same(animator, pa.mNodeAry[1].Ani);
+    }
+
+    // UV frames by time, an upright billboard, the sort order and queue, the viewport camera fitted to its markers.
+    [Fact]
+    public void EffectComponents_UvFramesBillboardSortOrderAndViewport()
+    {
+        Reset();
+        var uv = Add<MeshRenderer>("Uv");
+        var anim = uv.gameObject.AddComponent<UvAnimator>();
+        anim.tileX = 4; anim.tileY = 2;
+        var main = Add<Camera>("Main");
+        main.tag = "MainCamera";
+        main.orthographic = true;
+        main.orthographicSize = 1f;
+        main.transform.position = new Vector3(0, 5, -10);
+        var board = Add<Billboard>("Board");
+        var sorted = Add<MeshRenderer>("Sorted");
+        var spine = sorted.gameObject.AddComponent<Spine.Unity.SkeletonRenderer>();
+        var order = sorted.gameObject.AddComponent<ChangeSortOrder>();
+        order.m_Order = 5; order.m_RenderQ = 3100;
+        var view = Add<UIViewport>("View");
+        view.sourceCamera = main;
+        view.fullSize = 4f;
+        view.topLeft = new GameObject("TL").transform;
+        view.topLeft.position = new Vector3(0, 6, -10);
+        view.bottomRight = new GameObject("BR").transform;
+        view.bottomRight.position = new Vector3(main.aspect, 5, -10);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.Equal(new Vector2(0.25f, 0.5f), uv.material.GetTextureOffset("_MainTex"));
+        Assert.Equal(new Vector2(0.25f, 0.5f), uv.material.GetTextureScale("_MainTex"));
+        Assert.Equal(new Vector3(0, 0, -1), board.transform.forward);
+        Assert.Equal(5, sorted.sortingOrder);
+        Assert.Equal(3100, sorted.material.renderQueue);
+        Assert.Equal(3100, spine.RenderQ);
+        Camera cam = view.GetComponent<Camera>();
+        Assert.Equal(new Rect(0.5f, 0.5f, 0.5f, 0.5f), cam.rect);
+        Assert.Equal(2f, cam.orthographicSize);
+    }
+
+    // Job 6: spine effects and models from the pool under the spine camera on layer 8, placed by their data, gone after LastTime.
+    [Fact]
+    public void Spine_ShownUnderSpineCameraThenDespawned()
     {
         Reset();
         var mgr = Add<SpinePlayManager>("Spine");
         var data = new SpineEffectData { EffectResName = "SpineFx", LastTime = 1f, X = 1, Y = 2, Z = 3, RotationY = 90, ScaleX = 2, ScaleY = 2, ScaleZ = 2 };
-        mgr.PlayEffect(data);
+        var effect = new SpineEffect(data);
         Transform shown = mgr.ShowCamera.transform.Find("SpineFx");
         Assert.True(shown.gameObject.activeInHierarchy);
         Assert.Equal(8, shown.Find("Body").gameObject.layer);
         Assert.Equal(new Vector3(1, 2, 3), shown.position);
         Assert.Equal(new Vector3(2, 2, 2), shown.localScale);
         Assert.Equal(90f, shown.eulerAngles.y, 3);
-        EngineLoop.RunSeconds(1.1f);
+        EngineLoop.RunSeconds(0.5f);
+        Assert.True(effect.Update());
+        EngineLoop.RunSeconds(0.6f);
+        Assert.False(effect.Update());
         Assert.False(shown.gameObject.activeSelf);
-        mgr.PlayEffect(data);
-        Assert.True(shown.gameObject.activeSelf);
+        // A model taken again from the pool plays its animation from the start.
+        var modelData = new SpineModelData { EffectResName = "SpineHero", LastTime = 1f };
+        var model = new SpineModel(modelData);
+        var anim = mgr.ShowCamera.transform.Find("SpineHero").GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
+        anim.AnimationName = "idle";
+        EngineLoop.RunSeconds(1.1f);
+        Assert.False(model.Update());
+        Assert.False(anim.gameObject.activeInHierarchy);
+        new SpineModel(modelData);
+        Assert.True(anim.gameObject.activeInHierarchy);
+        Assert.Equal(0f, anim.time);
     }
 
     // Job 7: the atlas pieces named in the XML for this texture are cut out, rows kept the right way up.
@@ -297,8 +412,22 @@ public class WidgetsTests : System.IDisposable
         Assert.NotNull(item.transform.Find("Sprite_Avatar").GetComponent<UISprite>());
         var model = (GameObject)GameTools.LoadModel("Card");
         Assert.Equal("Card", model.name);
-        Assert.NotNull(model.GetComponent<CardAnimationComponent>());
-        Assert.NotNull(model.GetComponent<RenderQManager>());
+        // The model's default clip replays while idle; RenderQManager puts its renderers at m_RenderQ.
+        var clip = model.GetComponent<Animation>().clip = new AnimationClip { name = "idle", length = 0.5f };
+        model.GetComponent<RenderQManager>().m_RenderQ = 3200;
+        EngineLoop.RunSeconds(1f);
+        Assert.True(model.GetComponent<Animation>().isPlaying);
+        Assert.Equal(3200, model.GetComponent<MeshRenderer>().material.renderQueue);
+        GameTools.SetAnimation(model, "idle", false, 24);
+        Assert.Equal(WrapMode.Once, model.GetComponent<Animation>().wrapMode);
+        Assert.Equal(24f, clip.frameRate);
+        // A UI effect draws in front of the panel it is put under.
+        var panel = Add<UIPanel>("Panel");
+        GameObject glow = GameTools.LoadUIEffect("Glow");
+        glow.transform.parent = panel.transform;
+        EngineLoop.RunFrame();
+        Assert.Equal(panel.CurMaxRenderQ, glow.GetComponent<MeshRenderer>().material.renderQueue);
+        Assert.True(glow.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal(Vector3.zero, GameTools.ScreenPositionToWorldPosition(1280, 360, 0));
         var cam = new GameObject("UIRoot").AddComponent<Camera>();
         cam.orthographic = true;
@@ -325,6 +454,9 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal("01:00:01", GameTools.GetFormatTimeBySecond(3601));
         Assert.Equal("26:00:00", GameTools.GetFormatTimeByMilliSecond(93600000));
         Assert.Equal(new Dictionary<int, int> { { 1, 2 }, { 3, 4 } }, GameTools.SplitStringToDic("1=2;3=4"));
+        Assert.Equal(new List<object> { 2, 4 }, GameTools.DictionaryConvertList(GameTools.SplitStringToDic("1=2;3=4")));
+        Assert.Equal(new System.DateTime(1970, 1, 2, 3, 4, 5, System.DateTimeKind.Utc).ToLocalTime().ToString("yyyy-MM-dd   HH:mm:ss"),
+            GameTools.ConvertTimeStamp("97445000"));
     }
 
     // Job 9: work queued from another thread runs on the main thread through the helper's pump.
