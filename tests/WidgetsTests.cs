@@ -410,6 +410,8 @@ public class WidgetsTests : System.IDisposable
         ResManager.GetInstance().RegisteResourcesPackage("uiPrefab", AssetBundle.CreateFromFile(Path.Combine(Data, "RawRes", "ui", "layout2")));
         GameObject item = GameTools.LoadUI("AvatarItem");
         Assert.NotNull(item.transform.Find("Sprite_Avatar").GetComponent<UISprite>());
+        CacheManager.Instance.AddCache(CacheType.CACHE_UI, "AvatarItem", item);
+        Assert.Same(item, GameTools.LoadUI("AvatarItem"));
         var model = (GameObject)GameTools.LoadModel("Card");
         Assert.Equal("Card", model.name);
         // The model's default clip replays while idle; RenderQManager puts its renderers at m_RenderQ.

@@ -1,9 +1,7 @@
 namespace Garvavik.Threading {
 	/// <summary>
-	/// Started with MainThreadDispatchHelper; the main thread itself is known by MainThreadWatchdog.
+	/// The main-thread watchdog under the name MainThreadDispatchHelper also starts it by: one thing, two names.
 	/// </summary>
-	public class UnityActivityWatchdog {
-		public static void Init() {
-		}
+	public class UnityActivityWatchdog : Internal.MainThreadWatchdog {
 	}
 }
