@@ -6,7 +6,6 @@ using System.Collections.Generic;
 public class BuffConfig
 {
     public int id;
-    public string name;
     /// <summary>
     /// EnumLibrary.BuffType value.
     /// </summary>
@@ -32,7 +31,6 @@ public class BuffConfig
         {
             BuffConfig config = new BuffConfig();
             config.id = row.BuffId;
-            config.name = row.BuffName;
             config.type = row.BuffType;
             config.isDebuff = row.IsDebuff;
             config.lastTime = row.LastTime;

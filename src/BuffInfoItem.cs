@@ -2,7 +2,6 @@
 public class BuffInfoItem
 {
     public int BuffId;
-    public string BuffName;
     public int BuffType;
     public bool IsDebuff;
     public float LastTime;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 /// </summary>
 public class MapStageConfig
 {
-    public int id;
     public List<int> monsterIds;
 
     public static Dictionary<int, MapStageConfig> dic = new Dictionary<int, MapStageConfig>();
@@ -18,9 +17,8 @@ public class MapStageConfig
         foreach (MapStageItem row in GameData.Instance.MapStageDictionary.Values)
         {
             MapStageConfig config = new MapStageConfig();
-            config.id = row.MapStageId;
             config.monsterIds = SwitchUtil.Split2Int(row.Monsters, '#');
-            dic[config.id] = config;
+            dic[row.MapStageId] = config;
         }
     }
 

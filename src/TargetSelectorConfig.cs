@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class TargetSelectorConfig
 {
-    public int id;
     public int aOEType;
     public TargetType targetType;
     public StateSelectPriority statePriority;
@@ -27,7 +26,6 @@ public class TargetSelectorConfig
         foreach (TargetSelectorItem row in GameData.Instance.TargetSelectorDictionary.Values)
         {
             TargetSelectorConfig config = new TargetSelectorConfig();
-            config.id = row.SelectorId;
             config.aOEType = row.AOEType;
             config.targetType = (TargetType)row.TargetType;
             config.statePriority = (StateSelectPriority)row.StatePriority;
@@ -37,7 +35,7 @@ public class TargetSelectorConfig
             config.maxDistance = row.MaxDistance;
             config.aOEParam1 = row.AOEParam1;
             config.targetNum = row.TargetNum;
-            dic[config.id] = config;
+            dic[row.SelectorId] = config;
         }
     }
 }
