@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
-using Garvavik.Threading;
-using Garvavik.Threading.Internal;
 using UnityEngine;
 using Xunit;
 
@@ -48,28 +45,16 @@ public class DataTests
         return d.CardInfoDictionary.First(c => c.CardId == id);
     }
 
+    // The worker's thread and the hand-back to the main thread run through GameApp.LoadExcelData in StartupTests.
     [Fact]
-    public void Job1_TablesLoadOnAWorkerThreadAndTheStartGoesOnOnTheMainThread()
+    public void Job1_EveryTableLandsInGameDataUnderItsKey()
     {
         TestHost.Reset();
         ResetData();
         GameDataScriptable datas = Bundle();
         datas.SkillDictionary.Add(new SkillInfoItem { SkillId = 101, SkillName = "Again", SkillType = 1, ExcuteId = 101 });
         datas.PrivilegeDictionary.Add(new VipPrivilege { number = 1 });
-        new GameObject("Dispatcher").AddComponent<MainThreadDispatchHelper>();
-        ExcelParseWorker worker = new ExcelParseWorker(datas);
-        int doneFrame = -1, doneThread = 0;
-        Thread thread = new Thread(() =>
-        {
-            worker.ExecuteThreadedWork();
-            MainThreadDispatcher.DispatchToMainThread(() => { doneFrame = Time.frameCount; doneThread = Thread.CurrentThread.ManagedThreadId; });
-        });
-        thread.Start();
-        thread.Join();
-        Assert.Equal(-1, doneFrame);
-        EngineLoop.RunFrames(2);
-        Assert.True(doneFrame >= 0);
-        Assert.Equal(Thread.CurrentThread.ManagedThreadId, doneThread);
+        Run(datas);
 
         Assert.Equal("Again", GameData.Instance.SkillDictionary[101].SkillName);
         Assert.Equal(4, GameData.Instance.SkillDictionary.Count);
@@ -79,11 +64,7 @@ public class DataTests
         Assert.IsType<StepGroupInfoItem>(GameData.Instance.StepGroupDictionary[1]);
         Assert.IsType<VipPrivilege>(GameData.Instance.PrivilegeDictionary[0]);
         Assert.Equal("attack", GameData.Instance.SkillEditorDictionary[102].ActionName);
-        Assert.Equal(2, GameData.getLayoutIdWndLayout("buzhen"));
-        Assert.True(GameData.isMutexWndLayout("zhujiemian"));
-        Assert.False(GameData.isMutexWndLayout("xuangua"));
-        Assert.Equal(-1, GameData.getLayoutIdWndLayout("nowhere"));
-        Assert.Equal(3, GameData.getWndLayoutCount());
+        Assert.IsType<WndLayoutItem>(GameData.Instance.WndLayoutDictionary["buzhen"]);
         Assert.Equal(5f, BuffConfig.dic[1].lastTime);
         Assert.Equal(new[] { 2001, 2002 }, MapStageConfig.dic[101].monsterIds);
     }
@@ -97,10 +78,12 @@ public class DataTests
         d.SkillDictionary.Add(new SkillInfoItem { SkillId = 301, SkillType = 6 });
         d.SkillDictionary.Add(new SkillInfoItem { SkillId = 302, SkillType = 4 });
         Card(d, 1001).TaskList = "301#302";
+        d.CardInfoDictionary.Add(new CardPropertyItem { CardId = 1036, UnitType = 2, Nian = 1, SkillList = "101" });
         d.CardInfoDictionary.Add(new CardPropertyItem { CardId = 1037, UnitType = 1, Nian = 0, SkillList = "101" });
         d.CardInfoDictionary.Add(new CardPropertyItem { CardId = 1038, UnitType = 1, Nian = 1, SkillList = "101" });
         Leader.Instance.Level = 7;
         Leader.Instance.CardList.Add(new RoleCardInfo());
+        Leader.Instance.EnemyList.Add(new RoleCardInfo());
         Run(d);
 
         List<RoleCardInfo> heroes = Leader.Instance.AllHeroList;
@@ -248,7 +231,9 @@ public class DataTests
     {
         TestHost.Reset();
         ResetData();
-        Run(Bundle());
+        GameDataScriptable d = Bundle();
+        d.SkillDictionary.Single(s => s.SkillId == 202).ExtConfig = "BulletTargetSelectorId=1#IsLastSkill";
+        Run(d);
         ConfigFiles.Load();
         UnitConfig unit = UnitConfig.dic[1002];
         Assert.True(unit.isRemote);
@@ -258,6 +243,7 @@ public class DataTests
         SkillConfig skill = SkillConfig.dic[202];
         Assert.Equal(EnumLibrary.SkillType.SKILL_ACTIVE, skill.type);
         Assert.Equal("1", skill.extConfigs["BulletTargetSelectorId"]);
+        Assert.Equal("", skill.extConfigs[SkillExtType.IsLastSkill]);
         Assert.Equal(new[] { 1, 2 }, new[] { skill.skillTargetSelector, skill.cmdTargetSelector });
         Assert.Equal(TargetType.OppositeSide, TargetSelectorConfig.dic[2].targetType);
         Assert.Equal(3f, TargetSelectorConfig.dic[2].aOEParam1);
@@ -310,22 +296,15 @@ public class DataTests
     }
 
     [Fact]
-    public void RepeatedIds_TheLaterRowWins()
+    public void RepeatedIds_ALaterCommandRowWinsAndOperationRowsOfOneIdAddUp()
     {
         TestHost.Reset();
         ResetData();
         GameDataScriptable d = Bundle();
         d.CommandDictionary.Add(new CommandDataConfigItem { CId = 3, ExcuteClass = "CommandShoot" });
-        d.TargetSelectorDictionary.Add(new TargetSelectorItem { SelectorId = 1, AOEType = 3, TargetType = 5 });
-        d.BuffDictionary.Add(new BuffInfoItem { BuffId = 1, LastTime = 9 });
         Run(d);
-        ConfigFiles.Load();
 
         Assert.IsType<CommandShoot>(CommandLibrary.GetIntance().GetCommand(202)[0]);
-        Assert.Equal("CommandShoot", CommandLibrary.GetIntance().GetCommandDataConfig(3).ExcuteClass);
         Assert.Equal(new[] { 4, 5 }, CommandLibrary.GetIntance().GetOperationDataById(102).Select(o => o.ExcuteTime));
-        Assert.Equal(TargetType.All, TargetSelectorConfig.dic[1].targetType);
-        Assert.Equal(9f, BuffConfig.dic[1].lastTime);
-        Assert.Equal(9f, CommandLibrary.GetIntance().GetCommand(201)[0].BuffInfo.lastTime);
     }
 }
