@@ -41,7 +41,6 @@ static class Program
             if (!RunUntil("battle result", () => BattleApp.Instance != null && (BattleApp.Instance.aBattleState == BattleApp.BattleState.Win
                 || BattleApp.Instance.aBattleState == BattleApp.BattleState.Fail), 120)) return 1;
             Console.WriteLine("Battle result: " + BattleApp.Instance.aBattleState);
-            foreach (string line in BattleApp.Instance.BattleLogs) Console.WriteLine("  " + line);
 
             SceneManager.Instance.gotoScene(MainScene);
             if (!RunUntil("back in the main scene", () => InScene(MainScene) && CPanelManager.Instance.MainRoot.activeSelf, 30)) return 1;
