@@ -8,9 +8,8 @@ using System.Collections.Generic;
 public class AlertView
 {
     /// <summary>
-    /// Close type: the notice hides itself after CloseDelay seconds; any other type hides it on a tap.
+    /// The notice hides itself after CloseDelay seconds (the callers' close type, "CLOSE_TIME").
     /// </summary>
-    public const string CLOSE_TIME = "CLOSE_TIME";
     public const float CloseDelay = 2f;
 
     private static AlertView m_Instance;
@@ -36,12 +35,9 @@ public class AlertView
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
             go.AddMissingComponent<BattleCommonEffect>().m_LifeTime = CloseDelay;
-            UIEventListener.Get(go).onClick = (g) => g.SetActive(false);
             m_Views[view] = go;
         }
         go.GetComponentInChildren<UILabel>().text = info.Content;
-        BattleCommonEffect timer = go.GetComponent<BattleCommonEffect>();
-        timer.enabled = closeType == CLOSE_TIME;
-        timer.Play();
+        go.GetComponent<BattleCommonEffect>().Play();
     }
 }

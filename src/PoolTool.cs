@@ -25,11 +25,7 @@ public class PoolTool
         {
             tran = GameTools.LoadUI(name, false).transform;
         }
-        BattleUIManager ui = BattleUIManager.Instance;
-        if (ui != null)
-        {
-            tran.parent = ui.m_UiPoolContainer != null ? ui.m_UiPoolContainer : ui.transform;
-        }
+        tran.parent = BattleUIManager.Instance.m_UiPoolContainer;
         tran.localScale = Vector3.one;
         return Use(name, tran);
     }
