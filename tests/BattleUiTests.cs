@@ -190,6 +190,12 @@ public class BattleUiTests
         Assert.Equal(0, PlayerPrefs.GetInt("IsAutoBattle"));
 
         Reset();
+        PlayerPrefs.SetInt("IsAutoBattle", 1);
+        Leader.Instance.Level = 23;
+        Start();
+        Assert.True(App.IsAutoBattle);
+
+        Reset();
         BattleApp.BattleModel = BattleModel.Model_Ladder;
         Start();
         Assert.True(App.IsAutoBattle);
@@ -325,6 +331,7 @@ public class BattleUiTests
         Assert.Equal("9815 9816 9817", Digits("PoolContainer/Prefab_DamageValue"));
         EngineLoop.RunSeconds(0.7f);
         Assert.False(damage.gameObject.activeSelf);
+        Assert.Equal(new Vector3(100, 260, 0), damage.localPosition);
         ui.ShowCrue(7, pos, true);
         Assert.Equal("9282", Digits("PoolContainer/Prefab_CureValue"));
         ui.ShowKO(pos);
@@ -415,7 +422,7 @@ public class BattleUiTests
         EngineLoop.RunSeconds(1.9f);
         Assert.Equal(1f, bar.Alpha);
         EngineLoop.RunSeconds(1f);
-        Assert.Equal(0f, bar.Alpha);
+        Assert.Equal(0f, bar.m_Front.alpha);
 
         SkillProgressBar cast = Hero().SkillProgressBar;
         cast.Show(1f);
