@@ -79,6 +79,18 @@ public class TutorialTests
     }
 
     [Fact]
+    public void ALaterBattleNoLongerReachesTheTutorial()
+    {
+        Reset();
+        Start(Drive(BattleEventType.EngFull, 1001, 1));
+        Application.LoadLevel(SceneManager.Instance.MainSceneName);
+        EngineLoop.RunFrame();
+        Start();
+        Fire(new SkillEvent(SkillEvent.ENG_FULL) { TriggerUid = Hero().UID });
+        Assert.Null(Frame(""));
+    }
+
+    [Fact]
     public void Job4_TheJumpButtonWinsAtTimeScaleOne()
     {
         Reset();
