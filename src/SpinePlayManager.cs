@@ -1,7 +1,9 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 /// <summary>
-/// Shows spine effects and models over the scene: they go under ShowCamera, which draws only layer 8.
+/// Shows spine effects and models over the scene: they go under ShowCamera, which draws only layer 8,
+/// and each played display is updated every frame until it is over.
 /// </summary>
 public class SpinePlayManager : MonoBehaviour
 {
@@ -10,6 +12,8 @@ public class SpinePlayManager : MonoBehaviour
     public static SpinePlayManager Instance;
 
     public Camera ShowCamera;
+
+    private List<SpineInterface> m_Playing = new List<SpineInterface>();
 
     void Awake()
     {
@@ -22,6 +26,16 @@ public class SpinePlayManager : MonoBehaviour
             ShowCamera = go.AddComponent<Camera>();
             ShowCamera.cullingMask = 1 << SHOW_LAYER;
         }
+    }
+
+    public void Play(SpineInterface display)
+    {
+        m_Playing.Add(display);
+    }
+
+    void Update()
+    {
+        m_Playing.RemoveAll(display => !display.Update());
     }
 
     void OnDestroy()

@@ -348,7 +348,7 @@ public class WidgetsTests : System.IDisposable
         Reset();
         var mgr = Add<SpinePlayManager>("Spine");
         var data = new SpineEffectData { EffectResName = "SpineFx", LastTime = 1f, X = 1, Y = 2, Z = 3, RotationY = 90, ScaleX = 2, ScaleY = 2, ScaleZ = 2 };
-        var effect = new SpineEffect(data);
+        mgr.Play(new SpineEffect(data));
         Transform shown = mgr.ShowCamera.transform.Find("SpineFx");
         Assert.True(shown.gameObject.activeInHierarchy);
         Assert.Equal(8, shown.Find("Body").gameObject.layer);
@@ -356,17 +356,15 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(new Vector3(2, 2, 2), shown.localScale);
         Assert.Equal(90f, shown.eulerAngles.y, 3);
         EngineLoop.RunSeconds(0.5f);
-        Assert.True(effect.Update());
+        Assert.True(shown.gameObject.activeSelf);
         EngineLoop.RunSeconds(0.6f);
-        Assert.False(effect.Update());
         Assert.False(shown.gameObject.activeSelf);
         // A model taken again from the pool plays its animation from the start.
         var modelData = new SpineModelData { EffectResName = "SpineHero", LastTime = 1f };
-        var model = new SpineModel(modelData);
+        mgr.Play(new SpineModel(modelData));
         var anim = mgr.ShowCamera.transform.Find("SpineHero").GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
         anim.AnimationName = "idle";
         EngineLoop.RunSeconds(1.1f);
-        Assert.False(model.Update());
         Assert.False(anim.gameObject.activeInHierarchy);
         new SpineModel(modelData);
         Assert.True(anim.gameObject.activeInHierarchy);
