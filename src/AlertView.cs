@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Shows a short notice view on the tips layer (UIRoot when there is none); one instance per view
-/// name is reused.
+/// Shows a short notice view on the tips layer (the shown UIRoot when there is none or it is hidden, as
+/// the main scene's is during a battle); one instance per view name is reused.
 /// </summary>
 public class AlertView
 {
@@ -31,7 +31,7 @@ public class AlertView
         {
             go = GameTools.LoadUI(view, false);
             GameObject layer = UIManager.GetInstance().TipsLayer;
-            go.transform.parent = layer != null ? layer.transform : GameObject.Find("UIRoot").transform;
+            go.transform.parent = layer != null && layer.activeInHierarchy ? layer.transform : GameObject.Find("UIRoot").transform;
             go.transform.localPosition = Vector3.zero;
             go.transform.localScale = Vector3.one;
             go.AddMissingComponent<BattleCommonEffect>().m_LifeTime = CloseDelay;

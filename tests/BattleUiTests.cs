@@ -219,6 +219,9 @@ public class BattleUiTests
     public void Job4_SkipWinsAtTimeScaleOne()
     {
         Reset();
+        GameObject tips = UIManager.GetInstance().TipsLayer = new GameObject("TipsLayer");
+        tips.transform.parent = new GameObject("UIRoot").transform;   // the main scene's, kept and hidden in a battle
+        tips.transform.parent.gameObject.SetActive(false);
         Start();
         Click("Battle_Button_Skip");
         Assert.Equal("跳过本场战斗\n战队等级40或者VIP3开放", Alert());
