@@ -7,10 +7,12 @@ using UnityEngine;
 public class CardAnimationComponent : MonoBehaviour
 {
     private Animation m_Animation;
+    private AnimationClip m_DefaultClip;
 
     void Start()
     {
         m_Animation = GetComponentInChildren<Animation>();
+        m_DefaultClip = m_Animation != null ? m_Animation.clip : null;
         PlayDefault();
     }
 
@@ -24,10 +26,10 @@ public class CardAnimationComponent : MonoBehaviour
 
     private void PlayDefault()
     {
-        if (m_Animation == null || m_Animation.clip == null)
+        if (m_DefaultClip == null)
         {
             return;
         }
-        m_Animation.Play(m_Animation.clip.name);
+        m_Animation.Play(m_DefaultClip.name);
     }
 }

@@ -412,15 +412,19 @@ public class WidgetsTests : System.IDisposable
         Assert.Same(item, GameTools.LoadUI("AvatarItem"));
         var model = (GameObject)GameTools.LoadModel("Card");
         Assert.Equal("Card", model.name);
-        // The model's default clip replays while idle; RenderQManager puts its renderers at m_RenderQ.
-        var clip = model.GetComponent<Animation>().clip = new AnimationClip { name = "idle", length = 0.5f };
+        // The model's default clip replays while idle and after an action; RenderQManager puts its renderers at m_RenderQ.
+        Animation anim = model.GetComponent<Animation>();
+        anim.clip = new AnimationClip { name = "idle", length = 0.5f };
+        anim.animations = new[] { new AnimationClip { name = "attack", length = 0.2f } };
         model.GetComponent<RenderQManager>().m_RenderQ = 3200;
         EngineLoop.RunSeconds(1f);
-        Assert.True(model.GetComponent<Animation>().isPlaying);
+        Assert.True(anim.IsPlaying("idle"));
         Assert.Equal(3200, model.GetComponent<MeshRenderer>().material.renderQueue);
-        GameTools.SetAnimation(model, "idle", false, 24);
-        Assert.Equal(WrapMode.Once, model.GetComponent<Animation>().wrapMode);
-        Assert.Equal(24f, clip.frameRate);
+        GameTools.SetAnimation(model, "attack", false, 24);
+        Assert.Equal(WrapMode.Once, anim.wrapMode);
+        Assert.Equal(24f, anim.clip.frameRate);
+        EngineLoop.RunSeconds(0.3f);
+        Assert.True(anim.IsPlaying("idle"));
         // A UI effect draws in front of the panel it is put under.
         var panel = Add<UIPanel>("Panel");
         GameObject glow = GameTools.LoadUIEffect("Glow");

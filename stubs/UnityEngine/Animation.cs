@@ -52,6 +52,8 @@ namespace UnityEngine
             get { foreach (State s in States.Values) if (s.playing) return true; return false; }
         }
 
+        public bool IsPlaying(string name) => States.TryGetValue(name, out State s) && s.playing;
+
         public AnimationClip GetClip(string name) => States.TryGetValue(name, out State s) ? s.clip : null;
         public void AddClip(AnimationClip clip, string newName) => States[newName] = NewState(clip);
 
