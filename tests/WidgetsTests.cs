@@ -191,7 +191,7 @@ public class WidgetsTests : System.IDisposable
     [Fact]
     public void PrefabCard_StarsClampedAndCentred_MapTextureById()
     {
-        Reset();
+        Reset(false);
         var card = Add<PrefabCard>("Card");
         card.tStarRoot = new GameObject("Stars").transform;
         card.spStars = new UISprite[5];
@@ -208,9 +208,11 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(100f, card.tStarRoot.localPosition.x);
         Assert.Equal("+2", card.lbGrade.text);
 
+        ResManager.GetInstance().RegisterUITexAB(Startup.Bundle("uiTex"));
         var map = Add<UITexture>("Map").gameObject.AddComponent<MapMaterialComponent>();
         map.SetMapId(1);
         Assert.NotNull(map.GetComponent<UITexture>().mainTexture);
+        Assert.Equal("MapMask", map.GetComponent<UITexture>().material.name);   // the shipped mask
         map.SetMapId(0);
         Assert.Null(map.GetComponent<UITexture>().mainTexture);
     }

@@ -1,6 +1,6 @@
 // Stands in for the Unity engine's asset import and serialization: builds assets from files by extension
 // (.txt/.lua/.xml/.bytes/.csv a TextAsset, .prefab a GameObject template, .json an object of the requested
-// type, images a Texture2D, sounds an AudioClip) and copies serialized fields on Instantiate.
+// type, images a Texture2D, sounds an AudioClip, .mat a blank Material) and copies serialized fields on Instantiate.
 // Prefab JSON: { "name", "active"?, "tag"?, "layer"?, "components": [ { "type", "enabled"?, "fields": { } } ],
 // "children": [ ... ] }; type "Transform" sets localPosition/localEulerAngles/localScale. A field of a
 // Component/GameObject type takes a path inside the prefab ("" = root, "Bg/Sprite"); a field of another asset
@@ -34,6 +34,7 @@ namespace UnityEngine
                 case ".prefab": return typeof(GameObject);
                 case ".png": case ".jpg": case ".jpeg": case ".tga": return typeof(Texture2D);
                 case ".wav": case ".ogg": case ".mp3": return typeof(AudioClip);
+                case ".mat": return typeof(Material);
                 case ".json": return typeof(Object);
                 default: return null;
             }
@@ -85,6 +86,7 @@ namespace UnityEngine
                 asset = tex;
             }
             else if (kind == typeof(AudioClip)) asset = LoadClip(file);
+            else if (kind == typeof(Material)) asset = new Material();
             else if (kind == typeof(Object) && type != null && type != typeof(Object) && type != typeof(TextAsset))
                 asset = (Object)JsonSerializer.Deserialize(File.ReadAllText(file), type, s_Json);
             else asset = new TextAsset(name, File.ReadAllBytes(file));
