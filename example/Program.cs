@@ -75,6 +75,8 @@ static class Program
                 break;
             case "Battle":
                 new GameObject("BattleApp").AddComponent<BattleApp>();
+                new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
+                new GameObject("SpinePlayManager").AddComponent<SpinePlayManager>();
                 GameObject ui = new GameObject("UIRoot");
                 GameObject battleUi = new GameObject("BattleUi");
                 battleUi.transform.parent = ui.transform;

@@ -44,6 +44,7 @@ public class BattleCoreTests
         pool.transform.parent = ui.transform;
         ui.AddComponent<BattleUIManager>().m_UiPoolContainer = pool.transform;
         BattleApp app = new GameObject("BattleApp").AddComponent<BattleApp>();
+        new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>().transform.position = new Vector3(0, 0, -10);
         EngineLoop.RunFrame();
         return app;
     }

@@ -331,9 +331,8 @@ public class SkillsTests
         Unit hero = Hero;
         Near(E0, hero);
         Freeze(hero);
-        GameObject cam = new GameObject("Main Camera");
-        cam.AddComponent<Camera>();
-        cam.tag = "MainCamera";
+        Transform cam = Camera.main.transform;                 // the Battle scene's
+        Vector3 at = cam.localPosition;
         BaseSkill skill = hero.SkillComp.GetActiveSkill();
         skill.ChangeCdByPercent(1);
         float hp = Hp(E0);
@@ -341,11 +340,11 @@ public class SkillsTests
         EngineLoop.RunSeconds(0.1f);
         Assert.Null(Find("Eff_Cast"));                         // at 0.2
         Assert.True(RunUntil(() => Find("Eff_Cast") != null, 0.5f));
-        Assert.Equal(Vector3.zero, cam.transform.localPosition);  // the shake comes with the hit at 0.8
+        Assert.Equal(at, cam.localPosition);                  // the shake comes with the hit at 0.8
         Assert.Equal(hp, Hp(E0));
-        Assert.True(RunUntil(() => cam.transform.localPosition != Vector3.zero, 1.5f));
+        Assert.True(RunUntil(() => cam.localPosition != at, 1.5f));
         Assert.Equal(hp - 240, Hp(E0));
-        Assert.True(RunUntil(() => cam.transform.localPosition == Vector3.zero, 0.5f));
+        Assert.True(RunUntil(() => cam.localPosition == at, 0.5f));
     }
 
     [Fact]
