@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One entry of the core preload: a config text (name is its URL), an atlas bundle from uiAtlas/,
-/// or a resources package bundle from the resource root registered in ResManager.
+/// or a resources package bundle from the resource root registered in ResManager. A load that
+/// fails shows a tip and the item stays unloaded.
 /// </summary>
 public class LoadItem
 {
@@ -32,12 +33,17 @@ public class LoadItem
                 });
                 break;
             case ResType.UIAtalas:
-                ResManager.GetInstance().ReqUiAtlasAssetbundle(m_Name, ResPathManager.UiAtlasPath, delegate(AssetBundle ab) { Done(ab); });
+                ResManager.GetInstance().ReqUiAtlasAssetbundle(m_Name, ResPathManager.UiAtlasPath, delegate(AssetBundle ab) { Done(ab); }, Failed);
                 break;
             default:
-                ResManager.GetInstance().ReqResourcesPackage(m_Name, string.Empty, delegate(AssetBundle ab) { Done(ab); });
+                ResManager.GetInstance().ReqResourcesPackage(m_Name, string.Empty, delegate(AssetBundle ab) { Done(ab); }, Failed);
                 break;
         }
+    }
+
+    private void Failed()
+    {
+        UpgradeTips.Instance.SetTips("加载资源失败！" + m_Name);
     }
 
     private void Done(object res)

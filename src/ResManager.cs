@@ -802,7 +802,7 @@ public class ResManager : MonoBehaviour
     /// The folder only shapes the download path; the cache key is the name alone, so one name in
     /// two folders shares one entry.
     /// </summary>
-    public void ReqUiAtlasAssetbundle(string name, string folder, OnDependentLoaded callback)
+    public void ReqUiAtlasAssetbundle(string name, string folder, OnDependentLoaded callback, LOnFailedCallback failed = null)
     {
         if (m_UiAtlasAssetbundle.ContainsKey(name))
         {
@@ -817,7 +817,7 @@ public class ResManager : MonoBehaviour
                     RegisterUiAtlasAssetbundle(name, asset);
                     callback(asset);
                 }
-            });
+            }, failed);
         }
     }
 
@@ -842,7 +842,7 @@ public class ResManager : MonoBehaviour
         }
     }
 
-    public void ReqResourcesPackage(string name, string folder, OnDependentLoaded callback)
+    public void ReqResourcesPackage(string name, string folder, OnDependentLoaded callback, LOnFailedCallback failed = null)
     {
         if (m_ResourcesPackage.ContainsKey(name))
         {
@@ -857,7 +857,7 @@ public class ResManager : MonoBehaviour
                     RegisteResourcesPackage(name, asset);
                     callback(asset);
                 }
-            });
+            }, failed);
         }
     }
 
