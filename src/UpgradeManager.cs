@@ -22,6 +22,7 @@ public class UpgradeManager
     private bool m_IsBusy;
     private OnFinish m_OnFilesDone;
     private IntegrityCheckManager m_IntegrityCheckManager;
+    private List<UpgradeFileInfo> m_ServerFiles = new List<UpgradeFileInfo>();
 
     /// <summary>
     /// Fresh install: the server names the first zip (FIRST_ZIP), which is unpacked into the
@@ -87,7 +88,7 @@ public class UpgradeManager
 
     /// <summary>
     /// Files of the manifest found neither in the persistent folder nor in the package are fetched
-    /// from the resource server.
+    /// from the resource server; a bundle (a folder) as the files the server's list names under it.
     /// </summary>
     public void IntegrityCheck()
     {
@@ -97,11 +98,19 @@ public class UpgradeManager
         {
             List<UpgradeFileInfo> missing = m_IntegrityCheckManager.MissingFiles;
             Debug.Log("Integrity check: " + missing.Count + " missing");
+            List<UpgradeFileInfo> files = new List<UpgradeFileInfo>();
             foreach (UpgradeFileInfo info in missing)
             {
-                info.URL = ResPathManager.ServerResourcesRootURL + GetPath(info);
+                string path = GetPath(info);
+                if (path.EndsWith(".assetbundle"))
+                {
+                    files.AddRange(m_ServerFiles.FindAll(f => f.FileName.StartsWith(path + "/")));
+                    continue;
+                }
+                info.URL = ResPathManager.ServerResourcesRootURL + path;
+                files.Add(info);
             }
-            Fetch(missing, delegate { onFinishIntegrityCheck(); });
+            Fetch(files, delegate { onFinishIntegrityCheck(); });
         };
         m_IntegrityCheckManager.Init();
     }
@@ -166,16 +175,23 @@ public class UpgradeManager
         long resVersion = long.Parse(VersionConfig.RES_VERSION);
         long newVersion = resVersion;
         List<UpgradeFileInfo> files = new List<UpgradeFileInfo>();
+        m_ServerFiles.Clear();
         StringReader reader = new StringReader(text);
         string line;
         while ((line = reader.ReadLine()) != null)
         {
             string[] parts = line.Trim().Split(':');
-            if (parts.Length < 3 || long.Parse(parts[2]) <= resVersion)
+            if (parts.Length < 3)
             {
                 continue;
             }
-            files.Add(new UpgradeFileInfo(parts[0], ResPathManager.ServerResourcesRootURL + parts[0], string.Empty, int.Parse(parts[1]), parts[2]));
+            UpgradeFileInfo info = new UpgradeFileInfo(parts[0], ResPathManager.ServerResourcesRootURL + parts[0], string.Empty, int.Parse(parts[1]), parts[2]);
+            m_ServerFiles.Add(info);
+            if (long.Parse(parts[2]) <= resVersion)
+            {
+                continue;
+            }
+            files.Add(info);
             newVersion = Math.Max(newVersion, long.Parse(parts[2]));
         }
         if (files.Count == 0)

@@ -246,24 +246,28 @@ public class StartupTests
         }
     }
 
-    [Fact]
-    public void IntegrityCheck_FetchesFilesFoundNowhere()
+    // Issue 14, point 1; "broken": the file an older fetch by the bundle folder's URL left.
+    [Theory]
+    [InlineData(false, "数据加载完成")]
+    [InlineData(true, "加载资源失败！main")]
+    public void IntegrityCheck_FetchesFilesAndBundlesFoundNowhere(bool broken, string tip)
     {
         Startup.Reset(RuntimePlatform.Android);
         string dir = ResServer.Copy();
         File.WriteAllText(Path.Combine(dir, "extra.txt"), "x");
+        Directory.CreateDirectory(Path.Combine(dir, "uiAtlas/main.assetbundle"));
+        File.WriteAllText(Path.Combine(dir, "uiAtlas/main.assetbundle/main.prefab"), "{}");
+        File.AppendAllText(Path.Combine(dir, "resource_android.jsp"), "uiAtlas/main.assetbundle/main.prefab:2:2\n");
         using (ResServer server = new ResServer(dir))
         {
-            UpgradeManager manager = LoadedUpgradeManager(server.Port, "2");
-            Startup.Write("manifest2.txt", "AtlasConfig.txt:0:1\nextra.txt:0:1\n");
-            ResPathManager.RefreshResDic();
-            bool finished = false;
-            manager.onFinishUpgrade = manager.IntegrityCheck;
-            manager.onFinishIntegrityCheck = () => finished = true;
-            manager.QueryPackageUpgradeInfo();
-            Assert.True(Run(manager, () => finished));
-            Assert.True(Startup.Read("extra.txt") == "x" && !File.Exists(Startup.Res + "AtlasConfig.txt"));
+            Startup.PointAt(server.Port, "2");
+            Startup.Write("manifest2.txt", "AtlasConfig.txt:0:1\nextra.txt:0:1\nuiAtlas/main.assetbundle:0:2\n");
+            if (broken) Startup.Write("uiAtlas/main.assetbundle", "<html>");
+            new GameObject("GameApp").AddComponent<GameApp>();
+            Assert.True(Startup.RunUntil(() => Startup.Tips() == tip), "stuck at: " + Startup.Tips());
         }
+        Assert.True(Startup.Read("extra.txt") == "x" && !File.Exists(Startup.Res + "AtlasConfig.txt"));
+        Assert.Equal(!broken, File.Exists(Startup.Res + "uiAtlas/main.assetbundle/main.prefab"));
     }
 
     // Issue 3, job 5.
