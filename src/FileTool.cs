@@ -59,7 +59,8 @@ public class FileTool
     }
 
     /// <summary>
-    /// Copies a file, or a folder with everything in it (an asset bundle is a folder), over dest.
+    /// Copies a file, or a folder with everything in it (an asset bundle is a folder), over dest;
+    /// a folder replaces the one at dest, as a file does.
     /// </summary>
     public static void Copy(string src, string dest)
     {
@@ -68,6 +69,10 @@ public class FileTool
             CreateDirectory(Path.GetDirectoryName(dest));
             File.Copy(src, dest, true);
             return;
+        }
+        if (Directory.Exists(dest))
+        {
+            Directory.Delete(dest, true);
         }
         CreateDirectory(dest);
         foreach (string entry in Directory.GetFileSystemEntries(src))

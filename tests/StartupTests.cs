@@ -270,6 +270,22 @@ public class StartupTests
         Assert.Equal(!broken, File.Exists(Startup.Res + "uiAtlas/main.assetbundle/main.prefab"));
     }
 
+    // Issue 14, point 2.
+    [Fact]
+    public void NewPackage_ReplacesBundleFolders()
+    {
+        Startup.Reset(RuntimePlatform.Android);
+        using (ResServer server = new ResServer())
+        {
+            Startup.PointAt(server.Port, "3");
+            Startup.Write("version_config.txt", "PACKAGE_VERSION=0\nRES_VERSION=3");
+            Startup.Write("luaScripts.assetbundle/zz_patch.lua", "zz = 3");
+            Startup.StartGame();
+        }
+        Assert.True(File.Exists(Startup.Res + "luaScripts.assetbundle/ui.lua") && !File.Exists(Startup.Res + "luaScripts.assetbundle/zz_patch.lua"));
+        Assert.Equal("PACKAGE_VERSION=1\nRES_VERSION=2\n", Startup.Read("version_config.txt"));
+    }
+
     // Issue 3, job 5.
     [Fact]
     public void FirstRun_UnpacksZipInitialisesThenPreloads()
