@@ -21,7 +21,8 @@ public class TargetSelector
     /// <summary>
     /// Candidates are the living units of config.targetType that may be targeted, within
     /// [minDistance, maxDistance] of the owner (maxDistance 0 or less: the owner's ATK_DISTANCE);
-    /// center, when given, is where the area lies (a bullet's target).
+    /// center, when given, is where the area lies (a bullet's target); else the owner's AI model
+    /// narrows them before the priority pick.
     /// </summary>
     public List<Unit> Select(TargetSelectorConfig config, UnitPropData owner, SkillConfig skillConfig, Unit center)
     {
@@ -36,7 +37,7 @@ public class TargetSelector
         else
         {
             float maxDistance = config.maxDistance > 0 ? config.maxDistance : owner.GetRealProp(UnitPropType.ATK_DISTANCE);
-            List<Unit> inRange = center != null ? units : AssistTool.GetRolesByDistance(config.minDistance, maxDistance, units, ownerUnit);
+            List<Unit> inRange = center != null ? units : ownerUnit.AiComp.FindTargets(AssistTool.GetRolesByDistance(config.minDistance, maxDistance, units, ownerUnit), null);
             Vector2 pos = center != null ? center.Get2DPosition() : ownerUnit.Get2DPosition();
             Unit main = AssistTool.GetUnitByTargetPriority(ownerUnit, config.statePriority, config.professionPriority, config.normalPriority, inRange, pos);
             if (main != null)

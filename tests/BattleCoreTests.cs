@@ -229,9 +229,16 @@ public class BattleCoreTests
         EngineLoop.RunSeconds(0.6f);
         Assert.IsType<AttackNearestModel>(hero.AiComp.CurModel);
 
+        // a nearer enemy within reach is passed over for the taunter
+        Freeze(hero);
+        Enemies[0].SteeringComp.SetPosition(hero.GetPosition() + Vector3.right);
+        taunter.SteeringComp.SetPosition(hero.GetPosition() + 2 * Vector3.forward);
+        float near = Hp(Enemies[0]), hp = Hp(taunter);
         hero.AiComp.ChangeActionModel(EnumLibrary.ActionModel.BE_SNEER_MODEL, taunter, -1f);
         EngineLoop.RunSeconds(1);
         Assert.IsType<BeSneerModel>(hero.AiComp.CurModel);
+        Assert.True(Hp(taunter) < hp);
+        Assert.Equal(near, Hp(Enemies[0]));
         UM.RemoveUnit(taunter);
         EngineLoop.RunFrames(2);
         Assert.IsType<AttackNearestModel>(hero.AiComp.CurModel);
