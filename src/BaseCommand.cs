@@ -76,17 +76,23 @@ public class BaseCommand
 
     /// <summary>
     /// Applies a change of ChangeProperty: CUR_HP as a hurt (or cure) the target receives, any
-    /// other property on the target's base value.
+    /// other property on the target's base value; a hurt follows Hurt.
     /// </summary>
     public void ChangeProperty(UnitPropData Trigger, Unit target, float value, SkillConfig skill)
     {
         if (CalPropType == UnitPropType.CUR_HP)
         {
+            HurtType type = value < 0 ? HurtType.HURT_NORMAL : HurtType.HURT_CURE;
+            float hurt = Mathf.Abs(value);
+            if (type == HurtType.HURT_NORMAL)
+            {
+                hurt = Hurt(Trigger, target.AttributeComp.Prop, hurt, ref type);
+            }
             HurtInfo hurtInfo = new HurtInfo();
             hurtInfo.Attacker = Trigger;
             hurtInfo.Target = target;
-            hurtInfo.HurtType = value < 0 ? HurtType.HURT_NORMAL : HurtType.HURT_CURE;
-            hurtInfo.Value = Mathf.Abs(value);
+            hurtInfo.HurtType = type;
+            hurtInfo.Value = hurt;
             hurtInfo.Skill = skill;
             BroatcastHurtInfo(new List<HurtInfo> { hurtInfo });
         }
@@ -95,6 +101,31 @@ public class BaseCommand
             UnitPropData prop = target.AttributeComp.Prop;
             prop.SetBaseProp(CalPropType, (float)prop.GetBaseProp(CalPropType) + value);
         }
+    }
+
+    /// <summary>
+    /// A hurt after the attacker's crit (CRI_RATE_PHY chance, times CRI_FACTOR_PHY) and career
+    /// restraint (RESTRAIN_EXTRA_HURT plus RESTRAIN_EXTRA_HURT_PERCENT of it on a RESTRAIN_CAREER
+    /// target), then the target's DECREASE_HURT_PERCENT and block (BLOCK_RATE chance to block
+    /// BLOCK_HURT_PERCENT of it, at most BLOCK_MAX_DAMAGE).
+    /// </summary>
+    private static float Hurt(UnitPropData attacker, UnitPropData target, float hurt, ref HurtType type)
+    {
+        if (Random.value < attacker.GetRealProp(UnitPropType.CRI_RATE_PHY))
+        {
+            type = HurtType.HURT_CRIT;
+            hurt *= attacker.GetRealProp(UnitPropType.CRI_FACTOR_PHY);
+        }
+        if ((int)attacker.GetRealProp(UnitPropType.RESTRAIN_CAREER) == (int)target.Config.profession)
+        {
+            hurt += attacker.GetRealProp(UnitPropType.RESTRAIN_EXTRA_HURT) + hurt * attacker.GetRealProp(UnitPropType.RESTRAIN_EXTRA_HURT_PERCENT);
+        }
+        hurt *= 1 - target.GetRealProp(UnitPropType.DECREASE_HURT_PERCENT);
+        if (Random.value < target.GetRealProp(UnitPropType.BLOCK_RATE))
+        {
+            hurt -= Mathf.Min(hurt * target.GetRealProp(UnitPropType.BLOCK_HURT_PERCENT), target.GetRealProp(UnitPropType.BLOCK_MAX_DAMAGE));
+        }
+        return hurt;
     }
 
     protected void BroatcastHurtInfo(List<HurtInfo> hurtInfos)

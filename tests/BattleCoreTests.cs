@@ -30,6 +30,7 @@ public class BattleCoreTests
     internal static BattleApp Battle(string cond = "", int enemies = 2, Action tables = null)
     {
         Reset();
+        foreach (CardPropertyItem card in GameData.Instance.CardInfoDictionary.Values) card.CritRate = 0;   // no chance in the numbers
         if (tables != null) tables();
         ResManager.GetInstance().RegisteResourcesPackage("uiPrefab", Startup.Bundle("uiPrefab"));
         ((StageItem)GameData.Instance.StageDictionary[101]).PassCondition = cond;

@@ -378,6 +378,32 @@ public class SkillsTests
     }
 
     [Fact]
+    public void Hurt_FollowsCritRestraintDecreaseAndBlock()
+    {
+        Battle();
+        UnitPropData p = Hero.AttributeComp.Prop, e = E0.AttributeComp.Prop;
+        Transform pool = BattleUIManager.Instance.m_UiPoolContainer;
+        BaseCommand hit = Cmd<BaseCommand>(1, 1, 0, prop: (int)P.CUR_HP);   // 1 x ATK: 100
+        Func<Unit, int, float> Hit = (u, skill) => { float hp = Hp(u); hit.ExcuteCMD(p, L(u), skill); return hp - Hp(u); };
+        p.SetBaseProp(P.CRI_RATE_PHY, 1);
+        Assert.Equal(150, Hit(E0, 101));                      // the card's factor 1.5
+        Assert.NotNull(pool.Find("Prefab_Crit"));
+        p.SetBaseProp(P.CRI_RATE_PHY, 0);
+        p.SetBaseProp(P.RESTRAIN_CAREER, (float)EnumLibrary.CardProfession.CAREER_SUPPORTER);
+        p.SetBaseProp(P.RESTRAIN_EXTRA_HURT, 50);
+        p.SetBaseProp(P.RESTRAIN_EXTRA_HURT_PERCENT, 0.3f);
+        Assert.Equal(180, Hit(E1, 101));                      // 100 + 50 + 30% of 100
+        Assert.Equal(100, Hit(E0, 101));                      // a fighter
+        e.SetBaseProp(P.DECREASE_HURT_PERCENT, 0.2f);
+        e.SetBaseProp(P.BLOCK_RATE, 1);
+        e.SetBaseProp(P.BLOCK_HURT_PERCENT, 0.5f);
+        e.SetBaseProp(P.BLOCK_MAX_DAMAGE, 30);
+        Assert.Equal(50, Hit(E0, 101), 3);                    // 80, 40 of it blocked, at most 30
+        Cmd<CommandResetMaxBlockDemage>(1, 0, prop: (int)P.BLOCK_MAX_DAMAGE).ExcuteCMD(e, L(E0), 201);
+        Assert.Equal(80, Hit(E0, 101), 3);
+    }
+
+    [Fact]
     public void TargetSelector_PicksByAoeTypeWithinReachUpToTargetNum()
     {
         Battle();
