@@ -76,7 +76,9 @@ public class BaseCommand
 
     /// <summary>
     /// Applies a change of ChangeProperty: CUR_HP as a hurt (or cure) the target receives, any
-    /// other property on the target's base value; a hurt follows Hurt.
+    /// other property on the target's base value. A hurt is none on an immune target (shown as
+    /// immune), else follows Hurt and is split evenly among the living units of the target's side
+    /// that share hurt with it (STATE_HURT_AVRAGE).
     /// </summary>
     public void ChangeProperty(UnitPropData Trigger, Unit target, float value, SkillConfig skill)
     {
@@ -84,17 +86,36 @@ public class BaseCommand
         {
             HurtType type = value < 0 ? HurtType.HURT_NORMAL : HurtType.HURT_CURE;
             float hurt = Mathf.Abs(value);
+            List<Unit> targets = new List<Unit> { target };
             if (type == HurtType.HURT_NORMAL)
             {
+                BuffComp buffs = target.BuffComp;
+                EnumLibrary.BuffStateType immunity = skill != null && skill.type == EnumLibrary.SkillType.SKILL_NORMAL_ATTACK ? EnumLibrary.BuffStateType.STATE_IMMUNITY_PHY_HURT : EnumLibrary.BuffStateType.STATE_IMMUNITY_MAGIC_HURT;
+                if (buffs.IsInvincible() || skill != null && buffs.HasState(immunity))
+                {
+                    BattleUIManager.Instance.ShowImmune(target.GetModelPosition());
+                    return;
+                }
                 hurt = Hurt(Trigger, target.AttributeComp.Prop, hurt, ref type);
+                if (buffs.HasState(EnumLibrary.BuffStateType.STATE_HURT_AVRAGE))
+                {
+                    UnitManager manager = UnitManager.GetInstance();
+                    List<Unit> side = target.AttributeComp.Prop.Side == UnitSideType.Left ? manager.GetLeftUnitsByLifeState(UnitLifeState.Living) : manager.GetRightUnitsByLifeState(UnitLifeState.Living);
+                    targets = side.FindAll(u => u.BuffComp.HasState(EnumLibrary.BuffStateType.STATE_HURT_AVRAGE));
+                }
             }
-            HurtInfo hurtInfo = new HurtInfo();
-            hurtInfo.Attacker = Trigger;
-            hurtInfo.Target = target;
-            hurtInfo.HurtType = type;
-            hurtInfo.Value = hurt;
-            hurtInfo.Skill = skill;
-            BroatcastHurtInfo(new List<HurtInfo> { hurtInfo });
+            List<HurtInfo> hurtInfos = new List<HurtInfo>();
+            foreach (Unit unit in targets)
+            {
+                HurtInfo hurtInfo = new HurtInfo();
+                hurtInfo.Attacker = Trigger;
+                hurtInfo.Target = unit;
+                hurtInfo.HurtType = type;
+                hurtInfo.Value = hurt / targets.Count;
+                hurtInfo.Skill = skill;
+                hurtInfos.Add(hurtInfo);
+            }
+            BroatcastHurtInfo(hurtInfos);
         }
         else
         {

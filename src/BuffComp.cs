@@ -63,6 +63,14 @@ public class BuffComp
     }
 
     /// <summary>
+    /// True while a buff of the given EnumLibrary.BuffStateType is on.
+    /// </summary>
+    public bool HasState(EnumLibrary.BuffStateType state)
+    {
+        return m_Buffs.Exists(b => b.Config.stateType == (int)state);
+    }
+
+    /// <summary>
     /// True while a buff of the invincible state (STATE_WUDI) is on.
     /// </summary>
     public bool IsInvincible()

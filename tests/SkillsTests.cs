@@ -378,7 +378,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Hurt_FollowsCritRestraintDecreaseAndBlock()
+    public void Hurt_FollowsCritRestraintDecreaseBlockImmunityAndSharing()
     {
         Battle();
         UnitPropData p = Hero.AttributeComp.Prop, e = E0.AttributeComp.Prop;
@@ -401,6 +401,22 @@ public class SkillsTests
         Assert.Equal(50, Hit(E0, 101), 3);                    // 80, 40 of it blocked, at most 30
         Cmd<CommandResetMaxBlockDemage>(1, 0, prop: (int)P.BLOCK_MAX_DAMAGE).ExcuteCMD(e, L(E0), 201);
         Assert.Equal(80, Hit(E0, 101), 3);
+
+        foreach (int state in new[] { 8, 9, 10, 12 }) BuffConfig.dic[state] = new BuffConfig { id = state, type = 1, lastTime = 9, stateType = state };
+        E1.BuffComp.Add(8, E1.UID, 1, 9);                     // immune to normal attacks
+        Assert.Equal(0, Hit(E1, 101));
+        Assert.NotNull(pool.Find("Prefab_Immune"));
+        Assert.Equal(180, Hit(E1, 201));
+        E1.BuffComp.Add(9, E1.UID, 1, 9);                     // and to skills
+        Assert.Equal(0, Hit(E1, 201));
+        E0.BuffComp.Add(10, E0.UID, 1, 9);                    // invincible
+        Assert.Equal(0, Hit(E0, 201));
+        E0.BuffComp.Buffs.Clear();
+        E1.BuffComp.Buffs.Clear();
+        foreach (Unit u in L(E0, E1)) u.BuffComp.Add(12, u.UID, 1, 9);   // shared hurt
+        float hp = Hp(E1);
+        Assert.Equal(40, Hit(E0, 101), 3);                    // E0's 80 split in two
+        Assert.Equal(hp - 40, Hp(E1), 3);
     }
 
     [Fact]
