@@ -76,25 +76,77 @@ public class BaseCommand
 
     /// <summary>
     /// Applies a change of ChangeProperty: CUR_HP as a hurt (or cure) the target receives, any
-    /// other property on the target's base value.
+    /// other property on the target's base value. A hurt is none on an immune target (shown as
+    /// immune), else follows Hurt and is split evenly among the living units of the target's side
+    /// that share hurt with it (STATE_HURT_AVRAGE).
     /// </summary>
     public void ChangeProperty(UnitPropData Trigger, Unit target, float value, SkillConfig skill)
     {
         if (CalPropType == UnitPropType.CUR_HP)
         {
-            HurtInfo hurtInfo = new HurtInfo();
-            hurtInfo.Attacker = Trigger;
-            hurtInfo.Target = target;
-            hurtInfo.HurtType = value < 0 ? HurtType.HURT_NORMAL : HurtType.HURT_CURE;
-            hurtInfo.Value = Mathf.Abs(value);
-            hurtInfo.Skill = skill;
-            BroatcastHurtInfo(new List<HurtInfo> { hurtInfo });
+            HurtType type = value < 0 ? HurtType.HURT_NORMAL : HurtType.HURT_CURE;
+            float hurt = Mathf.Abs(value);
+            List<Unit> targets = new List<Unit> { target };
+            if (type == HurtType.HURT_NORMAL)
+            {
+                BuffComp buffs = target.BuffComp;
+                EnumLibrary.BuffStateType immunity = skill != null && skill.type == EnumLibrary.SkillType.SKILL_NORMAL_ATTACK ? EnumLibrary.BuffStateType.STATE_IMMUNITY_PHY_HURT : EnumLibrary.BuffStateType.STATE_IMMUNITY_MAGIC_HURT;
+                if (buffs.IsInvincible() || skill != null && buffs.HasState(immunity))
+                {
+                    BattleUIManager.Instance.ShowImmune(target.GetModelPosition());
+                    return;
+                }
+                hurt = Hurt(Trigger, target.AttributeComp.Prop, hurt, ref type);
+                if (buffs.HasState(EnumLibrary.BuffStateType.STATE_HURT_AVRAGE))
+                {
+                    UnitManager manager = UnitManager.GetInstance();
+                    List<Unit> side = target.AttributeComp.Prop.Side == UnitSideType.Left ? manager.GetLeftUnitsByLifeState(UnitLifeState.Living) : manager.GetRightUnitsByLifeState(UnitLifeState.Living);
+                    targets = side.FindAll(u => u.BuffComp.HasState(EnumLibrary.BuffStateType.STATE_HURT_AVRAGE));
+                }
+            }
+            List<HurtInfo> hurtInfos = new List<HurtInfo>();
+            foreach (Unit unit in targets)
+            {
+                HurtInfo hurtInfo = new HurtInfo();
+                hurtInfo.Attacker = Trigger;
+                hurtInfo.Target = unit;
+                hurtInfo.HurtType = type;
+                hurtInfo.Value = hurt / targets.Count;
+                hurtInfo.Skill = skill;
+                hurtInfos.Add(hurtInfo);
+            }
+            BroatcastHurtInfo(hurtInfos);
         }
         else
         {
             UnitPropData prop = target.AttributeComp.Prop;
             prop.SetBaseProp(CalPropType, (float)prop.GetBaseProp(CalPropType) + value);
         }
+    }
+
+    /// <summary>
+    /// A hurt after the attacker's crit (CRI_RATE_PHY chance, times CRI_FACTOR_PHY) and career
+    /// restraint (RESTRAIN_EXTRA_HURT plus RESTRAIN_EXTRA_HURT_PERCENT of it on a RESTRAIN_CAREER
+    /// target), then the target's DECREASE_HURT_PERCENT and block (BLOCK_RATE chance to block
+    /// BLOCK_HURT_PERCENT of it, at most BLOCK_MAX_DAMAGE).
+    /// </summary>
+    private static float Hurt(UnitPropData attacker, UnitPropData target, float hurt, ref HurtType type)
+    {
+        if (Random.value < attacker.GetRealProp(UnitPropType.CRI_RATE_PHY))
+        {
+            type = HurtType.HURT_CRIT;
+            hurt *= attacker.GetRealProp(UnitPropType.CRI_FACTOR_PHY);
+        }
+        if ((int)attacker.GetRealProp(UnitPropType.RESTRAIN_CAREER) == (int)target.Config.profession)
+        {
+            hurt += attacker.GetRealProp(UnitPropType.RESTRAIN_EXTRA_HURT) + hurt * attacker.GetRealProp(UnitPropType.RESTRAIN_EXTRA_HURT_PERCENT);
+        }
+        hurt *= 1 - target.GetRealProp(UnitPropType.DECREASE_HURT_PERCENT);
+        if (Random.value < target.GetRealProp(UnitPropType.BLOCK_RATE))
+        {
+            hurt -= Mathf.Min(hurt * target.GetRealProp(UnitPropType.BLOCK_HURT_PERCENT), target.GetRealProp(UnitPropType.BLOCK_MAX_DAMAGE));
+        }
+        return hurt;
     }
 
     protected void BroatcastHurtInfo(List<HurtInfo> hurtInfos)
