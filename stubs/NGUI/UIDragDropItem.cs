@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class UIDragDropItem : MonoBehaviour
 {
-    public enum Restriction { None, Horizontal, Vertical, PressAndHold }
+    public enum Restriction { None, Horizontal, Vertical }
 
     public Restriction restriction = Restriction.None;
     bool mDragging;

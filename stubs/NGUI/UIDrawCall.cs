@@ -1,7 +1,7 @@
 // Stands in for NGUI's UIDrawCall: one batch of a panel's widgets, drawn at its render queue.
 public class UIDrawCall
 {
-    public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
+    public enum Clipping { None, SoftClip }
 
     public int renderQueue;
     public int depth;

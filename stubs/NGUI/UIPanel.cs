@@ -7,7 +7,6 @@ public class UIPanel : MonoBehaviour
 {
     public delegate void OnClippingMoved(UIPanel panel);
 
-    public int depth;
     public int startingRenderQueue = 3000;
     public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
     // Centre (x, y) and size (z, w) of the clip rectangle.

@@ -2,5 +2,5 @@
 public class UISpriteData
 {
     public string name;
-    public int x, y, width, height;
+    public int width, height;
 }

@@ -10,8 +10,6 @@ namespace UnityEngine
         int m_State;
         bool m_Started;
 
-        public float speed { get => m_Clock.speed; set => m_Clock.speed = value; }
-
         AnimationClip Current => clips != null && m_State < clips.Length ? clips[m_State] : null;
 
         // the default state starts when the animator is first used
@@ -27,9 +25,6 @@ namespace UnityEngine
             byte[] b = System.Text.Encoding.UTF8.GetBytes(name ?? "");
             return (int)(Texture2D.Crc32(b, 0xFFFFFFFFu) ^ 0xFFFFFFFFu);
         }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) =>
-            Play(StringToHash(stateName), layer, normalizedTime);
 
         // Plays the state of that hash from normalizedTime (a new state from its start); a hash naming no state restarts the current one.
         public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)

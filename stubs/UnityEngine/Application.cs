@@ -11,7 +11,6 @@ namespace UnityEngine
         public static string streamingAssetsPath { get; internal set; } = Path.Combine(Directory.GetCurrentDirectory(), "Assets", "StreamingAssets");
         public static string persistentDataPath { get; internal set; } = Path.Combine(Path.GetTempPath(), "game-persistent");
         public static string loadedLevelName { get; internal set; } = "";
-        public static bool isPlaying { get { return true; } }
         // Set by Quit, for the host to see that the game asked to close.
         public static bool quitRequested { get; private set; }
 

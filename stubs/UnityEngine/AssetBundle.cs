@@ -52,10 +52,6 @@ namespace UnityEngine
             string f = FindFile(name, type);
             return f == null ? null : AssetLoader.Get(m_Cache, f, type);
         }
-        public Object LoadAsset(string name) { return Load(name, null); }
-        public Object LoadAsset(string name, Type type) { return Load(name, type); }
-        public T LoadAsset<T>(string name) where T : Object { return Load(name, typeof(T)) as T; }
-        public Object[] LoadAll() { return LoadAll(null); }
         public Object[] LoadAll(Type type)
         {
             var list = new List<Object>();
@@ -66,7 +62,6 @@ namespace UnityEngine
             }
             return list.ToArray();
         }
-        public bool Contains(string name) { return FindFile(name, null) != null; }
 
         // The only asset, else the one named like the bundle, else the first by name.
         public Object mainAsset

@@ -11,7 +11,6 @@ namespace UnityEngine
         public bool isDone { get { return m_Done; } }
         public float progress { get { return m_Done ? 1f : (allowSceneActivation ? 0f : 0.9f); } }
         public bool allowSceneActivation = true;
-        public int priority;
 
         internal void Complete() { m_Done = true; }
         internal override bool KeepWaiting(Coroutine waiter) { return !m_Done; }

@@ -10,20 +10,7 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
 
-        // Playback position in seconds within the clip.
-        public float time
-        {
-            get
-            {
-                float t = Mathf.Max(0f, m_Clock.time), len = clip != null ? clip.length : 0f;
-                return loop && len > 0f ? t % len : Mathf.Min(t, len);
-            }
-            set => m_Clock.time = value;
-        }
-
         public bool isPlaying => m_Playing && m_Clock.running && (loop || m_Clock.time <= clip.length);
-
-        public void Play() => PlayDelayed(0f);
 
         public void PlayDelayed(float delay)
         {

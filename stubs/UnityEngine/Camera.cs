@@ -7,7 +7,6 @@ namespace UnityEngine
         public bool orthographic;
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
-        public float depth;
         public int cullingMask = -1;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
 

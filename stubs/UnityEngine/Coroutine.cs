@@ -9,16 +9,15 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour m_Owner;
         internal readonly IEnumerator m_Routine;
-        internal string m_MethodName;
         internal bool m_Done;
         internal object m_Wait;
         internal float m_WaitStart;
         internal int m_ResumeFrame;
         internal Coroutine m_Parent;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            m_Owner = owner; m_Routine = routine; m_MethodName = methodName;
+            m_Owner = owner; m_Routine = routine;
         }
 
         internal override bool KeepWaiting(Coroutine waiter) { return !m_Done; }
@@ -43,7 +42,7 @@ namespace UnityEngine
             if (y is WaitForEndOfFrame && EngineLoop.s_InFrame && !EngineLoop.s_InEndOfFrame) m_ResumeFrame = Time.frameCount;
             if (y is IEnumerator nested)
             {
-                Coroutine child = new Coroutine(m_Owner, nested, null);
+                Coroutine child = new Coroutine(m_Owner, nested);
                 child.m_Parent = this;
                 m_Wait = child;
                 EngineLoop.s_Coroutines.Add(child);

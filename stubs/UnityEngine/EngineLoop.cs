@@ -349,7 +349,5 @@ namespace UnityEngine
                 }
             }
         }
-
-        internal static bool TypeNamed(Type t, string name) { return t.Name == name || t.FullName == name; }
     }
 }

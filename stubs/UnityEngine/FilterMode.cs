@@ -1,5 +1,5 @@
 // Stand-in for the engine's UnityEngine.FilterMode: how a texture is sampled.
 namespace UnityEngine
 {
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum FilterMode { Point = 0, Bilinear = 1 }
 }

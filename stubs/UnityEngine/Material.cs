@@ -39,14 +39,11 @@ namespace UnityEngine
         }
 
         public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
-        public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
 
         T Get<T>(string key, T fallback) => Props.TryGetValue(key, out object v) && v is T t ? t : fallback;
 
         public void SetColor(string propertyName, Color value) => Props[propertyName] = value;
         public Color GetColor(string propertyName) => Get(propertyName, Color.white);
-        public void SetTexture(string propertyName, Texture value) => Props[propertyName] = value;
-        public Texture GetTexture(string propertyName) => Get<Texture>(propertyName, null);
         public void SetTextureOffset(string propertyName, Vector2 offset) => Props[propertyName + "_ST.offset"] = offset;
         public Vector2 GetTextureOffset(string propertyName) => Get(propertyName + "_ST.offset", Vector2.zero);
         public void SetTextureScale(string propertyName, Vector2 scale) => Props[propertyName + "_ST.scale"] = scale;

@@ -49,13 +49,6 @@ namespace UnityEngine
             if (withChildren) foreach (ParticleSystem ps in Children()) ps.Play(false);
         }
 
-        public void Stop(bool withChildren = true)
-        {
-            m_Playing = false;
-            m_Clock.Reset();
-            if (withChildren) foreach (ParticleSystem ps in Children()) ps.Stop(false);
-        }
-
         // Removes the particles alive now; emission goes on.
         public void Clear(bool withChildren = true)
         {

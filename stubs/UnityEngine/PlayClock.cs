@@ -4,14 +4,13 @@ namespace UnityEngine
 {
     internal struct PlayClock
     {
-        float m_Base, m_Since, m_SpeedOffset;
+        float m_Base, m_Since;
         bool m_Running;
 
         public bool running => m_Running;
-        public float speed { get => 1f + m_SpeedOffset; set { m_Base = time; m_Since = Time.time; m_SpeedOffset = value - 1f; } }
         public float time
         {
-            get => m_Running ? m_Base + (Time.time - m_Since) * speed : m_Base;
+            get => m_Running ? m_Base + (Time.time - m_Since) : m_Base;
             set { m_Base = value; m_Since = Time.time; }
         }
 

@@ -1,17 +1,10 @@
-// Stand-in for the engine's UnityEngine.Random: seeded random numbers (int ranges exclusive, float ranges inclusive).
+// Stand-in for the engine's UnityEngine.Random: random numbers (int ranges exclusive, float ranges inclusive).
 namespace UnityEngine
 {
     public static class Random
     {
         static readonly object s_Lock = new object();
-        static int s_Seed = System.Environment.TickCount;
-        static System.Random s_Rng = new System.Random(s_Seed);
-
-        public static int seed
-        {
-            get => s_Seed;
-            set { lock (s_Lock) { s_Seed = value; s_Rng = new System.Random(value); } }
-        }
+        static readonly System.Random s_Rng = new System.Random();
 
         // 0..1, both ends included.
         public static float value { get { lock (s_Lock) return s_Rng.Next(0, 0x1000001) / (float)0x1000000; } }

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         Material[] m_Materials;
 
-        public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
 
         // A renderer without art gets a blank placeholder material.

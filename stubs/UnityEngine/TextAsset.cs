@@ -5,13 +5,10 @@ namespace UnityEngine
 {
     public class TextAsset : Object
     {
-        byte[] m_Bytes = new byte[0];
+        byte[] m_Bytes;
 
-        public TextAsset() { }
-        public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
         internal TextAsset(string name, byte[] bytes) { this.name = name; m_Bytes = bytes; }
 
-        public byte[] bytes { get { return m_Bytes; } }
         public string text
         {
             get

@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         internal int m_Width, m_Height;
 
-        public virtual int width => m_Width;
         public virtual int height => m_Height;
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public int anisoLevel { get; set; } = 1;

@@ -1,5 +1,5 @@
 // Stand-in for the engine's UnityEngine.TextureWrapMode: texture coordinates past the edge repeat or clamp.
 namespace UnityEngine
 {
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
+    public enum TextureWrapMode { Repeat = 0 }
 }
