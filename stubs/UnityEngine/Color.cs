@@ -24,7 +24,7 @@ namespace UnityEngine
         public static bool operator ==(Color x, Color y)
         {
             Color d = x - y;
-            return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f;
+            return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 1e-10f;
         }
         public static bool operator !=(Color x, Color y) => !(x == y);
 

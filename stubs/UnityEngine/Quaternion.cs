@@ -29,7 +29,7 @@ namespace UnityEngine
             {
                 Quaternion q = Normalize(this);
                 float m12 = 2f * (q.y * q.z - q.w * q.x), ex, ey, ez = 0f;
-                if (MathF.Abs(m12) < 0.999999f)
+                if (MathF.Abs(m12) < 1f - 1e-6f)
                 {
                     ex = MathF.Asin(-m12);
                     ey = MathF.Atan2(2f * (q.x * q.z + q.w * q.y), 1f - 2f * (q.x * q.x + q.y * q.y));
