@@ -1,4 +1,4 @@
-// Stands in for NGUI's UIAtlas: a material and the list of named sprite rectangles cut from its texture.
+// Stands in for NGUI's UIAtlas: the list of named sprite rectangles cut from the atlas texture.
 using System.Collections.Generic;
 using UnityEngine;
 
