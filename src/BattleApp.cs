@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -37,7 +36,6 @@ public class BattleApp : MonoBehaviour
     private TimerMgr m_TimerMgr = new TimerMgr();
     private bool m_IsPause;
     private bool m_IsAutoBattle;
-    private List<string> m_BattleLogs = new List<string>();
     private bool m_IsDestroyed;
 
     public TimerMgr TimerMgr
@@ -53,11 +51,6 @@ public class BattleApp : MonoBehaviour
     public bool IsAutoBattle
     {
         get { return m_IsAutoBattle; }
-    }
-
-    public List<string> BattleLogs
-    {
-        get { return m_BattleLogs; }
     }
 
     void Awake()
@@ -160,7 +153,6 @@ public class BattleApp : MonoBehaviour
     public void AddBattleLog(string content, BattleLogType type)
     {
         string log = "[" + type + "] " + content;
-        m_BattleLogs.Add(log);
         Debug.Log(log);
     }
 

@@ -1,10 +1,9 @@
 /// <summary>
-/// A callback TimerMgr runs after its delay, once or every delay.
+/// A callback TimerMgr runs once after its delay.
 /// </summary>
 public class NormlTimerEvent
 {
     public System.Action CallbackEvent;
     public float Time;
     public float PassTime;
-    public TimerType Type;
 }

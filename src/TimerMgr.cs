@@ -11,7 +11,6 @@ public class TimerMgr
     {
         timerEvent.Time = time;
         timerEvent.PassTime = 0f;
-        timerEvent.Type = type;
         m_Timers.Add(timerEvent);
     }
 
@@ -29,14 +28,7 @@ public class TimerMgr
             {
                 continue;
             }
-            if (timer.Type == TimerType.Once)
-            {
-                m_Timers.Remove(timer);
-            }
-            else
-            {
-                timer.PassTime = timer.Time > 0 ? timer.PassTime - timer.Time : 0f;
-            }
+            m_Timers.Remove(timer);
             if (timer.CallbackEvent != null)
             {
                 timer.CallbackEvent();

@@ -1,5 +1,4 @@
 public enum TimerType
 {
     Once,
-    Loop,
 }

@@ -56,7 +56,6 @@ public class BattleCoreTests
 
     static void Kill(Unit u) { u.AttributeComp.Prop.SetBaseProp(UnitPropType.CUR_HP, 0); }
     internal static float Hp(Unit u) { return u.AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP); }
-    static int Results(BattleApp app) { return app.BattleLogs.FindAll(l => l.StartsWith("[Result]")).Count; }
     static GameObject Ui(string path) { return BattleUIManager.Instance.transform.Find(path).gameObject; }
 
     // Everyone but the given units stands still and casts nothing.
@@ -68,6 +67,7 @@ public class BattleCoreTests
     [Fact]
     public void Job1_TheBattleSceneFightsFromTheLeaderListsToItsResult()
     {
+        using LogCapture log = new LogCapture();
         BattleApp app = Battle("", 1);
         Assert.Equal(new[] { 1001, 1002 }, Heroes.ConvertAll(u => u.AttributeComp.Prop.Config.id));
         Assert.Equal(UnitSideType.Right, Enemies[0].AttributeComp.Prop.Side);
@@ -79,21 +79,22 @@ public class BattleCoreTests
         Assert.True(RunUntil(() => app.aBattleState != BattleApp.BattleState.Combat, 80));
         Assert.Equal(BattleApp.BattleState.Win, app.aBattleState);
         Assert.True(enemy == null || enemy.GetPosition().x < x);
-        Assert.Contains(app.BattleLogs, l => l.StartsWith("[TriggerSkill]"));
+        log.InOrder("[TriggerSkill]");
         Assert.Empty(Enemies);
-        Assert.Equal(1, Results(app));
+        Assert.Equal(1, log.Count("[Result]"));
     }
 
     [Fact]
     public void Job2_StageConditionShowsProgressAndFailsInCombat()
     {
+        using LogCapture log = new LogCapture();
         BattleApp app = Battle("10#0");
         Assert.False(Ui("Battle_Ui_Condition/Sprite_CondFail").activeSelf);
         Assert.Equal("我方阵亡人数不超过：0", Ui("Battle_Ui_Condition").GetComponentInChildren<UILabel>().text);
         Kill(Heroes[0]);
         Assert.True(Ui("Battle_Ui_Condition/Sprite_CondFail").activeSelf);
         Assert.Equal(BattleApp.BattleState.Fail, app.aBattleState);
-        Assert.Equal(1, Results(app));
+        Assert.Equal(1, log.Count("[Result]"));
     }
 
     [Theory]
@@ -137,20 +138,21 @@ public class BattleCoreTests
     [Fact]
     public void Job3_DeathsEndTheBattleOnceAndTimeUpIsGameOverThenJudged()
     {
+        using LogCapture log = new LogCapture();
         BattleApp app = Battle();
         foreach (Unit u in Enemies) Kill(u);
         Assert.Equal(BattleApp.BattleState.Win, app.aBattleState);
         foreach (Unit u in Heroes) Kill(u);
         Assert.True(Ui("UnitAvatar0").GetComponent<BattleUnitAvatar>().m_KO.activeSelf);
         Assert.Equal(BattleApp.BattleState.Win, app.aBattleState);
-        Assert.Equal(1, Results(app));
+        Assert.Equal(1, log.Count("[Result]"));
 
         app = Battle();
         CountdownManager.GetInstance().Init(0.5f, 1f);
         CountdownManager.GetInstance().Start();
         EngineLoop.RunSeconds(1);
         Assert.Equal(BattleApp.BattleState.Fail, app.aBattleState);
-        Assert.Equal(1, Results(app));
+        Assert.Equal(2, log.Count("[Result]"));
     }
 
     [Fact]
@@ -362,18 +364,17 @@ public class BattleCoreTests
         AnimationData a = new AnimationData { Name = "skill0", LifeTime = 1, EventTime = new List<float> { 0, 0.5f }, SpeedDatas = new List<SpeedData> { new SpeedData(0.2f, 0.6f, 0.5f, 0) } };
         AnimationData b = new AnimationData { Name = "skill1", EventTime = new List<float> { 0.3f } };
         hero.AnimationComp.Play(new List<AnimationData> { a, b }, st => seen.Add("s" + st + "@" + frame), t => seen.Add("e" + t + "@" + frame));
-        int once = 0, loop = 0;
+        int once = 0;
         app.TimerMgr.AddTimer(0.5f, new NormlTimerEvent { CallbackEvent = () => once++ }, TimerType.Once);
-        app.TimerMgr.AddTimer(0.25f, new NormlTimerEvent { CallbackEvent = () => loop++ }, TimerType.Loop);
+        app.TimerMgr.AddTimer(2.5f, new NormlTimerEvent { CallbackEvent = () => once++ }, TimerType.Once);
         for (frame = 1; frame <= 16; frame++) EngineLoop.RunFrame(0.125f);
         // 0.2..0.6 of step 0 runs at half speed: 0.5 is reached at 0.75 s, the step ends at 1.375 s
         Assert.Equal(new[] { "s0@0", "e0@0", "e0.5@6", "s1@11", "e0.3@14" }, seen);
         Assert.False(hero.AnimationComp.IsPlaying);
         Assert.Equal(1, once);
-        Assert.Equal(8, loop);
         app.Pause();
         EngineLoop.RunSeconds(1);
-        Assert.Equal(8, loop);
+        Assert.Equal(1, once);
     }
 
     [Fact]

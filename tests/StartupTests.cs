@@ -120,6 +120,8 @@ sealed class LogCapture : IDisposable
             at = found + line.Length;
         }
     }
+
+    public int Count(string text) { return m_Text.ToString().Split(text).Length - 1; }
 }
 
 public class StartupTests
