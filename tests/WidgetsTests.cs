@@ -304,6 +304,21 @@ public class WidgetsTests : System.IDisposable
         Assert.Same(animator, pa.mNodeAry[1].Ani);
     }
 
+    [Fact]
+    public void Delay_HidesItsTreeAtStartAndShowsItAfterTheDelay()
+    {
+        Reset();
+        var delay = Add<Delay>("Fx");
+        delay.delayTime = 0.5f;
+        GameObject glow = Add<Transform>("Glow", delay.transform).gameObject;
+        EngineLoop.RunFrame();
+        Assert.False(delay.gameObject.activeSelf || glow.activeSelf);
+        EngineLoop.RunSeconds(0.4f);
+        Assert.False(delay.gameObject.activeSelf);
+        EngineLoop.RunSeconds(0.1f);
+        Assert.True(glow.activeInHierarchy);
+    }
+
     // UV frames by time, an upright billboard, the sort order and queue, the viewport camera fitted to its markers.
     [Fact]
     public void EffectComponents_UvFramesBillboardSortOrderAndViewport()
