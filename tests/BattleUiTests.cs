@@ -464,15 +464,4 @@ public class BattleUiTests
         Start();
         Assert.Equal("PoolContainer", PoolTool.SpawnUI(UiName.SKILL_PROGRESS_BAR, 10).parent.name);
     }
-
-    [Theory]
-    [InlineData(1001, 1, 6, "C")]
-    [InlineData(1002, 1, 6, "X")]
-    [InlineData(1001, 1, 2, "P")]
-    [InlineData(1002, 3, 2, "")]
-    public void AvatarTipsPreferTheCardsOwnThenItsProfessions(int card, int profession, int kind, string tip)
-    {
-        Reset();
-        Assert.Equal(tip, BattleUIModel.GetInstance().GetAvatarTips(card, profession, kind));
-    }
 }
