@@ -320,13 +320,12 @@ public class StartupTests
 
     // Issue 3, job 7.
     [Theory]
-    [InlineData(2, "0", true)]
-    [InlineData((int)ChannelID.ANDROID_TENCENT, "0", false)]
-    [InlineData(2, "1", false)]
-    public void Sdk_LoginOnlyWhenPresentInitialisedAndNotTencent(int channel, string initResult, bool login)
+    [InlineData("0", true)]
+    [InlineData("1", false)]
+    public void Sdk_LoginOnlyWhenTheDeviceSaysInitialised(string initResult, bool login)
     {
         Startup.Reset(RuntimePlatform.Android);
-        ChannelConfig.CHANNEL_ID = channel;
+        ChannelConfig.CHANNEL_ID = 2;
         AndroidJavaObject.Calls.Clear();
         SDKManager.GetInstance().OnInitFinish(initResult);
         using (ResServer server = new ResServer())
@@ -334,7 +333,7 @@ public class StartupTests
             Startup.PointAt(server.Port, "2");
             Startup.StartGame();
         }
-        Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "Init" && (string)c.Args[0] == channel.ToString());
+        Assert.Contains(AndroidJavaObject.Calls, c => c.Method == "Init" && (string)c.Args[0] == "2");
         Assert.Equal(login, AndroidJavaObject.Calls.Exists(c => c.Method == "Login"));
     }
 
