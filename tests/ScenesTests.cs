@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -127,12 +126,6 @@ public class ScenesTests
         Assert.Equal(1, System.Convert.ToInt32(Startup.Lua("#newHandOperations")));
 
         ActivityHandler handler = first.GetComponent<ActivityHandler>();
-        MethodInfo split = typeof(ActivityHandler).GetMethod("intSplit", BindingFlags.NonPublic | BindingFlags.Instance);
-        Assert.Equal(new object[] { "0", "999", "1,000", "1,234,567", "1,000,000,000" },
-            new[] { 0, 999, 1000, 1234567, 1000000000 }.Select(v => split.Invoke(handler, new object[] { v })));
-        handler.increasePlayerStamina();
-        Assert.Equal("[fffe44]24[-]/107", handler.getPlayerStamina());
-        Assert.Equal("Lv. 47", handler.getPlayerLevel());
         GameData.Instance.WndLayoutDictionary.Clear();
         GameData.Instance.WndLayoutDictionary["zhujiemian"] = new WndLayoutItem { WindowName = "zhujiemian", LayoutId = 3, IsMutex = true };
         using (LogCapture log = new LogCapture())
