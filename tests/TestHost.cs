@@ -2,7 +2,8 @@ using System;
 using System.IO;
 using UnityEngine;
 
-// Points the engine stand-in at the checkout's Assets/ and a temporary persistent folder, and clears it.
+// Points the engine stand-in at the checkout's Assets/ and a new temporary persistent folder (the previous one
+// removed), and clears it.
 public static class TestHost
 {
     public static readonly string Root = FindRoot();
@@ -11,6 +12,7 @@ public static class TestHost
 
     public static void Reset()
     {
+        if (Persistent != null) Directory.Delete(Persistent, true);
         Persistent = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(Persistent);
         EngineLoop.Reset();
