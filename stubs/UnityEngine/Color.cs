@@ -15,7 +15,6 @@ namespace UnityEngine
         public static Color blue => new Color(0f, 0f, 1f);
         public static Color white => new Color(1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
         public static Color Lerp(Color x, Color y, float t) => x + (y - x) * Mathf.Clamp01(t);
 
@@ -25,7 +24,7 @@ namespace UnityEngine
         public static bool operator ==(Color x, Color y)
         {
             Color d = x - y;
-            return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 9.99999944E-11f;
+            return d.r * d.r + d.g * d.g + d.b * d.b + d.a * d.a < 1e-10f;
         }
         public static bool operator !=(Color x, Color y) => !(x == y);
 
