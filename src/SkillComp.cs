@@ -116,7 +116,8 @@ public class SkillComp
     }
 
     /// <summary>
-    /// Fires every skill of that trigger type that is ready (pas go to the trigger's check).
+    /// Fires every skill of that trigger type that is ready (pas go to the trigger's check), even
+    /// while the unit casts or is under control: the new skill cuts short the cast in progress.
     /// </summary>
     public void TriggerSkills(EnumLibrary.SkillTriggerType type, params object[] pas)
     {
@@ -124,7 +125,7 @@ public class SkillComp
         {
             if (skill.Config.triggerType == type)
             {
-                Fire(skill, pas);
+                Fire(skill, true, pas);
             }
         }
     }
@@ -155,12 +156,13 @@ public class SkillComp
     }
 
     /// <summary>
-    /// Check's code (1 fired); 0 when the skill is not ready or the unit may not cast it now. The
-    /// skill's EXCUTE_SKILL_BEFORE commands run on the unit itself as it fires.
+    /// Check's code (1 fired); 0 when the skill is not ready or the unit may not cast it now (an
+    /// event-raised skill need not wait for that). The skill's EXCUTE_SKILL_BEFORE commands run on
+    /// the unit itself as it fires.
     /// </summary>
-    private int Fire(BaseSkill skill, params object[] pas)
+    private int Fire(BaseSkill skill, bool byEvent = false, params object[] pas)
     {
-        if (!skill.IsActive || m_Owner.StateComp.GetDeadState() || !m_Owner.AiComp.CanTriggerSkill(skill)) return 0;
+        if (!skill.IsActive || m_Owner.StateComp.GetDeadState() || !byEvent && !m_Owner.AiComp.CanTriggerSkill(skill)) return 0;
         if (skill.Config.type == EnumLibrary.SkillType.SKILL_NORMAL_ATTACK)
         {
             // A WhenNormalAttack skill that fires takes this attack's place.

@@ -158,6 +158,27 @@ public class SkillsTests
     }
 
     [Fact]
+    public void EventSkills_FireWhileTheUnitIsBusy()
+    {
+        Battle(() =>   // skill 201 also revives its caster with 300 HP as it fires
+        {
+            CommandLibrary.GetIntance().InitCmdData(new List<CommandDataConfigItem> { new CommandDataConfigItem { CId = 9, ExcuteClass = "CommandRelive" } });
+            CommandLibrary.GetIntance().InitOperationData(new List<OperationDataConfigItem> { new OperationDataConfigItem { OPId = 201, ExcuteCMDId = 9, ExcuteTime = 3, Parameter1 = 300 } });
+        });
+        Unit hero = Hero;
+        Near(E0, hero);
+        Freeze(hero);
+        BaseSkill relive = hero.SkillComp.GetActiveSkill();
+        relive.Config.triggerType = TT.WhenHpToZero;
+        relive.ChangeCdByPercent(1);
+        Assert.True(RunUntil(() => hero.AiComp.CurSkill != null, 2));
+        Assert.Equal(101, hero.AiComp.CurSkill.Config.id);   // mid normal attack
+        hero.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 0);
+        Assert.Equal(300, Hp(hero));
+        Assert.Same(relive, hero.AiComp.CurSkill);
+    }
+
+    [Fact]
     public void Job3_CooldownAccumulatesChangesByPercentAndFreezesAtTheTriggerLimit()
     {
         Battle();
