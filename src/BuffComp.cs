@@ -6,6 +6,10 @@ using System.Collections.Generic;
 /// </summary>
 public class BuffComp
 {
+    // Buff states that restrain the unit (不可控): no moving or attacking, attacking friends, stun,
+    // fall, airborne, stagger, hex, fear.
+    private static readonly List<int> RestrictiveStates = new List<int> { 2, 3, 4, 5, 6, 13, 15, 16, 17, 20, 21 };
+
     private Unit m_Owner;
     private List<Buff> m_Buffs;
 
@@ -41,6 +45,10 @@ public class BuffComp
     {
         Buff buff = new Buff(BuffConfig.dic[buffId], m_Owner, sourceUid, level, time);
         m_Buffs.Add(buff);
+        if (RestrictiveStates.Contains(buff.Config.stateType))
+        {
+            m_Owner.SkillComp.TriggerSkills(EnumLibrary.SkillTriggerType.WhenRestrictiveBehaviorByBuff);
+        }
         return buff;
     }
 

@@ -207,6 +207,11 @@ public class Unit : MonoBehaviour
         {
             case HurtType.HURT_NORMAL:
             case HurtType.HURT_CRIT:
+                SkillComp.TriggerSkills(EnumLibrary.SkillTriggerType.WhenBeforeHurt);
+                if (info.Skill != null && info.Skill.type != EnumLibrary.SkillType.SKILL_NORMAL_ATTACK)
+                {
+                    SkillComp.TriggerSkills(EnumLibrary.SkillTriggerType.WhenSkillHurt);
+                }
                 StatistilcalComp.WhenHurtAccumulatedDmg += info.Value;
                 SkillComp.TriggerSkills(EnumLibrary.SkillTriggerType.WhenAfterHurt);
                 if (info.HurtType == HurtType.HURT_CRIT)

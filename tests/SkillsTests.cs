@@ -158,7 +158,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void EventSkills_FireWhileTheUnitIsBusy()
+    public void EventSkills_FireWhileTheUnitIsBusyAndOnEachEvent()
     {
         Battle(() =>   // skill 201 also revives its caster with 300 HP as it fires
         {
@@ -176,6 +176,16 @@ public class SkillsTests
         hero.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 0);
         Assert.Equal(300, Hp(hero));
         Assert.Same(relive, hero.AiComp.CurSkill);
+
+        // before a hurt, a hurt from a skill, a restraining buff
+        Func<TT, Action, bool> fires = (type, happen) => { relive.Config.triggerType = type; relive.ChangeCdByPercent(1); happen(); return !relive.IsActive; };
+        Func<int, Action> hit = id => () => Cmd<BaseCommand>(1, 0.1f, prop: (int)P.CUR_HP).ExcuteCMD(E0.AttributeComp.Prop, L(hero), id);
+        Assert.True(fires(TT.WhenBeforeHurt, hit(101)));
+        Assert.False(fires(TT.WhenSkillHurt, hit(101)));     // a normal attack
+        Assert.True(fires(TT.WhenSkillHurt, hit(201)));
+        BuffConfig.dic[9] = new BuffConfig { id = 9, lastTime = 5, stateType = (int)EnumLibrary.BuffStateType.STATE_YINGZHI };
+        Assert.False(fires(TT.WhenRestrictiveBehaviorByBuff, () => hero.BuffComp.Add(1, E0.UID, 1, 5)));
+        Assert.True(fires(TT.WhenRestrictiveBehaviorByBuff, () => hero.BuffComp.Add(9, E0.UID, 1, 5)));
     }
 
     [Fact]
