@@ -274,7 +274,16 @@ public class BaseSkill
     /// </summary>
     public virtual void UpdateX()
     {
-
+        // Once the trigger limit is reached the cooldown no longer advances.
+        if (m_IsTriggerCountLimit)
+        {
+            return;
+        }
+        //CD 没有时间累加运算
+        if (!m_IsActive)
+        {
+            CurCD += UnityEngine.Time.deltaTime;
+        }
     }
     /// <summary>
     /// 具体类型技能检测已有父类实现
@@ -431,7 +440,7 @@ public class BaseSkill
     /// </summary>
     public virtual void ExecuteNoAction()
     {
-        // Firing starts the cooldown over; for NormalSkill, UpdateX then accumulates it again.
+        // Firing starts the cooldown over; UpdateX then accumulates it again.
         CurCD = 0;
         m_CurAnimationStep = 0;
         ExecuteCmd(0);
@@ -671,19 +680,6 @@ public class NormalSkill : BaseSkill
     public NormalSkill(SkillConfig conf, Unit owner)
         : base(conf, owner)
     {
-    }
-    public override void UpdateX()
-    {
-        // Once the trigger limit is reached the cooldown no longer advances.
-        if (m_IsTriggerCountLimit)
-        {
-            return;
-        }
-        //CD 没有时间累加运算
-        if (!m_IsActive)
-        {
-            CurCD += UnityEngine.Time.deltaTime;
-        }
     }
     /// <summary>
     /// 技能中command中有发送子弹的命令（SKILL_ATTACK,ACTIVE_SKILL）

@@ -20,8 +20,8 @@ public class SkillComp
     }
 
     /// <summary>
-    /// Active skills and normal attacks are NormalSkills (their cooldown runs each frame); the
-    /// others are BaseSkills. Then each skill's EXCUTE_START_BEFORE commands run on the unit.
+    /// Active skills and normal attacks are NormalSkills (their cast puts the unit in its casting
+    /// state); the others are BaseSkills. Then each skill's EXCUTE_START_BEFORE commands run on the unit.
     /// </summary>
     public void Init()
     {

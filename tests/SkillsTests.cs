@@ -222,6 +222,20 @@ public class SkillsTests
     }
 
     [Fact]
+    public void Job3_APassiveUnderHitsFiresEachTimeItsCooldownIsOver()
+    {
+        Battle(() => { SkillInfoItem row = GameData.Instance.SkillDictionary[201]; row.SkillType = 3; row.TriggerType = 2; row.CdTime = 2; });
+        Unit hero = Hero;
+        Near(E0, hero);
+        for (int i = 0; i < 150; i++)   // 5 s, a hit each frame
+        {
+            Cmd<BaseCommand>(1, 0.01f, prop: (int)P.CUR_HP).ExcuteCMD(E0.AttributeComp.Prop, L(hero), 101);
+            EngineLoop.RunFrame();
+        }
+        Assert.Equal(2, hero.StatistilcalComp.SkillTriggerCount);
+    }
+
+    [Fact]
     public void Job4_MovementCommandsMoveTheCasterAndItsTargets()
     {
         Battle();
