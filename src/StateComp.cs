@@ -46,6 +46,11 @@ public class StateComp
         float time;
         if (ControlTimes.TryGetValue(type, out time))
         {
+            // A hero's avatar shows the control tip (the tip of an active cast broken here replaces it).
+            if (m_Owner.Type == UnitType.Hero)
+            {
+                BattleUIManager.Instance.ShowTipsWhenBeControlled(m_Owner.AttributeComp.Prop);
+            }
             m_Owner.BreakSkill();
         }
         SetState(type, time);

@@ -139,6 +139,10 @@ public class Unit : MonoBehaviour
             return;
         }
         AnimationComp.Stop();
+        if (Type == UnitType.Hero && skill.Config.type == EnumLibrary.SkillType.SKILL_ACTIVE)
+        {
+            BattleUIManager.Instance.ShowTipsWhenActiveSkillBeBroke(AttributeComp.Prop);
+        }
         if (SkillProgressBar != null && SkillProgressBar.gameObject.activeSelf)
         {
             SkillProgressBar.Break();
@@ -306,6 +310,7 @@ public class Unit : MonoBehaviour
         if (prop.InitSide == UnitSideType.Left && prop.Type == UnitType.Hero)
         {
             BattleUIManager.Instance.ShowAvatarDeathEffect(UID);
+            BattleUIManager.Instance.ShowTipsWhenDead(prop);
         }
         BattleUIManager.Instance.ShowKO(GetModelPosition());
         BattleApp.Instance.AddBattleLog(prop.Config.name + " dies", BattleLogType.Dead);

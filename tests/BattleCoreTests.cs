@@ -377,10 +377,15 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Rules_HpStaysInRangeDeathHappensOnceControlBreaksTheCast()
+    public void Rules_HpStaysInRangeDeathHappensOnceControlBreaksTheCastAndTheAvatarTipsTellIt()
     {
-        Battle();
+        Battle("", 2, () =>
+        {
+            GameData.Instance.AvatarTipsDictionary[3] = new AvatarTipsItem { Profession = 1, Type = 3, Content = "Broken" };
+            GameData.Instance.AvatarTipsDictionary[4] = new AvatarTipsItem { Profession = 1, Type = 4, Content = "Held" };
+        });
         Unit hero = Heroes[0];
+        UILabel tips = Ui("UnitAvatar0").GetComponent<BattleUnitAvatar>().m_TipsContent;
         UnitPropData p = hero.AttributeComp.Prop;
         p.SetBaseProp(UnitPropType.CUR_HP, 5000);
         Assert.Equal(1000f, Hp(hero));
@@ -390,12 +395,16 @@ public class BattleCoreTests
         Assert.NotNull(hero.AiComp.CurSkill);
         hero.StateComp.ChangeState(UnitStateType.YingZhi);
         Assert.Null(hero.AiComp.CurSkill);
+        Assert.Equal("Broken", tips.text);
+        hero.StateComp.ChangeState(UnitStateType.PoFang);
+        Assert.Equal("Held", tips.text);
         int deaths = 0;
         LEventManager.GetInstance().AddEventListener(UnitEvent.DEAD, e => deaths++);
         p.SetBaseProp(UnitPropType.CUR_HP, -5);
         p.SetBaseProp(UnitPropType.CUR_HP, 10);
         p.SetBaseProp(UnitPropType.CUR_HP, 0);
         Assert.Equal(1, deaths);
+        Assert.Equal("I fall...", tips.text);
         hero.StateComp.ChangeState(UnitStateType.YingZhi);
         Assert.True(hero.StateComp.GetDeadState());
         EngineLoop.RunSeconds(2);
