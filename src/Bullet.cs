@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// Flies from the trigger's unit to its target at BulletSpeed (a ParabolaBullet in an arc); on
 /// arrival shows the explode effect and runs the skill's hit commands on what its selector picks
-/// around the target. A bullet whose target is gone just vanishes.
+/// around the target. A bullet whose target is gone just vanishes; it waits while the battle is paused.
 /// </summary>
 public class Bullet : MonoBehaviour
 {
@@ -29,6 +29,10 @@ public class Bullet : MonoBehaviour
 
     void Update()
     {
+        if (BattleApp.Instance.IsPause)
+        {
+            return;
+        }
         if (m_Target == null || m_Target.StateComp.GetDeadState())
         {
             Object.Destroy(gameObject);

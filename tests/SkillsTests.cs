@@ -349,7 +349,7 @@ public class SkillsTests
     [Fact]
     public void Job8_ShootFiresABulletPerTargetAtOnceAndIntervalShootSpacesThem()
     {
-        Battle();
+        BattleApp app = Battle();
         UnitPropData p = Archer.AttributeComp.Prop;
         BaseSkill rain = Archer.SkillComp.GetSkillById(202);
         BulletEditorConfigItem bullet = rain.SkillEditorConfig.BulletConfig[0];
@@ -357,6 +357,10 @@ public class SkillsTests
         float hp = Hp(E0);
         Cmd<CommandShoot>(0, 0).ExcuteCMD(p, L(E0, E1), rain, bullet);
         Assert.Equal(2, bullets());
+        app.Pause();                                           // the arrows wait in the air
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(2, bullets());
+        app.Resume();
         Assert.True(RunUntil(() => bullets() == 0, 1));
         Assert.Equal(new[] { hp - 150, hp - 150 }, new[] { Hp(E0), Hp(E1) });   // hit op: 1.5 x ATK each
 
