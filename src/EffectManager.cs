@@ -63,11 +63,14 @@ public class EffectManager
         });
     }
 
+    /// <summary>
+    /// The effect goes at the frame's end; its config stays until then, as its Update reads it.
+    /// </summary>
     public void Remove(ModelEffect effect)
     {
         if (effect != null)
         {
-            effect.Destroy();
+            Object.Destroy(effect.gameObject);
         }
     }
 

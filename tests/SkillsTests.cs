@@ -80,8 +80,12 @@ public class SkillsTests
         skill.ChangeCdByPercent(1);
         hero.SkillComp.TriggerActiveSkill();
         Assert.True(RunUntil(() => Find("Eff_Cast") != null, 1));
-        hero.BreakSkill();
-        EngineLoop.RunFrame();
+        using (LogCapture log = new LogCapture())
+        {
+            hero.BreakSkill();
+            EngineLoop.RunFrame();
+            Assert.False(log.Has("[Exception]"));
+        }
         Assert.Null(Find("Eff_Cast"));
 
         // a hero's passive skill shows the passive banner
