@@ -80,8 +80,12 @@ public class SkillsTests
         skill.ChangeCdByPercent(1);
         hero.SkillComp.TriggerActiveSkill();
         Assert.True(RunUntil(() => Find("Eff_Cast") != null, 1));
-        hero.BreakSkill();
-        EngineLoop.RunFrame();
+        using (LogCapture log = new LogCapture())
+        {
+            hero.BreakSkill();
+            EngineLoop.RunFrame();
+            Assert.False(log.Has("[Exception]"));
+        }
         Assert.Null(Find("Eff_Cast"));
 
         // a hero's passive skill shows the passive banner
@@ -158,6 +162,37 @@ public class SkillsTests
     }
 
     [Fact]
+    public void EventSkills_FireWhileTheUnitIsBusyAndOnEachEvent()
+    {
+        Battle(() =>   // skill 201 also revives its caster with 300 HP as it fires
+        {
+            CommandLibrary.GetIntance().InitCmdData(new List<CommandDataConfigItem> { new CommandDataConfigItem { CId = 9, ExcuteClass = "CommandRelive" } });
+            CommandLibrary.GetIntance().InitOperationData(new List<OperationDataConfigItem> { new OperationDataConfigItem { OPId = 201, ExcuteCMDId = 9, ExcuteTime = 3, Parameter1 = 300 } });
+        });
+        Unit hero = Hero;
+        Near(E0, hero);
+        Freeze(hero);
+        BaseSkill relive = hero.SkillComp.GetActiveSkill();
+        relive.Config.triggerType = TT.WhenHpToZero;
+        relive.ChangeCdByPercent(1);
+        Assert.True(RunUntil(() => hero.AiComp.CurSkill != null, 2));
+        Assert.Equal(101, hero.AiComp.CurSkill.Config.id);   // mid normal attack
+        hero.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 0);
+        Assert.Equal(300, Hp(hero));
+        Assert.Same(relive, hero.AiComp.CurSkill);
+
+        // before a hurt, a hurt from a skill, a restraining buff
+        Func<TT, Action, bool> fires = (type, happen) => { relive.Config.triggerType = type; relive.ChangeCdByPercent(1); happen(); return !relive.IsActive; };
+        Func<int, Action> hit = id => () => Cmd<BaseCommand>(1, 0.1f, prop: (int)P.CUR_HP).ExcuteCMD(E0.AttributeComp.Prop, L(hero), id);
+        Assert.True(fires(TT.WhenBeforeHurt, hit(101)));
+        Assert.False(fires(TT.WhenSkillHurt, hit(101)));     // a normal attack
+        Assert.True(fires(TT.WhenSkillHurt, hit(201)));
+        BuffConfig.dic[9] = new BuffConfig { id = 9, lastTime = 5, stateType = (int)EnumLibrary.BuffStateType.STATE_YINGZHI };
+        Assert.False(fires(TT.WhenRestrictiveBehaviorByBuff, () => hero.BuffComp.Add(1, E0.UID, 1, 5)));
+        Assert.True(fires(TT.WhenRestrictiveBehaviorByBuff, () => hero.BuffComp.Add(9, E0.UID, 1, 5)));
+    }
+
+    [Fact]
     public void Job3_CooldownAccumulatesChangesByPercentAndFreezesAtTheTriggerLimit()
     {
         Battle();
@@ -188,6 +223,20 @@ public class SkillsTests
         Assert.False(skill.IsActive);
         Assert.Equal(8, skill.CurCD);
         Assert.Equal(2, skill.Check());
+    }
+
+    [Fact]
+    public void Job3_APassiveUnderHitsFiresEachTimeItsCooldownIsOver()
+    {
+        Battle(() => { SkillInfoItem row = GameData.Instance.SkillDictionary[201]; row.SkillType = 3; row.TriggerType = 2; row.CdTime = 2; });
+        Unit hero = Hero;
+        Near(E0, hero);
+        for (int i = 0; i < 150; i++)   // 5 s, a hit each frame
+        {
+            Cmd<BaseCommand>(1, 0.01f, prop: (int)P.CUR_HP).ExcuteCMD(E0.AttributeComp.Prop, L(hero), 101);
+            EngineLoop.RunFrame();
+        }
+        Assert.Equal(2, hero.StatistilcalComp.SkillTriggerCount);
     }
 
     [Fact]
@@ -304,7 +353,7 @@ public class SkillsTests
     [Fact]
     public void Job8_ShootFiresABulletPerTargetAtOnceAndIntervalShootSpacesThem()
     {
-        Battle();
+        BattleApp app = Battle();
         UnitPropData p = Archer.AttributeComp.Prop;
         BaseSkill rain = Archer.SkillComp.GetSkillById(202);
         BulletEditorConfigItem bullet = rain.SkillEditorConfig.BulletConfig[0];
@@ -312,6 +361,10 @@ public class SkillsTests
         float hp = Hp(E0);
         Cmd<CommandShoot>(0, 0).ExcuteCMD(p, L(E0, E1), rain, bullet);
         Assert.Equal(2, bullets());
+        app.Pause();                                           // the arrows wait in the air
+        EngineLoop.RunSeconds(1);
+        Assert.Equal(2, bullets());
+        app.Resume();
         Assert.True(RunUntil(() => bullets() == 0, 1));
         Assert.Equal(new[] { hp - 150, hp - 150 }, new[] { Hp(E0), Hp(E1) });   // hit op: 1.5 x ATK each
 
