@@ -6,9 +6,15 @@ using System.Collections.Generic;
 /// </summary>
 public class BuffComp
 {
-    // Buff states that restrain the unit (不可控): no moving or attacking, attacking friends, stun,
-    // fall, airborne, stagger, hex, fear.
-    private static readonly List<int> RestrictiveStates = new List<int> { 2, 3, 4, 5, 6, 13, 15, 16, 17, 20, 21 };
+    // Buff states that restrain the unit (不可控).
+    private static readonly List<EnumLibrary.BuffStateType> RestrictiveStates = new List<EnumLibrary.BuffStateType>
+    {
+        EnumLibrary.BuffStateType.STATE_CANNOT_MOVE, EnumLibrary.BuffStateType.STATE_CANNOT_ALL_ATTACK,
+        EnumLibrary.BuffStateType.STATE_CANNOT_PHY_ATTACK, EnumLibrary.BuffStateType.STATE_CNANOT_MAGIC_ATTACK,
+        EnumLibrary.BuffStateType.STATE_ATTACK_FRIEND, EnumLibrary.BuffStateType.STATE_DIZZINESS, EnumLibrary.BuffStateType.STATE_FALL,
+        EnumLibrary.BuffStateType.STATE_FUKONG, EnumLibrary.BuffStateType.STATE_YINGZHI, EnumLibrary.BuffStateType.STATE_HEX,
+        EnumLibrary.BuffStateType.STATE_FEAR,
+    };
 
     private Unit m_Owner;
     private List<Buff> m_Buffs;
@@ -45,7 +51,7 @@ public class BuffComp
     {
         Buff buff = new Buff(BuffConfig.dic[buffId], m_Owner, sourceUid, level, time);
         m_Buffs.Add(buff);
-        if (RestrictiveStates.Contains(buff.Config.stateType))
+        if (RestrictiveStates.Contains((EnumLibrary.BuffStateType)buff.Config.stateType))
         {
             m_Owner.SkillComp.TriggerSkills(EnumLibrary.SkillTriggerType.WhenRestrictiveBehaviorByBuff);
         }

@@ -84,7 +84,7 @@ public class SkillsTests
         {
             hero.BreakSkill();
             EngineLoop.RunFrame();
-            Assert.False(log.Has("[Exception]"));
+            Assert.Equal(0, log.Count("[Exception]"));
         }
         Assert.Null(Find("Eff_Cast"));
 

@@ -108,7 +108,6 @@ sealed class LogCapture : IDisposable
 
     public LogCapture() { Console.SetOut(TextWriter.Synchronized(m_Text)); }
     public void Dispose() { Console.SetOut(m_Old); }
-    public bool Has(string text) { return m_Text.ToString().Contains(text); }
 
     public void InOrder(params string[] lines)
     {
