@@ -206,7 +206,6 @@ public class Unit : MonoBehaviour
             StatistilcalComp.LastAttackedSkill = info.Skill;
         }
         BattleUIManager ui = BattleUIManager.Instance;
-        float cur = prop.GetBaseProp(UnitPropType.CUR_HP);
         switch (info.HurtType)
         {
             case HurtType.HURT_NORMAL:
@@ -230,11 +229,11 @@ public class Unit : MonoBehaviour
                 {
                     ui.ShowCombo((int)info.Value);
                 }
-                prop.SetBaseProp(UnitPropType.CUR_HP, cur - info.Value);
+                prop.SetBaseProp(UnitPropType.CUR_HP, prop.GetBaseProp(UnitPropType.CUR_HP) - info.Value);
                 break;
             case HurtType.HURT_CURE:
                 ui.ShowCrue((int)info.Value, GetModelPosition(), false);
-                prop.SetBaseProp(UnitPropType.CUR_HP, cur + info.Value);
+                prop.SetBaseProp(UnitPropType.CUR_HP, prop.GetBaseProp(UnitPropType.CUR_HP) + info.Value);
                 break;
         }
         if (m_LifeState == UnitLifeState.Dead)

@@ -184,7 +184,9 @@ public class SkillsTests
         // before a hurt, a hurt from a skill, a restraining buff
         Func<TT, Action, bool> fires = (type, happen) => { relive.Config.triggerType = type; relive.ChangeCdByPercent(1); happen(); return !relive.IsActive; };
         Func<int, Action> hit = id => () => Cmd<BaseCommand>(1, 0.1f, prop: (int)P.CUR_HP).ExcuteCMD(E0.AttributeComp.Prop, L(hero), id);
+        hero.AttributeComp.Prop.SetBaseProp(P.CUR_HP, 50);
         Assert.True(fires(TT.WhenBeforeHurt, hit(101)));
+        Assert.InRange(Hp(hero), 51, 299);                   // the revive before the hurt stands
         Assert.False(fires(TT.WhenSkillHurt, hit(101)));     // a normal attack
         Assert.True(fires(TT.WhenSkillHurt, hit(201)));
         BuffConfig.dic[9] = new BuffConfig { id = 9, lastTime = 5, stateType = (int)EnumLibrary.BuffStateType.STATE_YINGZHI };
