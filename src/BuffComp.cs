@@ -89,6 +89,6 @@ public class BuffComp
     /// </summary>
     public bool IsInvincible()
     {
-        return m_Buffs.Exists(b => b.Config.stateType == (int)EnumLibrary.BuffStateType.STATE_WUDI);
+        return HasState(EnumLibrary.BuffStateType.STATE_WUDI);
     }
 }
