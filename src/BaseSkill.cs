@@ -508,11 +508,11 @@ public class BaseSkill
                                     {
                                         if (m_Config.breakSkillNoTarget)
                                         {
+                                            m_Owner.BreakSkill();
                                             if (m_Config.type == EnumLibrary.SkillType.SKILL_ACTIVE && m_Owner.Type == UnitType.Hero)
                                             {
                                                 BattleUIManager.Instance.ShowTipsWhenMissingTarget(m_Owner.AttributeComp.Prop);
                                             }
-                                            m_Owner.BreakSkill();
                                         }
                                     }
                                     else
@@ -541,11 +541,11 @@ public class BaseSkill
                                 {
                                     if (m_Config.breakSkillNoTarget)
                                     {
+                                        m_Owner.BreakSkill();
                                         if (m_Config.type == EnumLibrary.SkillType.SKILL_ACTIVE && m_Owner.Type == UnitType.Hero)
                                         {
                                             BattleUIManager.Instance.ShowTipsWhenMissingTarget(m_Owner.AttributeComp.Prop);
                                         }
-                                        m_Owner.BreakSkill();
                                     }
                                 }
                                 else
@@ -793,7 +793,7 @@ public class WhenAfterHurtTrigger : SkillTrigger
 
         if (m_DamageValue != 0)
         {
-            if (m_DamageValue > m_Skill.Owner.StatistilcalComp.WhenHurtAccumulatedDmg)
+            if (m_Skill.Owner.StatistilcalComp.WhenHurtAccumulatedDmg > m_DamageValue)
             {
                 return true;
             }

@@ -393,14 +393,26 @@ public class BattleCoreTests
         {
             GameData.Instance.AvatarTipsDictionary[3] = new AvatarTipsItem { Profession = 1, Type = 3, Content = "Broken" };
             GameData.Instance.AvatarTipsDictionary[4] = new AvatarTipsItem { Profession = 1, Type = 4, Content = "Held" };
+            GameData.Instance.AvatarTipsDictionary[5] = new AvatarTipsItem { Profession = 1, Type = 1, Content = "Lost" };
         });
         Unit hero = Heroes[0];
         UILabel tips = Ui("UnitAvatar0").GetComponent<BattleUnitAvatar>().m_TipsContent;
         UnitPropData p = hero.AttributeComp.Prop;
         p.SetBaseProp(UnitPropType.CUR_HP, 5000);
         Assert.Equal(1000f, Hp(hero));
+        // A cast whose targets walked out of reach before the hit is broken with the missing-target tip.
+        Freeze(hero);
+        BaseSkill active = hero.SkillComp.GetActiveSkill();
+        active.Config.breakSkillNoTarget = true;
         hero.SteeringComp.SetPosition(Enemies[0].GetPosition() + Vector3.left);
-        hero.SkillComp.GetActiveSkill().ChangeCdByPercent(1);
+        active.ChangeCdByPercent(1);
+        hero.SkillComp.TriggerActiveSkill();
+        foreach (Unit e in Enemies) e.SteeringComp.SetPosition(e.GetPosition() + Vector3.right * 50);
+        Assert.True(RunUntil(() => hero.AiComp.CurSkill == null, 3));
+        Assert.Equal("Lost", tips.text);
+        Assert.Equal(Enemies[0].AttributeComp.Prop.GetRealProp(UnitPropType.HP_MAX), Hp(Enemies[0]));
+        hero.SteeringComp.SetPosition(Enemies[0].GetPosition() + Vector3.left);
+        active.ChangeCdByPercent(1);
         hero.SkillComp.TriggerActiveSkill();
         Assert.NotNull(hero.AiComp.CurSkill);
         hero.StateComp.ChangeState(UnitStateType.YingZhi);

@@ -124,8 +124,8 @@ public class SkillsTests
         Assert.True(T(TT.WhenNormalAttack, "rate=1.01").Check());
         Assert.False(T(TT.WhenBeConvergingAttack, "rate=0.000000001").Check());
         stat.WhenHurtAccumulatedDmg = 300;
-        Assert.False(T(TT.WhenAfterHurt, "damgevalue=200").Check());
-        Assert.True(T(TT.WhenAfterHurt, "damgevalue=400").Check());
+        Assert.True(T(TT.WhenAfterHurt, "damgevalue=200").Check());
+        Assert.False(T(TT.WhenAfterHurt, "damgevalue=300").Check());
         Assert.True(T(TT.WhenAfterHurt, "damgepercent=0.2").Check());   // 300 of 1000
         Assert.False(T(TT.WhenBeforeHurt, "damgepercent=0.5").Check());
         stat.LastAttackerUid = E0.UID;                                   // melee
