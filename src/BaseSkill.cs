@@ -627,7 +627,7 @@ public class BaseSkill
                 if (shakeConfigItem.StartShakeTime == time)
                 {
                     CameraShake.Shake(shakeConfigItem.MaxShakeNum, new UnityEngine.Vector3(shakeConfigItem.XShakeOffset, shakeConfigItem.YShakeOffset, shakeConfigItem.ZShakeOffset),
-                        new UnityEngine.Vector3(shakeConfigItem.XRotationOffset, shakeConfigItem.YRotationOffset, shakeConfigItem.ZShakeOffset), shakeConfigItem.ShakeSpeed, shakeConfigItem.DecayPercent);
+                        new UnityEngine.Vector3(shakeConfigItem.XRotationOffset, shakeConfigItem.YRotationOffset, shakeConfigItem.ZRotationOffset), shakeConfigItem.ShakeSpeed, shakeConfigItem.DecayPercent);
                 }
             }
         }
@@ -906,7 +906,7 @@ public class WhenBeforeHurtTrigger : SkillTrigger
 
         if (m_DamageValue != 0)
         {
-            if (m_DamageValue > m_Skill.Owner.StatistilcalComp.WhenHurtAccumulatedDmg)
+            if (m_Skill.Owner.StatistilcalComp.WhenHurtAccumulatedDmg > m_DamageValue)
             {
                 return true;
             }
@@ -1017,7 +1017,7 @@ public class WhenEnemyCountMoreThanSomeValueTrigger : SkillTrigger
 /// </summary>
 public class WhenEnterSomeStateTrigger : SkillTrigger
 {
-    private List<int> m_States;
+    private List<int> m_States = new List<int>();
 
     public WhenEnterSomeStateTrigger(BaseSkill skill, string content)
         : base(skill, content)
@@ -1026,9 +1026,6 @@ public class WhenEnterSomeStateTrigger : SkillTrigger
     }
     protected override void Valuation(string key, string value)
     {
-        // The list is recreated for every key, so only the last key parsed keeps states; "state"
-        // should be the only or last key.
-        m_States = new List<int>();
         switch (key)
         {
             case "state":
@@ -1063,7 +1060,7 @@ public class WhenEnterSomeStateTrigger : SkillTrigger
 /// </summary>
 public class WhenExitSomeStateTrigger : SkillTrigger
 {
-    private List<int> m_States;
+    private List<int> m_States = new List<int>();
 
     public WhenExitSomeStateTrigger(BaseSkill skill, string content)
         : base(skill, content)
@@ -1072,8 +1069,6 @@ public class WhenExitSomeStateTrigger : SkillTrigger
     }
     protected override void Valuation(string key, string value)
     {
-        // The list is recreated for every key, so only the last key parsed keeps states.
-        m_States = new List<int>();
         switch (key)
         {
             case "state":

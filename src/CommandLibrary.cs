@@ -80,8 +80,8 @@ public class CommandLibrary {
   public List<BaseCommand> GetCommandByExcuteTime(int OPId, EnumLibrary.CommandExcuteTime ExcuteTime) {
     List<BaseCommand> cmds = new List<BaseCommand>();
     List<BaseCommand> lstCmds = new List<BaseCommand>();
-    // Will throw if GetCommand returns null for an unknown id.
     cmds = GetCommand(OPId);
+    if (cmds == null) return lstCmds;
     int indecx = 0;
     foreach (BaseCommand cmd in cmds) {
       if (cmd.OPerationData.ExcuteTime == (int)ExcuteTime) {

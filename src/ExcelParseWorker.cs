@@ -553,10 +553,9 @@ public class ExcelParseWorker : IThreadWorkerObject
                                 
                                 foreach (BulletEditorConfigItem item in skillEditorItem.BulletConfig)
                                 {
-                                    // A bullet is skipped only when its id is 0 and it belongs to
-                                    // another step. Bullets with a non-zero id add their explosion
-                                    // and show times to every step.
-                                    if (item.BulletId == 0 && item.CurActionStep != i)
+                                    // A bullet adds its explosion and show times to its own step
+                                    // only; an id-0 bullet's step is never read, so it counts as step 0.
+                                    if (item.CurActionStep != i)
                                         continue;
                                     if (!data.EventTime.Contains(item.ExploreDelayTime))
                                     {

@@ -11,4 +11,5 @@ public class ShakeEditorConfigItem
     public float ZShakeOffset;
     public float XRotationOffset;
     public float YRotationOffset;
+    public float ZRotationOffset;
 }

@@ -157,7 +157,7 @@ public class DataTests
         Assert.Equal(new[] { "skill0", "skill1" }, row.AnimationData.Select(a => a.Name));
         Assert.Equal(AnimationName.AnimationType.skill1, row.AnimationData[1].NameEnum);
         Assert.Equal(new[] { 0.25f, 0.3f, 0.5f, 0.9f }, row.AnimationData[0].EventTime);
-        Assert.Equal(new[] { 0.2f, 0.3f, 0.5f, 0.7f, 0.9f }, row.AnimationData[1].EventTime);
+        Assert.Equal(new[] { 0.2f, 0.5f, 0.7f }, row.AnimationData[1].EventTime);
         Assert.Equal(2f, row.AnimationData[1].LifeTime);
         SpeedData speed = Assert.Single(row.AnimationData[0].SpeedDatas);
         Assert.Equal(new[] { 0.1f, 0.4f, 0.5f, 2f }, new[] { speed.ActionDelayTime, speed.SlowEndTime, speed.PlayFrameFactor, speed.SpeedAccelerate });

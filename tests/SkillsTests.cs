@@ -128,6 +128,8 @@ public class SkillsTests
         Assert.False(T(TT.WhenAfterHurt, "damgevalue=300").Check());
         Assert.True(T(TT.WhenAfterHurt, "damgepercent=0.2").Check());   // 300 of 1000
         Assert.False(T(TT.WhenBeforeHurt, "damgepercent=0.5").Check());
+        Assert.True(T(TT.WhenBeforeHurt, "damgevalue=200").Check());
+        Assert.False(T(TT.WhenBeforeHurt, "damgevalue=300").Check());
         stat.LastAttackerUid = E0.UID;                                   // melee
         Assert.True(T(TT.WhenAfterHurt, "meleeattack").Check());
         stat.LastAttackerUid = E1.UID;
