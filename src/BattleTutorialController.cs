@@ -60,6 +60,10 @@ public class BattleTutorialController : MonoBehaviour
 
     void OnDestroy()
     {
+        LEventManager.GetInstance().RemoveEventListener("active_skill_release_completed", EventHandler);
+        LEventManager.GetInstance().RemoveEventListener("eng_full", EventHandler);
+        LEventManager.GetInstance().RemoveEventListener("dead", EventHandler);
+        LEventManager.GetInstance().RemoveEventListener("timing", EventHandler);
         TutorialManager.Instance.Destroy();
         m_JumpButtom = null;
     }

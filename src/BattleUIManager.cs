@@ -762,7 +762,7 @@ public class BattleUIManager : MonoBehaviour
 
     public void HideFuKongBeHit()
     {
-        m_FuKong.Hide();
+        m_FuKongCombo.gameObject.SetActive(false);
     }
 
     /// <summary>

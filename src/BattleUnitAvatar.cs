@@ -230,7 +230,7 @@ public class BattleUnitAvatar : MonoBehaviour
     public void ShowTips(string content)
     {
         m_TipsContent.text = content;
-        // Restarting from the current value makes a new tip replay even if the previous fade has
+        // Restarting from the start value makes a new tip replay even if the previous fade has
         // not finished.
         m_TipsTween.SetCurrentValueToStart();
         m_TipsTween.ResetToBeginning();

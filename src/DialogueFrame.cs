@@ -18,11 +18,9 @@ public class DialogueFrame
         init();
 	}
 
-    /// <summary>
-    /// Drops references only; the loaded frame GameObject stays in the scene.
-    /// </summary>
     public void Destroy()
     {
+        Object.Destroy(m_Frame);
         m_Frame = null;
         m_Content = null;
         m_LeftBust = null;

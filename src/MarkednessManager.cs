@@ -27,16 +27,14 @@ public class MarkednessManager
 
     }
 
-    /// <summary>
-    /// Clear runs on m_MarkednessWidgets, so this throws if Init never ran.
-    /// </summary>
     public void Destroy()
     {
         Instance = null;
         m_Parent = null;
         m_Mask = null;
         m_MaskSprite = null;
-        m_MarkednessWidgets.Clear();
+        if (m_MarkednessWidgets != null)
+            m_MarkednessWidgets.Clear();
         m_MarkednessWidgets = null;
     }
 

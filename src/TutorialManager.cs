@@ -93,6 +93,7 @@ public class TutorialManager
         }
         else
         {
+            m_CurStep = null;
             MarkednessManager.Instance.Reset();
             DialogueFrame.Hide();
         }

@@ -359,6 +359,10 @@ public class BattleUiTests
         Assert.Equal("42", Text("Prefab_HitsXn/Damage"));
         ui.ShowFuKong();
         Assert.True(On("Prefab_Flights/SpriteText_Flight"));
+        ui.ShowFuKongBeHit();
+        ui.HideFuKongBeHit();
+        Assert.False(On("Prefab_Flights/SpriteText_FlightHits"));
+        Assert.True(On("Prefab_Flights/SpriteText_Flight"));
         ui.HideFuKong();
         Assert.False(On("Prefab_Flights/SpriteText_Flight"));
         ui.ShowFuKongBeHit();

@@ -91,6 +91,19 @@ public class TutorialTests
     }
 
     [Fact]
+    public void ADestroyedControllerNoLongerHearsTheBattle()
+    {
+        Reset();
+        Start(Drive(BattleEventType.EngFull, 1001, 1));
+        Object.Destroy(Ui.GetComponent<BattleTutorialController>());
+        EngineLoop.RunFrame();
+        Fire(new SkillEvent(SkillEvent.ENG_FULL) { TriggerUid = Hero().UID });
+        Assert.Null(Frame(""));
+        MarkednessManager.Instance.Destroy();   // its curtain was never shown
+        Assert.Null(MarkednessManager.Instance);
+    }
+
+    [Fact]
     public void Job4_TheJumpButtonWinsAtTimeScaleOne()
     {
         Reset();
