@@ -901,9 +901,8 @@ public class ResManager : MonoBehaviour
         }
 
         // The atlas prefab is taken from the bundle's main asset and cached next to the bundle
-        // under the same key. If m_UiAtlas already holds the name, this Add throws even though the
-        // bundle key was free.
-        m_UiAtlas.Add(name, asset.mainAsset as GameObject);
+        // under the same key, in place of a local prefab of that name.
+        m_UiAtlas[name] = asset.mainAsset as GameObject;
         m_UiAtlasAssetbundle.Add(name, asset);
     }
 

@@ -65,8 +65,8 @@ public class ResPathManager
         {
             if (ChannelConfig.CHANNEL_ID == 0)
             {
-                QueryPackageUpgradeInfoURL = "http://203.0.113.10:30000/app_android.jsp";
-                QueryIncrementUpgradeInfoURL = "http://203.0.113.10:30000/resource_android.jsp";
+                QueryPackageUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/app_android.jsp";
+                QueryIncrementUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/resource_android.jsp";
             }
             else 
             {
@@ -78,8 +78,8 @@ public class ResPathManager
         {
             if (ChannelConfig.CHANNEL_ID == 0)
             {
-                QueryPackageUpgradeInfoURL = "http://203.0.113.10:30000/app_ios.jsp";
-                QueryIncrementUpgradeInfoURL = "http://203.0.113.10:30000/resource_ios.jsp";
+                QueryPackageUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/app_ios.jsp";
+                QueryIncrementUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/resource_ios.jsp";
             }
             else
             {
@@ -87,11 +87,6 @@ public class ResPathManager
                 QueryIncrementUpgradeInfoURL = "http://" + SystemConfig.RES_SERVER_IP + ":" + SystemConfig.RES_SERVER_PORT + "/resource_ios.jsp";
             }
         }
-
-	    // These two lines run after the platform branch and overwrite its results on every
-	    // platform.
-	    QueryPackageUpgradeInfoURL = "http://" + SystemConfig.RES_SERVER_IP + ":" + SystemConfig.RES_SERVER_PORT + "/app_android.jsp";
-	    QueryIncrementUpgradeInfoURL = "http://" + SystemConfig.RES_SERVER_IP + ":" + SystemConfig.RES_SERVER_PORT + "/resource_android.jsp";
     }
 
     /// <summary>

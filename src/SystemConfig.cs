@@ -13,6 +13,7 @@ public class SystemConfig
     private const string KEY_LOGIN_SERVER_PORT = "LOGIN_SERVER_PORT";
     private const string KEY_RES_SERVER_IP = "RES_SERVER_IP";
     private const string KEY_RES_SERVER_PORT = "RES_SERVER_PORT";
+    private const string KEY_UPGRADE_SERVER = "UPGRADE_SERVER";
     private const string KEY_SHOW_FPS = "SHOW_FPS";
     private const string KEY_PRINT_DEBUG_LOG = "PRINT_DEBUG_LOG";
     private const string KEY_AUTO_UPGRADE = "AUTO_UPGRADE";
@@ -69,6 +70,11 @@ public class SystemConfig
     public static int RES_SERVER_PORT
     {
         get { return !m_ConfigDic.ContainsKey(KEY_RES_SERVER_PORT) ? 0 : int.Parse(m_ConfigDic[KEY_RES_SERVER_PORT]); }
+    }
+
+    public static string UPGRADE_SERVER
+    {
+        get { return !m_ConfigDic.ContainsKey(KEY_UPGRADE_SERVER) ? "203.0.113.10:30000" : m_ConfigDic[KEY_UPGRADE_SERVER]; }
     }
 
     public static bool SHOW_FPS

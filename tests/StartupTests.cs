@@ -51,7 +51,7 @@ static class Startup
 
     public static void PointAt(int port, string resVersion = null)
     {
-        Write("system_config.txt", "RES_SERVER_IP=127.0.0.1\nRES_SERVER_PORT=" + port + "\nNET_TIME_OUT=5\n");
+        Write("system_config.txt", "RES_SERVER_IP=127.0.0.1\nRES_SERVER_PORT=" + port + "\nUPGRADE_SERVER=127.0.0.1:" + port + "\nNET_TIME_OUT=5\n");
         if (resVersion == null) return;
         Write("zip_config.txt", "");
         Write("version_config.txt", "PACKAGE_VERSION=1\nRES_VERSION=" + resVersion);
@@ -205,6 +205,10 @@ public class StartupTests
         UpgradeFileInfo atlas = infos.Find(i => i.FileName == "common.assetbundle");
         Assert.Equal(new[] { "uiAtlas", ResPathManager.ResPackageRootPath + "uiAtlas/common.assetbundle" }, new[] { atlas.TypeFolder, atlas.URL });
         Assert.Equal("", infos.Find(i => i.FileName == "luaScripts.assetbundle").TypeFolder);
+        ChannelConfig.CHANNEL_ID = 1;
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        ResPathManager.InitUpgradeInfoURL();
+        Assert.Equal("http://127.0.0.1:1234/app_ios.jsp", ResPathManager.QueryPackageUpgradeInfoURL);
 
         Startup.Reset();
         ResPathManager.Init();
@@ -327,6 +331,11 @@ public class StartupTests
         res.ReqAudio("hit", clip => downloaded = clip);
         Assert.True(downloaded == null && Startup.RunUntil(() => downloaded != null));
         Assert.Same(downloaded, res.ReqAudio("hit"));
+        res.RegisterUiAtlas("common", new GameObject("common"));   // as the local lookup caches it
+        AssetBundle atlas = null;
+        res.ReqUiAtlasAssetbundle("common", ResPathManager.UiAtlasPath, ab => atlas = ab);
+        Assert.True(Startup.RunUntil(() => atlas != null));
+        Assert.Same(atlas.mainAsset, res.ReqUiAtlas("common"));
         AssetBundle lua = Startup.Bundle("luaScripts"), data = Startup.Bundle("GameData");
         res.RegisteResourcesPackage("luaScripts", lua);
         res.RegisteResourcesPackage("luaScripts", Startup.Bundle("uiPrefab"));
