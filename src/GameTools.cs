@@ -224,7 +224,12 @@ public class GameTools
 				target = ResManager.GetInstance().ReqBattleEffect(name);
 			}
 		}
-			
+
+		if (target == null)
+		{
+			Debug.LogError("找不到" + name + "特效");
+			return null;
+		}
 		target = (GameObject)GameObject.Instantiate(target);
         target.name = name;
 		return target;
@@ -349,7 +354,7 @@ public class GameTools
 	// 四元位移
 	public static Quaternion CreateQuaternion(float x, float y, float z, float w)
 	{
-		return Quaternion.Euler(new Vector3(x, y, z));
+		return new Quaternion(x, y, z, w);
 	}
 	// 创建哈希表
 	public static Dictionary<System.Object, System.Object> CreateDictionary()

@@ -29,6 +29,8 @@ public class MapMaterialComponent : MonoBehaviour {
 		if(_MapId == 0)
 		{
 			AvatorTexture.mainTexture = null;
+			MapId = 0;
+			return;
 		}
 	
 		// An unchanged id skips the reload, so repeating a call costs nothing.

@@ -45,9 +45,14 @@ public class ShakeEffect : MonoBehaviour
     /// </summary>
     public void Shake(Transform Target, float _shake_intensity = 0.002f, float _shake_decay = 0.0002f)
     {
-        ShakeItem item = new ShakeItem();
+        // A target already shaking restarts its own item, which keeps the resting pose.
+        ShakeItem item = ShakeList.Find(shaking => shaking.Target == Target);
+        if (item == null)
+        {
+            item = new ShakeItem();
+            ShakeList.Add(item);
+        }
         item.Shake(Target, _shake_intensity, _shake_decay);
-        ShakeList.Add(item);
     }
 
 }
@@ -64,6 +69,10 @@ public class ShakeItem
 
     private Transform _transform;
 
+    public Transform Target
+    {
+        get { return _transform; }
+    }
 
 
     /// <summary>

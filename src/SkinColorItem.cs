@@ -34,11 +34,14 @@ public class SkinColorItem
         if (IsStart)
         {
             bool flag = false;
+            // Each frame covers its share of the time left, so ToColor is reached after _LastTime.
+            float remainTime = ChangeRate - CountTime;
+            CountTime += Time.deltaTime;
             Renderer[] skinComponentList = SkinComponentList;
             foreach (Renderer renderer in skinComponentList)
             {
                 // Reading .material gives each renderer its own material instance.
-                renderer.material.color = Color.Lerp(renderer.material.color, ToColor, ChangeRate);
+                renderer.material.color = Color.Lerp(renderer.material.color, ToColor, Time.deltaTime / remainTime);
                 if (renderer.material.color == ToColor)
                 {
                     flag = true;

@@ -110,6 +110,7 @@ public class spreateTexture : MonoBehaviour
                 //当你开始获取像素的时候可以用GetPixel和SetPixel属性（可以是由从开始到结束，由Getpixel Setpixel共同获取），然后在传递给Texture2D.
                 //Apply(Boolean updateMipmaps = true, Boolean makeNoLongerReadable = false)，当你改变texture像素后和压缩之前，在你的texture上仅仅调用一次此方法
                 byte[] pic = newTexture.EncodeToPNG();//PNG
+                File.WriteAllBytes(path + "/" + outName + picName + ".png", pic);
                 Debug.Log("done!");
             }
         }

@@ -213,6 +213,7 @@ public class WidgetsTests : System.IDisposable
         map.SetMapId(1);
         Assert.NotNull(map.GetComponent<UITexture>().mainTexture);
         Assert.Equal("MapMask", map.GetComponent<UITexture>().material.name);   // the shipped mask
+        ResManager.GetInstance().RegisterUiTexture("0", new Texture2D(1, 1));
         map.SetMapId(0);
         Assert.Null(map.GetComponent<UITexture>().mainTexture);
     }
@@ -242,12 +243,12 @@ public class WidgetsTests : System.IDisposable
         var body = Add<MeshRenderer>("Body");
         body.material.color = Color.blue;
         EngineLoop.RunFrame();
-        SkinColorAnimation.Instance.SetSkinColorAnimation(body.transform, Color.red, 0.5f);
-        SkinColorAnimation.Instance.SetSkinColorAnimation(body.transform, Color.green, 0.5f);
-        EngineLoop.RunFrame();
+        SkinColorAnimation.Instance.SetSkinColorAnimation(body.transform, Color.red, 2f);
+        SkinColorAnimation.Instance.SetSkinColorAnimation(body.transform, Color.green, 2f);
+        EngineLoop.RunSeconds(1);
         Color mid = body.material.color;
-        Assert.True(mid.r > 0.4f && mid.g == 0f);
-        EngineLoop.RunFrames(40);
+        Assert.True(mid.r > 0.4f && mid.r < 0.6f && mid.g == 0f);   // half way through the two seconds
+        EngineLoop.RunSeconds(1.1f);
         Assert.Equal(Color.blue, body.material.color);
         Assert.False(SkinColorAnimation.Instance.CheckExist(body.transform));
     }
@@ -404,8 +405,10 @@ public class WidgetsTests : System.IDisposable
         var sp = Add<spreateTexture>("Cutter");
         sp.resTexture = atlas;
         sp.pngFile = "atlas.png";
+        sp.outName = "piece_";
         typeof(spreateTexture).GetMethod("Separate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(sp, null);
         Assert.Equal(new[] { "2 2" }, File.ReadAllLines(Path.Combine(assets, "outp.txt")));
+        Assert.True(File.Exists(Path.Combine(assets, "piece_a.png")) && !File.Exists(Path.Combine(assets, "piece_b.png")));
         var piece = (Texture2D)typeof(spreateTexture).GetField("newTexture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(sp);
         // Top-left piece at (1,1) from the top of a 4-high atlas: its top row is atlas row 2 from the bottom.
         Assert.Equal(atlas.GetPixel(1, 2), piece.GetPixel(0, 1));
@@ -456,6 +459,7 @@ public class WidgetsTests : System.IDisposable
         CPanelManager.Instance.setRoot(cam.gameObject);
         Assert.Equal(new Vector3(1280f / 720f, 0, 0), GameTools.ScreenPositionToWorldPosition(1280, 360, 0));
         Assert.Equal(Vector3.zero, GameTools.GetScreenCenterPosition());
+        Assert.Equal(new Quaternion(0, 0.6f, 0, 0.8f), GameTools.CreateQuaternion(0, 0.6f, 0, 0.8f));
         Assert.IsType<UISprite>(GameTools.CreateGameObject("Made", "UISprite"));
         Assert.IsType<SpineEffectData>(GameTools.NewClass("SpineEffectData"));
     }
