@@ -554,7 +554,7 @@ public class ExcelParseWorker : IThreadWorkerObject
                                 foreach (BulletEditorConfigItem item in skillEditorItem.BulletConfig)
                                 {
                                     // A bullet adds its explosion and show times to its own step
-                                    // only; an id-0 bullet's step is never read, so it counts as step 0.
+                                    // only; an id-0 bullet keeps the step its row gives.
                                     if (item.CurActionStep != i)
                                         continue;
                                     if (!data.EventTime.Contains(item.ExploreDelayTime))
