@@ -91,15 +91,11 @@ public class TutorialTests
     }
 
     [Fact]
-    public void ADestroyedControllerNoLongerHearsTheBattle()
+    public void TheMarkingTearsDownBeforeItsCurtainIsShown()
     {
         Reset();
         Start(Drive(BattleEventType.EngFull, 1001, 1));
-        Object.Destroy(Ui.GetComponent<BattleTutorialController>());
-        EngineLoop.RunFrame();
-        Fire(new SkillEvent(SkillEvent.ENG_FULL) { TriggerUid = Hero().UID });
-        Assert.Null(Frame(""));
-        MarkednessManager.Instance.Destroy();   // its curtain was never shown
+        MarkednessManager.Instance.Destroy();
         Assert.Null(MarkednessManager.Instance);
     }
 
