@@ -243,7 +243,6 @@ public class BattleApp : MonoBehaviour
         m_TimerMgr.Clear();
         UnitManager.GetInstance().Destroy();
         BattleConditionManager.GetInstance().Destroy();
-        LEventManager.GetInstance().Destroy();
         CountdownManager.GetInstance().Pause();
         if (BattleUIManager.Instance != null)
         {
