@@ -67,11 +67,11 @@ public class BaseCommand
         if (CalPropType == UnitPropType.CUR_HP)
         {
             UnitPropData attacker = Params.Length > 0 ? Params[0] as UnitPropData : null;
-            float atk = attacker != null ? (float)attacker.GetRealProp(UnitPropType.ATK_PHY) : 0f;
+            float atk = attacker != null ? attacker.GetRealProp(UnitPropType.ATK_PHY) : 0f;
             return -(flat * atk + OPerationData.Parameter2);
         }
         Unit target = UnitManager.GetInstance().GetUnitByUID(TargetId);
-        return flat + OPerationData.Parameter2 * (float)target.AttributeComp.Prop.GetBaseProp(CalPropType);
+        return flat + OPerationData.Parameter2 * target.AttributeComp.Prop.GetBaseProp(CalPropType);
     }
 
     /// <summary>
@@ -120,7 +120,7 @@ public class BaseCommand
         else
         {
             UnitPropData prop = target.AttributeComp.Prop;
-            prop.SetBaseProp(CalPropType, (float)prop.GetBaseProp(CalPropType) + value);
+            prop.SetBaseProp(CalPropType, prop.GetBaseProp(CalPropType) + value);
         }
     }
 

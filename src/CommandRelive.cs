@@ -3,9 +3,9 @@ public class CommandRelive : BaseCommand {
     base.OnExcuteCMD(Trigger, Targets, Params);
     // Revive HP is Parameter1 + HP_MAX * Parameter2; with max 1000, 50 and 0 the unit returns with
     // 50 HP.
-    float maxHp = (float) Trigger.GetBaseProp(UnitPropType.HP_MAX);
-    float cal = (float) OPerationData.Parameter1;
-    float cal2 = (float) OPerationData.Parameter2;
+    float maxHp = Trigger.GetBaseProp(UnitPropType.HP_MAX);
+    float cal = OPerationData.Parameter1;
+    float cal2 = OPerationData.Parameter2;
     Trigger.Owner.Revive(cal + maxHp * cal2);
   }
 }

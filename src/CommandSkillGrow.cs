@@ -3,7 +3,7 @@ public class CommandSkillGrow : BaseCommand {
 		base.OnExcuteCMD(Trigger, Targets, Params);
 		SkillConfig skill = (SkillConfig)Params[0];
 		int cnt = skill.SkillLevel;
-		float value = (float)OPerationData.Parameter1;
+		float value = OPerationData.Parameter1;
 		// RalateSkillList "0" changes the given skill itself; otherwise it is a '#'-separated id
 		// list, such as "101#102", and each listed skill of the caster gets the value.
 		string[] strTab = OPerationData.RalateSkillList.Split(new char[]{'#'});

@@ -6,7 +6,7 @@ public class CommandSneer : BaseCommand {
     int skillId = (int) Params[0];
 
     int selectorId = (int)OPerationData.Parameter1;
-		float duration = (float) OPerationData.Parameter2;
+		float duration = OPerationData.Parameter2;
 
     TargetSelectorConfig selectorConfig = TargetSelectorConfig.dic[selectorId];
     TargetSelector selector = Factory.CreateTargetSelector(selectorConfig.aOEType);

@@ -8,8 +8,8 @@ public class CommandSpecialHurtForCareer : BaseCommand {
 		base.OnExcuteCMD(Trigger, Targets, Params);
 		SkillConfig skill = (SkillConfig)Params[0];
 		int cnt = skill.SkillLevel;
-		float value0 = (float)OPerationData.Parameter1;
-		float value = (float)OPerationData.Parameter2;
+		float value0 = OPerationData.Parameter1;
+		float value = OPerationData.Parameter2;
 		UnitPropType type = UnitPropType.RESTRAIN_CAREER;
 		// Ext must parse as a float naming the career to restrain; Parameter1 sets flat extra
 		// damage and Parameter2 the percentage.

@@ -13,7 +13,7 @@ public class CommandTargetBlink : BaseCommand
 			var enemy = Targets [0];
 
 			// Plays the effect at the enemy's position before the caster moves there.
-			EffectManager.GetInstance().ShowGeneralEffect((int)20029, enemy.GetPosition(), Vector3.zero);
+			EffectManager.GetInstance().ShowGeneralEffect(20029, enemy.GetPosition(), Vector3.zero);
 			// Puts the caster on the far side of the gap, touching the enemy: two radii of 1 and
 			// 0.5 leave 1.5 between their centres.
 			Vector3 vec = enemy.GetPosition() - Trigger.Owner.GetPosition();
