@@ -66,7 +66,7 @@ public class CommandLibrary {
 				// not reach the cache.
 				Comm.OPerationData = OP.Clone();
         // Type 2 means driven by a buff, with Parameter1 used as the BuffConfig id.
-        if (OP.Type == 2) {
+        if (OP.Type == (int)EnumLibrary.CMDRunType.CMD_BUFF) {
           Comm.BuffInfo = BuffConfig.dic[(int)OP.Parameter1];
         }
         cmds.Add(Comm);
