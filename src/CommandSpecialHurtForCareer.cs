@@ -10,10 +10,9 @@ public class CommandSpecialHurtForCareer : BaseCommand {
 		int cnt = skill.SkillLevel;
 		float value0 = OPerationData.Parameter1;
 		float value = OPerationData.Parameter2;
-		UnitPropType type = UnitPropType.RESTRAIN_CAREER;
 		// Ext must parse as a float naming the career to restrain; Parameter1 sets flat extra
 		// damage and Parameter2 the percentage.
-		Trigger.SetBaseProp (type, float.Parse (OPerationData.Ext));
+		Trigger.SetBaseProp (UnitPropType.RESTRAIN_CAREER, float.Parse (OPerationData.Ext));
 		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT, value0);
 		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT_PERCENT, value);
 	}
