@@ -5,8 +5,8 @@ public class CommandPoFang : BaseCommand {
   protected override void OnExcuteCMD(UnitPropData Trigger, System.Collections.Generic.List<Unit> Targets, params object[] Params) {
     base.OnExcuteCMD(Trigger, Targets, Params);
     System.Collections.Generic.List<HurtInfo> hurtInfoList = new System.Collections.Generic.List<HurtInfo>();
-    int num = Targets.Count;
-    for (int i = 0; i < num; i++) {
+    int targetCount = Targets.Count;
+    for (int i = 0; i < targetCount; i++) {
       HurtInfo hurtInfo = new HurtInfo();
       hurtInfo.Attacker = Trigger;
       hurtInfo.Target = Targets[i];

@@ -4,8 +4,8 @@ public class CommandRelive : BaseCommand {
     // Revive HP is Parameter1 + HP_MAX * Parameter2; with max 1000, 50 and 0 the unit returns with
     // 50 HP.
     float maxHp = Trigger.GetBaseProp(UnitPropType.HP_MAX);
-    float cal = OPerationData.Parameter1;
-    float cal2 = OPerationData.Parameter2;
-    Trigger.Owner.Revive(cal + maxHp * cal2);
+    float flatHp = OPerationData.Parameter1;
+    float maxHpPercent = OPerationData.Parameter2;
+    Trigger.Owner.Revive(flatHp + maxHp * maxHpPercent);
   }
 }

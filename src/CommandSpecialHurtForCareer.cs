@@ -8,13 +8,13 @@ public class CommandSpecialHurtForCareer : BaseCommand {
 		base.OnExcuteCMD(Trigger, Targets, Params);
 		SkillConfig skill = (SkillConfig)Params[0];
 		int cnt = skill.SkillLevel;
-		float value0 = OPerationData.Parameter1;
-		float value = OPerationData.Parameter2;
+		float extraHurt = OPerationData.Parameter1;
+		float extraHurtPercent = OPerationData.Parameter2;
 		// Ext must parse as a float naming the career to restrain; Parameter1 sets flat extra
 		// damage and Parameter2 the percentage.
 		Trigger.SetBaseProp (UnitPropType.RESTRAIN_CAREER, float.Parse (OPerationData.Ext));
-		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT, value0);
-		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT_PERCENT, value);
+		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT, extraHurt);
+		Trigger.SetBaseProp (UnitPropType.RESTRAIN_EXTRA_HURT_PERCENT, extraHurtPercent);
 	}
 	#endregion
 }
