@@ -572,9 +572,9 @@ public class BaseSkill
     /// </summary>
     private void SafeCheck()
     {
-        int m_TargetsCount = m_Targets.Count;
+        int targetCount = m_Targets.Count;
         // Walks backwards so removals do not shift the indices still to visit.
-        for (int i = m_TargetsCount - 1; i >= 0; i--)
+        for (int i = targetCount - 1; i >= 0; i--)
         {
             if (m_Targets[i] == null || m_Targets[i].StateComp.GetDeadState())
             {

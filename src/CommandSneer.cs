@@ -13,10 +13,10 @@ public class CommandSneer : BaseCommand {
 		BaseSkill skill = Trigger.Owner.SkillComp.GetSkillById(skillId);
     // Targets are chosen again with the selector instead of using Targets, and each chosen unit is
     // forced to chase the caster.
-    System.Collections.Generic.List<Unit> fearTargets = selector.Select(selectorConfig, Trigger, skill.Config, null);
-		int cnt = fearTargets.Count;
+    System.Collections.Generic.List<Unit> tauntedTargets = selector.Select(selectorConfig, Trigger, skill.Config, null);
+		int cnt = tauntedTargets.Count;
 		for(int i = 0; i < cnt; i++) {
-      fearTargets[i].AiComp.ChangeActionModel(EnumLibrary.ActionModel.BE_SNEER_MODEL, Trigger.Owner, duration);
+      tauntedTargets[i].AiComp.ChangeActionModel(EnumLibrary.ActionModel.BE_SNEER_MODEL, Trigger.Owner, duration);
 		}
   }
 }

@@ -18,8 +18,8 @@ public class CommandTargetBlink : BaseCommand
 			// 0.5 leave 1.5 between their centres.
 			Vector3 vec = enemy.GetPosition() - Trigger.Owner.GetPosition();
 			vec.Normalize();
-			Vector3 dest = vec * (Trigger.Owner.GetRadius() + enemy.GetRadius());
-			Vector3 pos = enemy.GetPosition() - dest;
+			Vector3 offset = vec * (Trigger.Owner.GetRadius() + enemy.GetRadius());
+			Vector3 pos = enemy.GetPosition() - offset;
 			Trigger.Owner.SteeringComp.FaceTo(enemy);
 			Trigger.Owner.SteeringComp.SetPosition(pos);
 		}
