@@ -2,7 +2,7 @@ public class CommandSkillGrow : BaseCommand {
 	protected override void OnExcuteCMD(UnitPropData Trigger, System.Collections.Generic.List<Unit> Targets, params object[] Params) {
 		base.OnExcuteCMD(Trigger, Targets, Params);
 		SkillConfig skill = (SkillConfig)Params[0];
-		int cnt = skill.SkillLevel;
+		int skillLevel = skill.SkillLevel;
 		float value = OPerationData.Parameter1;
 		// RalateSkillList "0" changes the given skill itself; otherwise it is a '#'-separated id
 		// list, such as "101#102", and each listed skill of the caster gets the value.

@@ -7,7 +7,7 @@ public class CommandSpecialHurtForCareer : BaseCommand {
 	{
 		base.OnExcuteCMD(Trigger, Targets, Params);
 		SkillConfig skill = (SkillConfig)Params[0];
-		int cnt = skill.SkillLevel;
+		int skillLevel = skill.SkillLevel;
 		float extraHurt = OPerationData.Parameter1;
 		float extraHurtPercent = OPerationData.Parameter2;
 		// Ext must parse as a float naming the career to restrain; Parameter1 sets flat extra
