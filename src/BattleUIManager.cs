@@ -1116,13 +1116,13 @@ public class BattleUIManager : MonoBehaviour
     /// <summary>
     /// 主页战斗的回调函数
     /// </summary>
-    private static BattleApp.DestroyCallBack jb;
+    private static BattleApp.DestroyCallBack m_MainBattleCallBack;
 
 
     /// <summary>
     /// 战斗结算结束后的回调方法
     /// </summary>
-    private static BattleApp.DestroyCallBack jc;
+    private static BattleApp.DestroyCallBack m_SettlementEndCallBack;
     #endregion
 
     #region 显示UI暂停和恢复
