@@ -112,15 +112,15 @@ public class BattleUIManager : MonoBehaviour
 
     public void fixScreen()
     {
-        float ea = (float)Screen.width / (float)Screen.height;
+        float aspect = (float)Screen.width / (float)Screen.height;
         // The correction runs only for screens wider than about 2:1. The factor is the share of
         // width beyond a 1280x720 (16:9) layout, plus 1.03. For example, at 2340x1080 the 16:9
-        // width is 1920, so ef = (2340-1920)/2340 + 1.03 ≈ 1.21.
-        if (ea > 1.99)
+        // width is 1920, so factor = (2340-1920)/2340 + 1.03 ≈ 1.21.
+        if (aspect > 1.99)
         {
-            float ef = ((float)Screen.width - (1280.0f * Screen.height / 720.0f)) / Screen.width + 1.03f;
+            float factor = ((float)Screen.width - (1280.0f * Screen.height / 720.0f)) / Screen.width + 1.03f;
 
-            CallMethod(new object[] { this.gameObject, ef }, "gobal_fixScreen");
+            CallMethod(new object[] { this.gameObject, factor }, "gobal_fixScreen");
         }
     }
 
@@ -310,14 +310,14 @@ public class BattleUIManager : MonoBehaviour
         m_IsForceAutoBattle = isForceAutoBattle;
         GameObject autoBattleBtn = UITools.CreatePrefabEx(558f, -297f, 0, "Battle_Button_Automatic", gameObject);
         m_AutoBattle = autoBattleBtn.transform.FindChild("Sprite_ArtWord").GetComponent<UISprite>();
-        int battleMode = PlayerPrefs.GetInt("IsAutoBattle");
+        int savedAutoBattle = PlayerPrefs.GetInt("IsAutoBattle");
 
         m_AutoBattleEffect = EffectManager.GetInstance().PlayUIEffect(autoBattleBtn, "UI_ZhangDou_ZDZD");
 
         // A forced mode turns auto battle on whatever the saved preference or level is. Otherwise
         // the saved preference (1 = on) counts only if the player still meets the level or VIP
         // gate. A preference saved earlier is ignored once the gate is not met.
-        if (m_IsForceAutoBattle || (battleMode == 1 && (Leader.Instance.Level >= AutoBattleLevel || Leader.Instance.VIPLevel >= AutoBattleVIPLevel)))
+        if (m_IsForceAutoBattle || (savedAutoBattle == 1 && (Leader.Instance.Level >= AutoBattleLevel || Leader.Instance.VIPLevel >= AutoBattleVIPLevel)))
         {
             BattleApp.Instance.OpenAutoBattle();
             m_AutoBattle.spriteName = "9961";
@@ -870,9 +870,9 @@ public class BattleUIManager : MonoBehaviour
     public void ShowAssimilate(Vector3 pos)
     {
         Vector3 v = BattleApp.Instance.WorldToUIPostion(new Vector3(pos.x, pos.y + 0.6f, pos.z));
-        GameObject disUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, "Prefab_Assimilate", m_UiPoolContainer.gameObject);
-        ShowImmune dis = disUi.GetComponent<ShowImmune>();
-        dis.initShowImmune(0.4f);
+        GameObject assimilateUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, "Prefab_Assimilate", m_UiPoolContainer.gameObject);
+        ShowImmune assimilate = assimilateUi.GetComponent<ShowImmune>();
+        assimilate.initShowImmune(0.4f);
     }
 
     /// <summary>
@@ -882,8 +882,8 @@ public class BattleUIManager : MonoBehaviour
     public void ShowCrit(int value, Vector3 pos, bool isSkillCrit, UnitSideType unitSide)
     {
         Vector3 v = BattleApp.Instance.WorldToUIPostion(new Vector3(pos.x, pos.y + 0.6f, pos.z));
-        GameObject immuneUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, "Prefab_Crit", m_UiPoolContainer.gameObject);
-        ShowCrit crit = immuneUi.GetComponent<ShowCrit>();
+        GameObject critUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, "Prefab_Crit", m_UiPoolContainer.gameObject);
+        ShowCrit crit = critUi.GetComponent<ShowCrit>();
         if (isSkillCrit)
         {
             if (unitSide == UnitSideType.Left)
@@ -915,8 +915,8 @@ public class BattleUIManager : MonoBehaviour
     public void ShowDodge(Vector3 pos)
     {
         Vector3 v = BattleApp.Instance.WorldToUIPostion(new Vector3(pos.x, pos.y + 0.6f, pos.z));
-        GameObject immuneUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, "Prefab_Recovery", m_UiPoolContainer.gameObject);
-        ShowRecovery recovery = immuneUi.GetComponent<ShowRecovery>();
+        GameObject dodgeUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, "Prefab_Recovery", m_UiPoolContainer.gameObject);
+        ShowRecovery recovery = dodgeUi.GetComponent<ShowRecovery>();
         recovery.initShowRecovery(0.4f);
     }
 
@@ -928,9 +928,9 @@ public class BattleUIManager : MonoBehaviour
     public void ShowCommonTextEffect(Vector3 pos, string name)
     {
         Vector3 v = BattleApp.Instance.WorldToUIPostion(new Vector3(pos.x, pos.y + 0.6f, pos.z));
-        GameObject immuneUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, name, m_UiPoolContainer.gameObject);
-        BattleCommonEffect recovery = immuneUi.GetComponent<BattleCommonEffect>();
-        recovery.Play();
+        GameObject effectUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, name, m_UiPoolContainer.gameObject);
+        BattleCommonEffect effect = effectUi.GetComponent<BattleCommonEffect>();
+        effect.Play();
     }
 
     /// <summary>
@@ -1292,10 +1292,10 @@ public class BattleUIManager : MonoBehaviour
                 // mode N reads entry N-1. For example, "5000#8000#12000" with mode 2 gives 8000.
                 // If the mode is 0 or greater than the entry count, the method falls through and
                 // returns 0.
-                string[] powerTotal = stageItem.RecommendFightValue.Split(new char[] { '#' });
-                if (mode <= powerTotal.Length && mode>0)
+                string[] modePowers = stageItem.RecommendFightValue.Split(new char[] { '#' });
+                if (mode <= modePowers.Length && mode>0)
                 {
-                    return int.Parse(powerTotal[mode - 1]);
+                    return int.Parse(modePowers[mode - 1]);
                 }
             }
         }
