@@ -551,7 +551,7 @@ public class BattleUIManager : MonoBehaviour
 
     public void RefreshWorldBossDamage(int damage)
     {
-        int temp = m_WorldBossDamage.SetValue(damage, 9);
+        m_WorldBossDamage.SetValue(damage, 9);
     }
 
 
@@ -836,7 +836,7 @@ public class BattleUIManager : MonoBehaviour
     public void ShowSkillBreak(Vector3 pos)
     {
         Vector3 v = BattleApp.Instance.WorldToUIPostion(new Vector3(pos.x, pos.y + 0.6f, pos.z));
-        GameObject damageUi = UITools.UIAnimEffectAppear(v.x, v.y, 0, "Battle_Effect_SkillBreak", m_UiPoolContainer.gameObject);
+        UITools.UIAnimEffectAppear(v.x, v.y, 0, "Battle_Effect_SkillBreak", m_UiPoolContainer.gameObject);
     }
 
     /// <summary>
