@@ -80,17 +80,17 @@ public class NumberRollComponent : MonoBehaviour
 			}
 		}
 		
-		foreach(var ptr in Sprites)
+		foreach(var sprite in Sprites)
 		{
 			Index += 1;
 			// For 405, NumberLen is 3, so the first three children show and the rest are hidden.
 			if(Index <= NumberLen)
 			{
-				ptr.gameObject.SetActive(true);
+				sprite.gameObject.SetActive(true);
 			}
 			else
 			{
-				ptr.gameObject.SetActive(false);
+				sprite.gameObject.SetActive(false);
 			}
 		}
 		
@@ -115,7 +115,7 @@ public class NumberRollComponent : MonoBehaviour
 	{
 		IsDoing = false;
 		int Index = 0;
-		foreach(var ptr in Sprites)
+		foreach(var sprite in Sprites)
 		{
 			Index += 1;
 		}
