@@ -25,8 +25,8 @@ public class ArtDigital : MonoBehaviour
         {
             max *= 10;
         }
-        string text = System.Math.Min(System.Math.Max(value, 0L), max - 1).ToString();
-        for (int i = 0; i < text.Length; i++)
+        string number = System.Math.Min(System.Math.Max(value, 0L), max - 1).ToString();
+        for (int i = 0; i < number.Length; i++)
         {
             if (i == m_Digits.Count)
             {
@@ -36,14 +36,14 @@ public class ArtDigital : MonoBehaviour
                 m_Digits.Add(go.AddComponent<UISprite>());
             }
             UISprite digit = m_Digits[i];
-            digit.spriteName = (m_StartId + text[i] - '0').ToString();
-            digit.transform.localPosition = new Vector3((i - (text.Length - 1) / 2f) * m_Space, 0, 0);
+            digit.spriteName = (m_StartId + number[i] - '0').ToString();
+            digit.transform.localPosition = new Vector3((i - (number.Length - 1) / 2f) * m_Space, 0, 0);
             digit.gameObject.SetActive(true);
         }
-        for (int i = text.Length; i < m_Digits.Count; i++)
+        for (int i = number.Length; i < m_Digits.Count; i++)
         {
             m_Digits[i].gameObject.SetActive(false);
         }
-        return text.Length;
+        return number.Length;
     }
 }
