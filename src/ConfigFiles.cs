@@ -7,8 +7,7 @@ public class ConfigFiles
 
     public static void Load()
     {
-        bool isLoaded = ConfigFiles.IsLoaded;
-        if (!isLoaded)
+        if (!ConfigFiles.IsLoaded)
         {
             UnitConfig.Load();
             SkillConfig.Load();
