@@ -199,8 +199,8 @@ public class ExcelParseWorker : IThreadWorkerObject
                     break;                
 
                 case "heexploredst":
-                    List<HunterExploreDstItem> HunterPropertyItem = this.m_Datas.HunterExploreDstDictionary;
-                    foreach (HunterExploreDstItem data in HunterPropertyItem)
+                    List<HunterExploreDstItem> hunterExploreDstDictionary = this.m_Datas.HunterExploreDstDictionary;
+                    foreach (HunterExploreDstItem data in hunterExploreDstDictionary)
                     {
                         GameData.Instance.HunterExploreDstDictionary[data.DiscoveryId] = data;
                     }
@@ -264,16 +264,16 @@ public class ExcelParseWorker : IThreadWorkerObject
                     break;
                                         
                 case "worldBossSkills":
-                    List<WorldBossSkills> pwTypeDps = this.m_Datas.WorldBossSkillsDictionary;
-                    foreach (WorldBossSkills data in pwTypeDps)
+                    List<WorldBossSkills> worldBossSkillsDictionary = this.m_Datas.WorldBossSkillsDictionary;
+                    foreach (WorldBossSkills data in worldBossSkillsDictionary)
                     {
                         GameData.Instance.WorldBossSkillsDictionary[data.bossId] = data;
                     }
                     break;            
                 
                 case "hunterMapData":
-                    List<HunterMapItem> TeamTransmitList = this.m_Datas.HunterMapItemDictionary;
-                    foreach (HunterMapItem data in TeamTransmitList)
+                    List<HunterMapItem> hunterMapItemDictionary = this.m_Datas.HunterMapItemDictionary;
+                    foreach (HunterMapItem data in hunterMapItemDictionary)
                     {
                         GameData.Instance.HunterMapItemDictionary[data.hunterMapID] = data;
                     }
