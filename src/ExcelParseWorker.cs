@@ -503,7 +503,7 @@ public class ExcelParseWorker : IThreadWorkerObject
                         // Bullets are ordered by ascending BulletShowTime, using the times already
                         // adjusted for "EmptyEffect". List.Sort is not stable, so bullets with
                         // equal show times may change their relative order.
-                        skillEditorItem.BulletConfig.Sort(SortByPriority1);
+                        skillEditorItem.BulletConfig.Sort(CompareBulletShowTimes);
                         skillEditorItem.AnimationData = new List<AnimationData>();
                         
                         // "skill" actions get one AnimationData per step, named "skill0", "skill1"
@@ -569,7 +569,7 @@ public class ExcelParseWorker : IThreadWorkerObject
                                 
                                 // Event times are sorted ascending. For delays 0.5, 0.2 and 0.5
                                 // the list becomes [0.2, 0.5].
-                                data.EventTime.Sort(SortByPriority);
+                                data.EventTime.Sort(CompareEventTimes);
                                 data.SpeedDatas = new List<SpeedData>();
                                 // A speed segment is added only when SlowEndTime is positive. It
                                 // spans from ActionDelayTime to SlowEndTime using PlayFrameFactor
@@ -663,7 +663,7 @@ public class ExcelParseWorker : IThreadWorkerObject
                                     }
                                 }
                                 
-                                data.EventTime.Sort(SortByPriority);
+                                data.EventTime.Sort(CompareEventTimes);
                                 
                                 skillEditorItem.AnimationData.Add(data);
                             }
@@ -1004,7 +1004,7 @@ public class ExcelParseWorker : IThreadWorkerObject
     /// <summary>
     /// Ascending comparison used to sort event times.
     /// </summary>
-    private static int SortByPriority(float Params1, float Params2)
+    private static int CompareEventTimes(float Params1, float Params2)
     {
         if (Params1 > Params2)
         {
@@ -1020,7 +1020,7 @@ public class ExcelParseWorker : IThreadWorkerObject
     /// <summary>
     /// Orders bullets by ascending BulletShowTime. Equal times compare as 0.
     /// </summary>
-    private static int SortByPriority1(BulletEditorConfigItem Params1, BulletEditorConfigItem Params2)
+    private static int CompareBulletShowTimes(BulletEditorConfigItem Params1, BulletEditorConfigItem Params2)
     {
         if (Params1.BulletShowTime > Params2.BulletShowTime)
         {
