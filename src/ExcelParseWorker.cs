@@ -124,7 +124,7 @@ public class ExcelParseWorker : IThreadWorkerObject
 
                     // Only cards with UnitType 1 and a non-zero Nian join AllHeroList. Other cards
                     // in the id range are built and then dropped.
-                    if (data.UnitType == 1 && data.Nian != 0)
+                    if (data.UnitType == (int)UnitType.Hero && data.Nian != 0)
                     {
                         Leader.Instance.AllHeroList.Add(cardInfo);
                     }
