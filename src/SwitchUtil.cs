@@ -43,9 +43,9 @@ public class SwitchUtil
             return result;
         foreach (string part in content.Split(separator))
         {
-            string text = part.Trim();
-            if (text.Length > 0)
-                result.Add(text);
+            string trimmed = part.Trim();
+            if (trimmed.Length > 0)
+                result.Add(trimmed);
         }
         return result;
     }
