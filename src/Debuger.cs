@@ -18,8 +18,7 @@ public class Debuger
 
     public static void Log(object message, UnityEngine.Object context)
     {
-        bool enableLog = Debuger.EnableLog;
-        if (enableLog)
+        if (Debuger.EnableLog)
         {
             Debug.Log(message, context);
         }
@@ -32,8 +31,7 @@ public class Debuger
 
     public static void LogError(object message, UnityEngine.Object context)
     {
-        bool enableLog = Debuger.EnableLog;
-        if (enableLog)
+        if (Debuger.EnableLog)
         {
             Debug.LogError(message, context);
         }
@@ -46,8 +44,7 @@ public class Debuger
 
     public static void LogWarning(object message, UnityEngine.Object context)
     {
-        bool enableLog = Debuger.EnableLog;
-        if (enableLog)
+        if (Debuger.EnableLog)
         {
             Debug.LogWarning(message, context);
         }
