@@ -140,7 +140,7 @@ public class VersionConfig {
 	}
 
 public class AndroidBridge {
-		private static AndroidJavaObject m_jo;
+		private static AndroidJavaObject m_Activity;
 
 		public AndroidBridge () {
 		}
@@ -149,35 +149,35 @@ public class AndroidBridge {
 		/// The current Unity activity is fetched once and cached; every bridge call runs its Java
 		/// method by name on that activity.
 		/// </summary>
-		private static AndroidJavaObject GetJavaClass () {
-			if (m_jo == null) {
+		private static AndroidJavaObject GetActivity () {
+			if (m_Activity == null) {
 				AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-				m_jo = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
+				m_Activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
 			}
-			return m_jo;
+			return m_Activity;
 		}
 
 		public static void Call (string methodName, string pas, string separator) {
-			GetJavaClass().Call(methodName, new object[] { pas, separator });
+			GetActivity().Call(methodName, new object[] { pas, separator });
 		}
 
 		public static void Call (string methodName, params object[] pas) {
-			GetJavaClass().Call(methodName, pas);
+			GetActivity().Call(methodName, pas);
 		}
 
 		public static void InitSDK (string pas, string separator, string paramSendMsgNotiClass) {
-			GetJavaClass().Call("Init", new object[] { pas, separator, paramSendMsgNotiClass });
+			GetActivity().Call("Init", new object[] { pas, separator, paramSendMsgNotiClass });
 		}
 
 		public static void Login () {
-			GetJavaClass().Call("Login", new object[0]);
+			GetActivity().Call("Login", new object[0]);
 		}
 
 		public static void Logout () {
-			GetJavaClass().Call("Logout", new object[0]);
+			GetActivity().Call("Logout", new object[0]);
 		}
 
 		public static void Pay (string pas, string separator) {
-			GetJavaClass().Call("Pay", new object[] { pas, separator });
+			GetActivity().Call("Pay", new object[] { pas, separator });
 		}
 	}
