@@ -14,7 +14,7 @@ public class UpgradeComponent : MonoBehaviour
     private CommonResPreLoadManager m_ResPreLoadManager;
 
     private bool m_VersionConfigLoaded = false;
-    private bool m_firstZipLoaded = false;
+    private bool m_FirstZipLoading = false;
 
     void Start()
     {
@@ -32,7 +32,7 @@ public class UpgradeComponent : MonoBehaviour
                     StartResUpdate();
                 };
                 // Lets Update tick the upgrade manager during the first-zip download.
-                m_firstZipLoaded = true;
+                m_FirstZipLoading = true;
                 m_UpgradeManager.QueryFirstUpgradeInfo();
             }
             else
@@ -46,7 +46,7 @@ public class UpgradeComponent : MonoBehaviour
     {
         // Stops the first-zip tick so the upgrade manager is not updated twice per frame by both
         // flags.
-        m_firstZipLoaded = false;
+        m_FirstZipLoading = false;
         VersionConfig.Load();
         VersionConfig.onLoaded = delegate
         {
@@ -124,7 +124,7 @@ public class UpgradeComponent : MonoBehaviour
 
     void Update()
     {
-        if (m_firstZipLoaded)
+        if (m_FirstZipLoading)
         {
             m_UpgradeManager.Update();
         }
