@@ -63,7 +63,7 @@ public class ResPathManager
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (ChannelConfig.CHANNEL_ID == 0)
+            if (ChannelConfig.CHANNEL_ID == (int)ChannelID.NONE)
             {
                 QueryPackageUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/app_android.jsp";
                 QueryIncrementUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/resource_android.jsp";
@@ -76,7 +76,7 @@ public class ResPathManager
         }
         else
         {
-            if (ChannelConfig.CHANNEL_ID == 0)
+            if (ChannelConfig.CHANNEL_ID == (int)ChannelID.NONE)
             {
                 QueryPackageUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/app_ios.jsp";
                 QueryIncrementUpgradeInfoURL = "http://" + SystemConfig.UPGRADE_SERVER + "/resource_ios.jsp";
