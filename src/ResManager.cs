@@ -917,7 +917,7 @@ public class ResManager : MonoBehaviour
         m_UiAtlas.Add(name, go);
     }
 
-    public void RegisterUiTexture(string name, Texture go)
+    public void RegisterUiTexture(string name, Texture texture)
     {
         if (m_UiTextures.ContainsKey(name))
         {
@@ -925,10 +925,10 @@ public class ResManager : MonoBehaviour
             return;
         }
 
-        m_UiTextures.Add(name, go);
+        m_UiTextures.Add(name, texture);
     }
 
-    public void RegisterBattleTexture(string name, Texture go)
+    public void RegisterBattleTexture(string name, Texture texture)
     {
         if (m_BattleTextures.ContainsKey(name))
         {
@@ -936,7 +936,7 @@ public class ResManager : MonoBehaviour
             return;
         }
 
-        m_BattleTextures.Add(name, go);
+        m_BattleTextures.Add(name, texture);
     }
 
     /// <summary>
