@@ -44,18 +44,18 @@ public class CommonResPreLoadManager
         
         // 预设组
         m_LoadFiles.Add(new LoadItem("uiPrefab", ResType.UIPackage, null));
-        m_LoadFiles.Add(new LoadItem("uiTex", ResType.UITexPackage, delegate(object go)
+        m_LoadFiles.Add(new LoadItem("uiTex", ResType.UITexPackage, delegate(object bundle)
         {
-            ResManager.GetInstance().RegisterUITexAB((AssetBundle)go);
+            ResManager.GetInstance().RegisterUITexAB((AssetBundle)bundle);
         }));
-        m_LoadFiles.Add(new LoadItem("battleTex", ResType.ModelTexPackage, delegate(object go)
+        m_LoadFiles.Add(new LoadItem("battleTex", ResType.ModelTexPackage, delegate(object bundle)
         {
-            ResManager.GetInstance().RegisterBattleTexAB((AssetBundle)go);
+            ResManager.GetInstance().RegisterBattleTexAB((AssetBundle)bundle);
         }));
         // 声音组
-        m_LoadFiles.Add(new LoadItem("audio", ResType.AudioPackage, delegate (object go)
+        m_LoadFiles.Add(new LoadItem("audio", ResType.AudioPackage, delegate (object bundle)
         {
-            ResManager.GetInstance().RegisterAudioAB((AssetBundle)go);
+            ResManager.GetInstance().RegisterAudioAB((AssetBundle)bundle);
         }));
         // Fixed after queuing; progress is measured against this count.
         m_TotalCount = m_LoadFiles.Count;
