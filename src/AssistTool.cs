@@ -24,9 +24,8 @@ public class AssistTool
         List<Unit> result = new List<Unit>();
         bool flag = false;
         result = AssistTool.GetUnitsByTargetType(config.targetType, owner, ref flag);
-        bool flag2 = flag;
         List<Unit> result2;
-        if (flag2)
+        if (flag)
         {
             result2 = result;
         }
@@ -52,8 +51,7 @@ public class AssistTool
                 {
                     // Any side other than Left is treated as the right side, so the opposite side
                     // is then the left.
-                    bool flag = ownerData.Side == UnitSideType.Left;
-                    if (flag)
+                    if (ownerData.Side == UnitSideType.Left)
                     {
                         list = UnitManager.GetInstance().GetRightUnitsByLifeState(UnitLifeState.Living);
                     }
@@ -74,8 +72,7 @@ public class AssistTool
                     // Yields at most one unit. If the owner's UID is no longer registered, the
                     // list stays empty.
                     Unit unitByUID = UnitManager.GetInstance().GetUnitByUID(ownerData.Uid);
-                    bool flag2 = unitByUID != null;
-                    if (flag2)
+                    if (unitByUID != null)
                     {
                         list.Add(unitByUID);
                     }
@@ -84,8 +81,7 @@ public class AssistTool
                 }
             case TargetType.OwnSide:
                 {
-                    bool flag3 = ownerData.Side == UnitSideType.Left;
-                    if (flag3)
+                    if (ownerData.Side == UnitSideType.Left)
                     {
                         list = UnitManager.GetInstance().GetLeftUnitsByLifeState(UnitLifeState.Living);
                     }
@@ -97,8 +93,7 @@ public class AssistTool
                 }
             case TargetType.FriendSide:
                 {
-                    bool flag4 = ownerData.Side == UnitSideType.Left;
-                    if (flag4)
+                    if (ownerData.Side == UnitSideType.Left)
                     {
                         list = UnitManager.GetInstance().GetLeftUnitsByLifeState(UnitLifeState.Living);
                     }
@@ -109,8 +104,7 @@ public class AssistTool
                     // Same as OwnSide but without the owner itself, so a lone owner gives an empty
                     // list.
                     Unit unitByUID2 = UnitManager.GetInstance().GetUnitByUID(ownerData.Uid);
-                    bool flag5 = unitByUID2 != null;
-                    if (flag5)
+                    if (unitByUID2 != null)
                     {
                         list.Remove(unitByUID2);
                     }
@@ -128,9 +122,8 @@ public class AssistTool
     public static Unit GetUnitByTargetPriority(Unit owner, StateSelectPriority statePriority, ProfessionSelectPriority professionPriority, NormalSelectPriority normalPriority, List<Unit> targets, Vector2 pos)
     {
         Unit result = null;
-        bool flag = targets.Count <= 0;
         Unit result2;
-        if (flag)
+        if (targets.Count <= 0)
         {
             result2 = result;
         }
@@ -147,8 +140,7 @@ public class AssistTool
                 case StateSelectPriority.ActiveSkill:
                     foreach (Unit unit in targets)
                     {
-                        bool flag2 = unit.StateComp.CurState.State == UnitStateType.ActiveSkill;
-                        if (flag2)
+                        if (unit.StateComp.CurState.State == UnitStateType.ActiveSkill)
                         {
                             list.Add(unit);
                         }
@@ -157,8 +149,7 @@ public class AssistTool
                 case StateSelectPriority.FuKong:
                     foreach (Unit unit2 in targets)
                     {
-                        bool flag3 = unit2.StateComp.CurState.State == UnitStateType.FuKong || unit2.StateComp.CurState.State == UnitStateType.FuKongBeHit;
-                        if (flag3)
+                        if (unit2.StateComp.CurState.State == UnitStateType.FuKong || unit2.StateComp.CurState.State == UnitStateType.FuKongBeHit)
                         {
                             list.Add(unit2);
                         }
@@ -166,8 +157,7 @@ public class AssistTool
                     break;
             }
             // No unit matched the state filter, so every target stays a candidate.
-            bool flag4 = list.Count == 0;
-            if (flag4)
+            if (list.Count == 0)
             {
                 list = targets;
             }
@@ -182,8 +172,7 @@ public class AssistTool
                 case ProfessionSelectPriority.Assassin:
                     foreach (Unit unit3 in list)
                     {
-                        bool flag5 = unit3.AttributeComp.Prop.Config.profession == CardProfession.CAREER_ASSASSIN;
-                        if (flag5)
+                        if (unit3.AttributeComp.Prop.Config.profession == CardProfession.CAREER_ASSASSIN)
                         {
                             list2.Add(unit3);
                         }
@@ -192,8 +181,7 @@ public class AssistTool
                 case ProfessionSelectPriority.Fighter:
                     foreach (Unit unit4 in list)
                     {
-                        bool flag6 = unit4.AttributeComp.Prop.Config.profession == CardProfession.CAREER_FIGHTER;
-                        if (flag6)
+                        if (unit4.AttributeComp.Prop.Config.profession == CardProfession.CAREER_FIGHTER)
                         {
                             list2.Add(unit4);
                         }
@@ -202,8 +190,7 @@ public class AssistTool
                 case ProfessionSelectPriority.Supporter:
                     foreach (Unit unit5 in list)
                     {
-                        bool flag7 = unit5.AttributeComp.Prop.Config.profession == CardProfession.CAREER_SUPPORTER;
-                        if (flag7)
+                        if (unit5.AttributeComp.Prop.Config.profession == CardProfession.CAREER_SUPPORTER)
                         {
                             list2.Add(unit5);
                         }
@@ -212,8 +199,7 @@ public class AssistTool
             }
             // Same fallback for the profession filter. It falls back to the state-filtered set,
             // not to the full target list.
-            bool flag8 = list2.Count == 0;
-            if (flag8)
+            if (list2.Count == 0)
             {
                 list2 = list;
             }
@@ -236,8 +222,7 @@ public class AssistTool
                         for (int i = 0; i < count2; i++)
                         {
                             num2 = AssistTool.CalculateDistance(list2[i], pos);
-                            bool flag9 = num > num2;
-                            if (flag9)
+                            if (num > num2)
                             {
                                 num = num2;
                                 result = list2[i];
@@ -254,8 +239,7 @@ public class AssistTool
                         for (int j = 0; j < count3; j++)
                         {
                             num2 = AssistTool.CalculateDistance(list2[j], pos);
-                            bool flag10 = num < num2;
-                            if (flag10)
+                            if (num < num2)
                             {
                                 num = num2;
                                 result = list2[j];
@@ -270,8 +254,7 @@ public class AssistTool
                         for (int k = 0; k < count4; k++)
                         {
                             num4 = list2[k].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP);
-                            bool flag11 = num4 < num3;
-                            if (flag11)
+                            if (num4 < num3)
                             {
                                 num3 = num4;
                                 result = list2[k];
@@ -288,8 +271,7 @@ public class AssistTool
                         for (int l = 0; l < count5; l++)
                         {
                             num4 = list2[l].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP);
-                            bool flag12 = num4 > num3;
-                            if (flag12)
+                            if (num4 > num3)
                             {
                                 num3 = num4;
                                 result = list2[l];
@@ -311,8 +293,7 @@ public class AssistTool
                         for (int m = 0; m < count6; m++)
                         {
                             num6 = list2[m].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP) / list2[m].AttributeComp.Prop.GetRealProp(UnitPropType.HP_MAX);
-                            bool flag13 = num6 < num5;
-                            if (flag13)
+                            if (num6 < num5)
                             {
                                 num5 = num6;
                                 result = list2[m];
@@ -327,8 +308,7 @@ public class AssistTool
                         for (int n = 0; n < count7; n++)
                         {
                             num6 = list2[n].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP) / list2[n].AttributeComp.Prop.GetRealProp(UnitPropType.HP_MAX);
-                            bool flag14 = num6 > num5;
-                            if (flag14)
+                            if (num6 > num5)
                             {
                                 num5 = num6;
                                 result = list2[n];
@@ -344,8 +324,7 @@ public class AssistTool
                             int debuffCount = unit6.BuffComp.GetDebuffCount();
                             // Uses >= so the last unit among equal counts wins. With no debuffs
                             // anywhere, the last candidate is still chosen.
-                            bool flag15 = debuffCount >= num7;
-                            if (flag15)
+                            if (debuffCount >= num7)
                             {
                                 num7 = debuffCount;
                                 result = unit6;
@@ -358,8 +337,7 @@ public class AssistTool
                 case NormalSelectPriority.LastAttacker:
                     foreach (Unit unit7 in list2)
                     {
-                        bool flag16 = unit7.UID == owner.StatistilcalComp.LastAttackerUid;
-                        if (flag16)
+                        if (unit7.UID == owner.StatistilcalComp.LastAttackerUid)
                         {
                             result2 = unit7;
                             return result2;
@@ -384,15 +362,13 @@ public class AssistTool
         int num = 0;
         while (true)
         {
-            bool flag = num < count;
-            if (!flag)
+            if (num >= count)
             {
                 break;
             }
             Unit unit = targets[num];
             float num2 = AssistTool.CalculateDistance(unit, owner);
-            bool flag2 = num2 >= minDistance && num2 <= maxDistance;
-            if (flag2)
+            if (num2 >= minDistance && num2 <= maxDistance)
             {
                 list.Add(unit);
             }
@@ -411,15 +387,13 @@ public class AssistTool
         int num = 0;
         while (true)
         {
-            bool flag = num < count;
-            if (!flag)
+            if (num >= count)
             {
                 break;
             }
             Unit unit = targets[num];
             float num2 = AssistTool.CalculateDistance(unit, pos);
-            bool flag2 = num2 >= minDistance && num2 <= maxDistance;
-            if (flag2)
+            if (num2 >= minDistance && num2 <= maxDistance)
             {
                 list.Add(unit);
             }
@@ -441,8 +415,7 @@ public class AssistTool
         foreach (Unit unit2 in list)
         {
             // Units flagged NotBeTarget or invincible are dropped before distances are measured.
-            bool flag = !unit2.StateComp.NotBeTarget && !unit2.BuffComp.IsInvincible();
-            if (flag)
+            if (!unit2.StateComp.NotBeTarget && !unit2.BuffComp.IsInvincible())
             {
                 list2.Add(unit2);
             }
@@ -452,8 +425,7 @@ public class AssistTool
         foreach (Unit unit3 in list2)
         {
             num2 = AssistTool.CalculateDistance(unit3, unit);
-            bool flag2 = num > num2;
-            if (flag2)
+            if (num > num2)
             {
                 num = num2;
                 result = unit3;
@@ -471,8 +443,7 @@ public class AssistTool
         float num = Vector2.Distance(target1.Get2DPosition(), target2.Get2DPosition());
         num -= target1.GetRadius();
         num -= target2.GetRadius();
-        bool flag = num < 0f;
-        if (flag)
+        if (num < 0f)
         {
             num = 0f;
         }
@@ -487,8 +458,7 @@ public class AssistTool
     {
         float num = Vector2.Distance(target1.Get2DPosition(), target2);
         num -= target1.GetRadius();
-        bool flag = num < 0f;
-        if (flag)
+        if (num < 0f)
         {
             num = 0f;
         }
@@ -509,12 +479,10 @@ public class AssistTool
         int num2 = 0;
         while (true)
         {
-            bool flag = num2 >= num;
-            if (!flag)
+            if (num2 < num)
             {
                 Transform transform = componentsInChildren[num2];
-                bool flag2 = transform != null;
-                if (flag2)
+                if (transform != null)
                 {
                     string name = transform.name;
                     string text = name;
@@ -604,8 +572,7 @@ public class AssistTool
         int num2 = 0;
         while (true)
         {
-            bool flag = num2 >= num;
-            if (!flag)
+            if (num2 < num)
             {
                 Transform transform = componentsInChildren[num2];
                 string name = transform.name;
