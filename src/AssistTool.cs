@@ -43,9 +43,7 @@ public class AssistTool
     public static List<Unit> GetUnitsByTargetType(TargetType type, UnitPropData ownerData, ref bool isFinish)
     {
         List<Unit> list = new List<Unit>();
-        TargetType targetType = type;
-        TargetType targetType2 = targetType;
-        switch (targetType2)
+        switch (type)
         {
             case TargetType.OppositeSide:
                 {
@@ -130,9 +128,7 @@ public class AssistTool
         else
         {
             List<Unit> list = new List<Unit>();
-            StateSelectPriority stateSelectPriority = statePriority;
-            StateSelectPriority stateSelectPriority2 = stateSelectPriority;
-            switch (stateSelectPriority2)
+            switch (statePriority)
             {
                 case StateSelectPriority.AnyState:
                     list = targets;
@@ -162,9 +158,7 @@ public class AssistTool
                 list = targets;
             }
             List<Unit> list2 = new List<Unit>();
-            ProfessionSelectPriority professionSelectPriority = professionPriority;
-            ProfessionSelectPriority professionSelectPriority2 = professionSelectPriority;
-            switch (professionSelectPriority2)
+            switch (professionPriority)
             {
                 case ProfessionSelectPriority.AnyProfession:
                     list2 = list;
@@ -210,9 +204,7 @@ public class AssistTool
             float num5 = 0f;
             float num6 = 0f;
             int count = list2.Count;
-            NormalSelectPriority normalSelectPriority = normalPriority;
-            NormalSelectPriority normalSelectPriority2 = normalSelectPriority;
-            switch (normalSelectPriority2)
+            switch (normalPriority)
             {
                 // Strict comparison keeps the first unit among equal distances, in list order.
                 case NormalSelectPriority.Nearest:
@@ -484,9 +476,7 @@ public class AssistTool
                 Transform transform = componentsInChildren[num2];
                 if (transform != null)
                 {
-                    string name = transform.name;
-                    string text = name;
-                    switch (text)
+                    switch (transform.name)
                     {
                         case "L_1X1":
                             // Dictionary.Add throws if two children share a slot name. A slot
@@ -575,9 +565,7 @@ public class AssistTool
             if (num2 < num)
             {
                 Transform transform = componentsInChildren[num2];
-                string name = transform.name;
-                string text = name;
-                switch (text)
+                switch (transform.name)
                 {
                     case "BODY_CENTER":
                         // Dictionary.Add throws if the hierarchy holds two objects with the same
