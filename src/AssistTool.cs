@@ -209,7 +209,7 @@ public class AssistTool
                 // Strict comparison keeps the first unit among equal distances, in list order.
                 case NormalSelectPriority.Nearest:
                     {
-                        num = 3.40282347E+38f;
+                        num = float.MaxValue;
                         int count2 = list2.Count;
                         for (int i = 0; i < count2; i++)
                         {
@@ -241,7 +241,7 @@ public class AssistTool
                     }
                 case NormalSelectPriority.HpValueLowest:
                     {
-                        num3 = 3.40282347E+38f;
+                        num3 = float.MaxValue;
                         int count4 = list2.Count;
                         for (int k = 0; k < count4; k++)
                         {
