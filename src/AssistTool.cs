@@ -21,19 +21,19 @@ public class AssistTool
     /// </summary>
     public static List<Unit> GetAllUnitOnIndecisive(TargetSelectorConfig config, UnitPropData owner)
     {
-        List<Unit> result = new List<Unit>();
-        bool flag = false;
-        result = AssistTool.GetUnitsByTargetType(config.targetType, owner, ref flag);
-        List<Unit> result2;
-        if (flag)
+        List<Unit> units = new List<Unit>();
+        bool isFinish = false;
+        units = AssistTool.GetUnitsByTargetType(config.targetType, owner, ref isFinish);
+        List<Unit> result;
+        if (isFinish)
         {
-            result2 = result;
+            result = units;
         }
         else
         {
-            result2 = result;
+            result = units;
         }
-        return result2;
+        return result;
     }
 
     /// <summary>
@@ -101,10 +101,10 @@ public class AssistTool
                     }
                     // Same as OwnSide but without the owner itself, so a lone owner gives an empty
                     // list.
-                    Unit unitByUID2 = UnitManager.GetInstance().GetUnitByUID(ownerData.Uid);
-                    if (unitByUID2 != null)
+                    Unit unitByUID = UnitManager.GetInstance().GetUnitByUID(ownerData.Uid);
+                    if (unitByUID != null)
                     {
-                        list.Remove(unitByUID2);
+                        list.Remove(unitByUID);
                     }
                     break;
                 }
@@ -119,105 +119,105 @@ public class AssistTool
     /// </summary>
     public static Unit GetUnitByTargetPriority(Unit owner, StateSelectPriority statePriority, ProfessionSelectPriority professionPriority, NormalSelectPriority normalPriority, List<Unit> targets, Vector2 pos)
     {
-        Unit result = null;
-        Unit result2;
+        Unit chosen = null;
+        Unit result;
         if (targets.Count <= 0)
         {
-            result2 = result;
+            result = chosen;
         }
         else
         {
-            List<Unit> list = new List<Unit>();
+            List<Unit> stateFiltered = new List<Unit>();
             switch (statePriority)
             {
                 case StateSelectPriority.AnyState:
-                    list = targets;
+                    stateFiltered = targets;
                     break;
                 case StateSelectPriority.ActiveSkill:
                     foreach (Unit unit in targets)
                     {
                         if (unit.StateComp.CurState.State == UnitStateType.ActiveSkill)
                         {
-                            list.Add(unit);
+                            stateFiltered.Add(unit);
                         }
                     }
                     break;
                 case StateSelectPriority.FuKong:
-                    foreach (Unit unit2 in targets)
+                    foreach (Unit unit in targets)
                     {
-                        if (unit2.StateComp.CurState.State == UnitStateType.FuKong || unit2.StateComp.CurState.State == UnitStateType.FuKongBeHit)
+                        if (unit.StateComp.CurState.State == UnitStateType.FuKong || unit.StateComp.CurState.State == UnitStateType.FuKongBeHit)
                         {
-                            list.Add(unit2);
+                            stateFiltered.Add(unit);
                         }
                     }
                     break;
             }
             // No unit matched the state filter, so every target stays a candidate.
-            if (list.Count == 0)
+            if (stateFiltered.Count == 0)
             {
-                list = targets;
+                stateFiltered = targets;
             }
-            List<Unit> list2 = new List<Unit>();
+            List<Unit> candidates = new List<Unit>();
             switch (professionPriority)
             {
                 case ProfessionSelectPriority.AnyProfession:
-                    list2 = list;
+                    candidates = stateFiltered;
                     break;
                 case ProfessionSelectPriority.Assassin:
-                    foreach (Unit unit3 in list)
+                    foreach (Unit unit in stateFiltered)
                     {
-                        if (unit3.AttributeComp.Prop.Config.profession == CardProfession.CAREER_ASSASSIN)
+                        if (unit.AttributeComp.Prop.Config.profession == CardProfession.CAREER_ASSASSIN)
                         {
-                            list2.Add(unit3);
+                            candidates.Add(unit);
                         }
                     }
                     break;
                 case ProfessionSelectPriority.Fighter:
-                    foreach (Unit unit4 in list)
+                    foreach (Unit unit in stateFiltered)
                     {
-                        if (unit4.AttributeComp.Prop.Config.profession == CardProfession.CAREER_FIGHTER)
+                        if (unit.AttributeComp.Prop.Config.profession == CardProfession.CAREER_FIGHTER)
                         {
-                            list2.Add(unit4);
+                            candidates.Add(unit);
                         }
                     }
                     break;
                 case ProfessionSelectPriority.Supporter:
-                    foreach (Unit unit5 in list)
+                    foreach (Unit unit in stateFiltered)
                     {
-                        if (unit5.AttributeComp.Prop.Config.profession == CardProfession.CAREER_SUPPORTER)
+                        if (unit.AttributeComp.Prop.Config.profession == CardProfession.CAREER_SUPPORTER)
                         {
-                            list2.Add(unit5);
+                            candidates.Add(unit);
                         }
                     }
                     break;
             }
             // Same fallback for the profession filter. It falls back to the state-filtered set,
             // not to the full target list.
-            if (list2.Count == 0)
+            if (candidates.Count == 0)
             {
-                list2 = list;
+                candidates = stateFiltered;
             }
-            float num = 0f;
-            float num2 = 0f;
-            float num3 = 0f;
-            float num4 = 0f;
-            float num5 = 0f;
-            float num6 = 0f;
-            int count = list2.Count;
+            float bestDistance = 0f;
+            float distance = 0f;
+            float bestHp = 0f;
+            float hp = 0f;
+            float bestHpPercent = 0f;
+            float hpPercent = 0f;
+            int count = candidates.Count;
             switch (normalPriority)
             {
                 // Strict comparison keeps the first unit among equal distances, in list order.
                 case NormalSelectPriority.Nearest:
                     {
-                        num = float.MaxValue;
-                        int count2 = list2.Count;
-                        for (int i = 0; i < count2; i++)
+                        bestDistance = float.MaxValue;
+                        int candidateCount = candidates.Count;
+                        for (int i = 0; i < candidateCount; i++)
                         {
-                            num2 = AssistTool.CalculateDistance(list2[i], pos);
-                            if (num > num2)
+                            distance = AssistTool.CalculateDistance(candidates[i], pos);
+                            if (bestDistance > distance)
                             {
-                                num = num2;
-                                result = list2[i];
+                                bestDistance = distance;
+                                chosen = candidates[i];
                             }
                         }
                         break;
@@ -226,30 +226,30 @@ public class AssistTool
                     {
                         // Starts at 0 with a strict comparison, so when every candidate is at
                         // distance 0, none is chosen and the result is null.
-                        num = 0f;
-                        int count3 = list2.Count;
-                        for (int j = 0; j < count3; j++)
+                        bestDistance = 0f;
+                        int candidateCount = candidates.Count;
+                        for (int j = 0; j < candidateCount; j++)
                         {
-                            num2 = AssistTool.CalculateDistance(list2[j], pos);
-                            if (num < num2)
+                            distance = AssistTool.CalculateDistance(candidates[j], pos);
+                            if (bestDistance < distance)
                             {
-                                num = num2;
-                                result = list2[j];
+                                bestDistance = distance;
+                                chosen = candidates[j];
                             }
                         }
                         break;
                     }
                 case NormalSelectPriority.HpValueLowest:
                     {
-                        num3 = float.MaxValue;
-                        int count4 = list2.Count;
-                        for (int k = 0; k < count4; k++)
+                        bestHp = float.MaxValue;
+                        int candidateCount = candidates.Count;
+                        for (int k = 0; k < candidateCount; k++)
                         {
-                            num4 = list2[k].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP);
-                            if (num4 < num3)
+                            hp = candidates[k].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP);
+                            if (hp < bestHp)
                             {
-                                num3 = num4;
-                                result = list2[k];
+                                bestHp = hp;
+                                chosen = candidates[k];
                             }
                         }
                         break;
@@ -258,15 +258,15 @@ public class AssistTool
                     {
                         // Starting at 0 with a strict comparison means a candidate whose current
                         // HP is 0 or below is never chosen here.
-                        num3 = 0f;
-                        int count5 = list2.Count;
-                        for (int l = 0; l < count5; l++)
+                        bestHp = 0f;
+                        int candidateCount = candidates.Count;
+                        for (int l = 0; l < candidateCount; l++)
                         {
-                            num4 = list2[l].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP);
-                            if (num4 > num3)
+                            hp = candidates[l].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP);
+                            if (hp > bestHp)
                             {
-                                num3 = num4;
-                                result = list2[l];
+                                bestHp = hp;
+                                chosen = candidates[l];
                             }
                         }
                         break;
@@ -274,52 +274,52 @@ public class AssistTool
                 case NormalSelectPriority.Random:
                     // The int overload of Random.Range excludes the maximum, so the index runs 0
                     // to Count-1.
-                    result = list2[UnityEngine.Random.Range(0, list2.Count)];
+                    chosen = candidates[UnityEngine.Random.Range(0, candidates.Count)];
                     break;
                 case NormalSelectPriority.HpPercentLowest:
                     {
                         // Starts above 1 so that any ratio up to full health can win. For example,
                         // 30 of 120 HP gives 0.25.
-                        num5 = 1.1f;
-                        int count6 = list2.Count;
-                        for (int m = 0; m < count6; m++)
+                        bestHpPercent = 1.1f;
+                        int candidateCount = candidates.Count;
+                        for (int m = 0; m < candidateCount; m++)
                         {
-                            num6 = list2[m].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP) / list2[m].AttributeComp.Prop.GetRealProp(UnitPropType.HP_MAX);
-                            if (num6 < num5)
+                            hpPercent = candidates[m].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP) / candidates[m].AttributeComp.Prop.GetRealProp(UnitPropType.HP_MAX);
+                            if (hpPercent < bestHpPercent)
                             {
-                                num5 = num6;
-                                result = list2[m];
+                                bestHpPercent = hpPercent;
+                                chosen = candidates[m];
                             }
                         }
                         break;
                     }
                 case NormalSelectPriority.HpPercentHighest:
                     {
-                        num5 = 0f;
-                        int count7 = list2.Count;
-                        for (int n = 0; n < count7; n++)
+                        bestHpPercent = 0f;
+                        int candidateCount = candidates.Count;
+                        for (int n = 0; n < candidateCount; n++)
                         {
-                            num6 = list2[n].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP) / list2[n].AttributeComp.Prop.GetRealProp(UnitPropType.HP_MAX);
-                            if (num6 > num5)
+                            hpPercent = candidates[n].AttributeComp.Prop.GetRealProp(UnitPropType.CUR_HP) / candidates[n].AttributeComp.Prop.GetRealProp(UnitPropType.HP_MAX);
+                            if (hpPercent > bestHpPercent)
                             {
-                                num5 = num6;
-                                result = list2[n];
+                                bestHpPercent = hpPercent;
+                                chosen = candidates[n];
                             }
                         }
                         break;
                     }
                 case NormalSelectPriority.DebuffMost:
                     {
-                        int num7 = 0;
-                        foreach (Unit unit6 in list2)
+                        int mostDebuffs = 0;
+                        foreach (Unit unit in candidates)
                         {
-                            int debuffCount = unit6.BuffComp.GetDebuffCount();
+                            int debuffCount = unit.BuffComp.GetDebuffCount();
                             // Uses >= so the last unit among equal counts wins. With no debuffs
                             // anywhere, the last candidate is still chosen.
-                            if (debuffCount >= num7)
+                            if (debuffCount >= mostDebuffs)
                             {
-                                num7 = debuffCount;
-                                result = unit6;
+                                mostDebuffs = debuffCount;
+                                chosen = unit;
                             }
                         }
                         break;
@@ -327,20 +327,20 @@ public class AssistTool
                 // Returns the first candidate whose UID matches the owner's last attacker. With no
                 // match, the result stays null.
                 case NormalSelectPriority.LastAttacker:
-                    foreach (Unit unit7 in list2)
+                    foreach (Unit unit in candidates)
                     {
-                        if (unit7.UID == owner.StatistilcalComp.LastAttackerUid)
+                        if (unit.UID == owner.StatistilcalComp.LastAttackerUid)
                         {
-                            result2 = unit7;
-                            return result2;
+                            result = unit;
+                            return result;
                         }
                     }
                     break;
             }
             // Any priority value not handled above leaves the result null.
-            result2 = result;
+            result = chosen;
         }
-        return result2;
+        return result;
     }
 
     /// <summary>
@@ -351,20 +351,20 @@ public class AssistTool
     {
         List<Unit> list = new List<Unit>();
         int count = targets.Count;
-        int num = 0;
+        int index = 0;
         while (true)
         {
-            if (num >= count)
+            if (index >= count)
             {
                 break;
             }
-            Unit unit = targets[num];
-            float num2 = AssistTool.CalculateDistance(unit, owner);
-            if (num2 >= minDistance && num2 <= maxDistance)
+            Unit unit = targets[index];
+            float distance = AssistTool.CalculateDistance(unit, owner);
+            if (distance >= minDistance && distance <= maxDistance)
             {
                 list.Add(unit);
             }
-            num++;
+            index++;
         }
         return list;
     }
@@ -376,20 +376,20 @@ public class AssistTool
     {
         List<Unit> list = new List<Unit>();
         int count = targets.Count;
-        int num = 0;
+        int index = 0;
         while (true)
         {
-            if (num >= count)
+            if (index >= count)
             {
                 break;
             }
-            Unit unit = targets[num];
-            float num2 = AssistTool.CalculateDistance(unit, pos);
-            if (num2 >= minDistance && num2 <= maxDistance)
+            Unit unit = targets[index];
+            float distance = AssistTool.CalculateDistance(unit, pos);
+            if (distance >= minDistance && distance <= maxDistance)
             {
                 list.Add(unit);
             }
-            num++;
+            index++;
         }
         return list;
     }
@@ -402,25 +402,25 @@ public class AssistTool
     public static Unit GetNearestTarget(Unit unit)
     {
         Unit result = null;
-        List<Unit> list = (unit.AttributeComp.Prop.Side != UnitSideType.Left) ? UnitManager.GetInstance().GetLeftUnitsByLifeState(UnitLifeState.Living) : UnitManager.GetInstance().GetRightUnitsByLifeState(UnitLifeState.Living);
-        List<Unit> list2 = new List<Unit>();
-        foreach (Unit unit2 in list)
+        List<Unit> enemies = (unit.AttributeComp.Prop.Side != UnitSideType.Left) ? UnitManager.GetInstance().GetLeftUnitsByLifeState(UnitLifeState.Living) : UnitManager.GetInstance().GetRightUnitsByLifeState(UnitLifeState.Living);
+        List<Unit> targetable = new List<Unit>();
+        foreach (Unit enemy in enemies)
         {
             // Units flagged NotBeTarget or invincible are dropped before distances are measured.
-            if (!unit2.StateComp.NotBeTarget && !unit2.BuffComp.IsInvincible())
+            if (!enemy.StateComp.NotBeTarget && !enemy.BuffComp.IsInvincible())
             {
-                list2.Add(unit2);
+                targetable.Add(enemy);
             }
         }
-        float num = 999f;
-        float num2 = 0f;
-        foreach (Unit unit3 in list2)
+        float nearestDistance = 999f;
+        float distance = 0f;
+        foreach (Unit candidate in targetable)
         {
-            num2 = AssistTool.CalculateDistance(unit3, unit);
-            if (num > num2)
+            distance = AssistTool.CalculateDistance(candidate, unit);
+            if (nearestDistance > distance)
             {
-                num = num2;
-                result = unit3;
+                nearestDistance = distance;
+                result = candidate;
             }
         }
         return result;
@@ -432,14 +432,14 @@ public class AssistTool
     /// </summary>
     public static float CalculateDistance(Unit target1, Unit target2)
     {
-        float num = Vector2.Distance(target1.Get2DPosition(), target2.Get2DPosition());
-        num -= target1.GetRadius();
-        num -= target2.GetRadius();
-        if (num < 0f)
+        float distance = Vector2.Distance(target1.Get2DPosition(), target2.Get2DPosition());
+        distance -= target1.GetRadius();
+        distance -= target2.GetRadius();
+        if (distance < 0f)
         {
-            num = 0f;
+            distance = 0f;
         }
-        return num;
+        return distance;
     }
 
     /// <summary>
@@ -448,13 +448,13 @@ public class AssistTool
     /// </summary>
     public static float CalculateDistance(Unit target1, Vector2 target2)
     {
-        float num = Vector2.Distance(target1.Get2DPosition(), target2);
-        num -= target1.GetRadius();
-        if (num < 0f)
+        float distance = Vector2.Distance(target1.Get2DPosition(), target2);
+        distance -= target1.GetRadius();
+        if (distance < 0f)
         {
-            num = 0f;
+            distance = 0f;
         }
-        return num;
+        return distance;
     }
 
     /// <summary>
@@ -467,13 +467,13 @@ public class AssistTool
         // Without includeInactive, this returns only active objects, and it includes parent
         // itself.
         Transform[] componentsInChildren = parent.GetComponentsInChildren<Transform>();
-        int num = componentsInChildren.Length;
-        int num2 = 0;
+        int count = componentsInChildren.Length;
+        int index = 0;
         while (true)
         {
-            if (num2 < num)
+            if (index < count)
             {
-                Transform transform = componentsInChildren[num2];
+                Transform transform = componentsInChildren[index];
                 if (transform != null)
                 {
                     switch (transform.name)
@@ -536,7 +536,7 @@ public class AssistTool
                             break;
                     }
                 }
-                num2++;
+                index++;
                 continue;
             }
             break;
@@ -558,13 +558,13 @@ public class AssistTool
     private static void CheckAnchor(Transform target)
     {
         Transform[] componentsInChildren = target.GetComponentsInChildren<Transform>();
-        int num = componentsInChildren.Length;
-        int num2 = 0;
+        int count = componentsInChildren.Length;
+        int index = 0;
         while (true)
         {
-            if (num2 < num)
+            if (index < count)
             {
-                Transform transform = componentsInChildren[num2];
+                Transform transform = componentsInChildren[index];
                 switch (transform.name)
                 {
                     case "BODY_CENTER":
@@ -606,7 +606,7 @@ public class AssistTool
                         AssistTool.result.Add("BODY_FREE_BIND_BOTTOM", transform);
                         break;
                 }
-                num2++;
+                index++;
                 continue;
             }
             break;
