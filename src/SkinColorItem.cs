@@ -7,7 +7,7 @@ public class SkinColorItem
 
     private Color ToColor;
 
-    private float ChangeRate;
+    private float LastTime;
 
     private Renderer[] SkinComponentList;
 
@@ -25,7 +25,7 @@ public class SkinColorItem
         // order.
         SaveOriginColor();
         ToColor = _ToColor;
-        ChangeRate = _LastTime;
+        LastTime = _LastTime;
         IsStart = true;
     }
 
@@ -35,7 +35,7 @@ public class SkinColorItem
         {
             bool flag = false;
             // Each frame covers its share of the time left, so ToColor is reached after _LastTime.
-            float remainTime = ChangeRate - CountTime;
+            float remainTime = LastTime - CountTime;
             CountTime += Time.deltaTime;
             Renderer[] skinComponentList = SkinComponentList;
             foreach (Renderer renderer in skinComponentList)
