@@ -33,31 +33,29 @@ public class SkinColorItem
     {
         if (IsStart)
         {
-            bool flag = false;
+            bool reachedColor = false;
             // Each frame covers its share of the time left, so ToColor is reached after _LastTime.
             float remainTime = LastTime - CountTime;
             CountTime += Time.deltaTime;
-            Renderer[] skinComponentList = SkinComponentList;
-            foreach (Renderer renderer in skinComponentList)
+            foreach (Renderer renderer in SkinComponentList)
             {
                 // Reading .material gives each renderer its own material instance.
                 renderer.material.color = Color.Lerp(renderer.material.color, ToColor, Time.deltaTime / remainTime);
                 if (renderer.material.color == ToColor)
                 {
-                    flag = true;
+                    reachedColor = true;
                 }
             }
             // Once any single renderer compares equal to ToColor, every renderer is restored to
             // its saved colour.
-            if (flag)
+            if (reachedColor)
             {
                 IsStart = false;
-                int num = 0;
-                Renderer[] skinComponentList2 = SkinComponentList;
-                foreach (Renderer renderer2 in skinComponentList2)
+                int index = 0;
+                foreach (Renderer renderer in SkinComponentList)
                 {
-                    renderer2.material.color = OriginColorList[num];
-                    num++;
+                    renderer.material.color = OriginColorList[index];
+                    index++;
                 }
             }
         }
@@ -65,15 +63,13 @@ public class SkinColorItem
 
     private Renderer[] GetRenderComponentByTransform(Transform Target)
     {
-        Renderer[] componentsInChildren = Target.GetComponentsInChildren<Renderer>();
-        return componentsInChildren;
+        return Target.GetComponentsInChildren<Renderer>();
     }
 
     private void SaveOriginColor()
     {
         OriginColorList = new List<Color>();
-        Renderer[] skinComponentList = SkinComponentList;
-        foreach (Renderer renderer in skinComponentList)
+        foreach (Renderer renderer in SkinComponentList)
         {
             OriginColorList.Add(renderer.material.color);
         }
