@@ -16,17 +16,15 @@ public class ChangeSortOrder : MonoBehaviour
         this.renderer.sortingOrder = this.m_Order;
         // In Unity, Renderer.materials returns per-renderer instances, so the queue change does
         // not reach the shared material assets.
-        Material[] materials = this.renderer.materials;
-        foreach (Material material in materials)
+        foreach (Material material in this.renderer.materials)
         {
             material.renderQueue = this.m_RenderQ;
         }
-        Renderer componentInChildren = base.transform.GetComponentInChildren<Renderer>();
-        SkeletonRenderer componentInChildren2 = base.transform.GetComponentInChildren<SkeletonRenderer>();
-        bool flag = componentInChildren == null || componentInChildren2 != null;
-        if (flag)
+        Renderer childRenderer = base.transform.GetComponentInChildren<Renderer>();
+        SkeletonRenderer skeletonRenderer = base.transform.GetComponentInChildren<SkeletonRenderer>();
+        if (childRenderer == null || skeletonRenderer != null)
         {
-            componentInChildren2.RenderQ = this.m_RenderQ;
+            skeletonRenderer.RenderQ = this.m_RenderQ;
         }
     }
 
