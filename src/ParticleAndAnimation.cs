@@ -22,16 +22,16 @@ public class ParticleAndAnimation : MonoBehaviour
     {
         ParticleSystem[] Particles = GetComponentsInChildren<ParticleSystem>(true);
         Animator[] Animators = GetComponentsInChildren<Animator>(true);
-        int AniNum = Particles.Length;
-        int AniNum1 = Animators.Length;
+        int ParticleNum = Particles.Length;
+        int AnimatorNum = Animators.Length;
         // Particle systems fill the first slots and animators follow them, so the array is rebuilt
         // whenever either count changes.
-        if (mNodeAry == null || mNodeAry.Length != AniNum + AniNum1)
+        if (mNodeAry == null || mNodeAry.Length != ParticleNum + AnimatorNum)
         {
-            mNodeAry = new Node[AniNum + AniNum1];
+            mNodeAry = new Node[ParticleNum + AnimatorNum];
         }
 
-        for (int i = 0; i < AniNum; ++i)
+        for (int i = 0; i < ParticleNum; ++i)
         {
             // A node whose component still matches its slot is kept, so its delay is not reset to
             // startDelay.
@@ -44,16 +44,16 @@ public class ParticleAndAnimation : MonoBehaviour
             mNodeAry[i].delay = Particles[i].startDelay;
         }
 
-        for (int i = 0; i < AniNum1 ; ++i)
+        for (int i = 0; i < AnimatorNum ; ++i)
         {
-            if (mNodeAry[i + AniNum] != null && mNodeAry[i + AniNum].Ani == Animators[i])
+            if (mNodeAry[i + ParticleNum] != null && mNodeAry[i + ParticleNum].Ani == Animators[i])
             {
                 continue;
             }
-            mNodeAry[i + AniNum] = new Node();
-            mNodeAry[i + AniNum].Ani = Animators[i];
+            mNodeAry[i + ParticleNum] = new Node();
+            mNodeAry[i + ParticleNum].Ani = Animators[i];
             // Animators always get a delay of zero.
-            mNodeAry[i + AniNum].delay = 0;
+            mNodeAry[i + ParticleNum].delay = 0;
         }
  
     }
@@ -61,22 +61,22 @@ public class ParticleAndAnimation : MonoBehaviour
     [ContextMenu("Play Loop")]
     public void PlayLoop()
     {
-        ParticleSystem[] Animators = GetComponentsInChildren<ParticleSystem>(true);
-        foreach (ParticleSystem tempAni in Animators)
+        ParticleSystem[] Particles = GetComponentsInChildren<ParticleSystem>(true);
+        foreach (ParticleSystem tempAni in Particles)
         {
             tempAni.loop = true;
             tempAni.Play();
         }
 
-        Animation[] Animators1 = GetComponentsInChildren<Animation>(true);
-        foreach (Animation tempAni in Animators1)
+        Animation[] Animations = GetComponentsInChildren<Animation>(true);
+        foreach (Animation tempAni in Animations)
         {
             tempAni.wrapMode = WrapMode.Loop;
             tempAni.Play();
         }
 
-        Animator[] Animators2 = GetComponentsInChildren<Animator>(true);
-        foreach (Animator tempAni in Animators2)
+        Animator[] Animators = GetComponentsInChildren<Animator>(true);
+        foreach (Animator tempAni in Animators)
         {
             AnimationInfo[] info = tempAni.GetCurrentAnimationClipState(0);
             tempAni.enabled = true;
@@ -103,8 +103,8 @@ public class ParticleAndAnimation : MonoBehaviour
         }
 
         // In once mode animators are switched off, while PlayLoop re-enables and restarts them.
-        Animator[] Animators2 = GetComponentsInChildren<Animator>(true);
-        foreach (Animator tempAni in Animators2)
+        Animator[] Animators = GetComponentsInChildren<Animator>(true);
+        foreach (Animator tempAni in Animators)
         {
             AnimatorStateInfo AniInfo = tempAni.GetCurrentAnimatorStateInfo(0);
             Debug.Log("AniInfo.length==" + AniInfo.length);
