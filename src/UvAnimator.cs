@@ -8,17 +8,17 @@ public class UvAnimator : MonoBehaviour {
 
     void Update()
     {
-        int temp = (int)(Time.time * fps);
+        int frame = (int)(Time.time * fps);
         // The frame index wraps over tileX*tileY cells, e.g. 24x1 tiles at 10 fps: at time 3.0, 30
         // % 24 gives frame 6.
-        temp %= ((int)(tileX * tileY));
+        frame %= ((int)(tileX * tileY));
 
-        Vector2 uvAnimationRate = new Vector2(1.0f / tileX, 1.0f / tileY);
-        int uIndex = (int)(temp % tileX);
-        int vIndex = (int)(temp / tileX);
+        Vector2 tileSize = new Vector2(1.0f / tileX, 1.0f / tileY);
+        int uIndex = (int)(frame % tileX);
+        int vIndex = (int)(frame / tileX);
 
-        Vector2 uvOffset = new Vector2((float)(uIndex * uvAnimationRate.x), (float)(vIndex * uvAnimationRate.y));
+        Vector2 uvOffset = new Vector2((float)(uIndex * tileSize.x), (float)(vIndex * tileSize.y));
         renderer.material.SetTextureOffset("_MainTex", uvOffset);
-        renderer.material.SetTextureScale("_MainTex", uvAnimationRate);
+        renderer.material.SetTextureScale("_MainTex", tileSize);
     }
 }
