@@ -17,7 +17,7 @@ public class UvAnimator : MonoBehaviour {
         int uIndex = (int)(frame % tileX);
         int vIndex = (int)(frame / tileX);
 
-        Vector2 uvOffset = new Vector2((float)(uIndex * tileSize.x), (float)(vIndex * tileSize.y));
+        Vector2 uvOffset = new Vector2(uIndex * tileSize.x, vIndex * tileSize.y);
         renderer.material.SetTextureOffset("_MainTex", uvOffset);
         renderer.material.SetTextureScale("_MainTex", tileSize);
     }
