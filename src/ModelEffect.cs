@@ -41,7 +41,7 @@ public class ModelEffect : MonoBehaviour
 		
 		UIPanel ParentPanel = null;
 		
-		UISprite texture = null;
+		UISprite ParentSprite = null;
 
 		
 		if(Parent != null)
@@ -52,7 +52,7 @@ public class ModelEffect : MonoBehaviour
 		// A sprite parent is only used when the parent has no UIPanel.
 		if(ParentPanel == null && Parent != null)
 		{
-			texture = Parent.GetComponent<UISprite>();
+			ParentSprite = Parent.GetComponent<UISprite>();
 		}
 		
 		
@@ -74,9 +74,9 @@ public class ModelEffect : MonoBehaviour
 				// front of the UI; without a parent the prefab's queue stays.
 				ps.renderer.material.renderQueue = ParentPanel.CurMaxRenderQ;
 			}
-			else if(texture != null && texture.drawCall != null)
+			else if(ParentSprite != null && ParentSprite.drawCall != null)
 			{
-				ps.renderer.material.renderQueue = texture.drawCall.renderQueue + 1;
+				ps.renderer.material.renderQueue = ParentSprite.drawCall.renderQueue + 1;
 			}
 			
 			ps.Play(true);
@@ -88,9 +88,9 @@ public class ModelEffect : MonoBehaviour
 			{
 				ptr.renderer.material.renderQueue = ParentPanel.CurMaxRenderQ;
 			}
-			else if(texture != null && texture.drawCall != null)
+			else if(ParentSprite != null && ParentSprite.drawCall != null)
 			{
-				ptr.renderer.material.renderQueue = texture.drawCall.renderQueue + 1;
+				ptr.renderer.material.renderQueue = ParentSprite.drawCall.renderQueue + 1;
 			}
 		}
 	}
