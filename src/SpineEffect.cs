@@ -34,7 +34,7 @@ public class SpineEffect:SpineInterface
         {
             Display = tran;
             // Moved to layer 8 so the overlay camera it is parented to renders it.
-            OtherUtil.ChangeLayer(Display, 8);
+            OtherUtil.ChangeLayer(Display, SpinePlayManager.SHOW_LAYER);
             Display.position = new Vector3(SpineConfig.X, SpineConfig.Y, SpineConfig.Z);
             Display.rotation = Quaternion.Euler(new Vector3(SpineConfig.RotationX, SpineConfig.RotationY, SpineConfig.RotationZ));
             Display.localScale = new Vector3(SpineConfig.ScaleX, SpineConfig.ScaleY, SpineConfig.ScaleZ);

@@ -30,7 +30,7 @@ public class SpineModel : SpineInterface
         PoolTool.Spawn(SpineConfig.EffectResName, SpinePlayManager.Instance.ShowCamera.transform, ResType.BattleSpine, (tran) =>
         {
             Display = tran;
-            OtherUtil.ChangeLayer(Display, 8);
+            OtherUtil.ChangeLayer(Display, SpinePlayManager.SHOW_LAYER);
             Display.position = new Vector3(SpineConfig.X, SpineConfig.Y, SpineConfig.Z);
             Display.rotation = Quaternion.Euler(new Vector3(SpineConfig.RotationX, SpineConfig.RotationY, SpineConfig.RotationZ));
             Display.localScale = new Vector3(SpineConfig.ScaleX, SpineConfig.ScaleY, SpineConfig.ScaleZ);
