@@ -18,10 +18,10 @@ public class Billboard : MonoBehaviour
 
     private void Update()
     {
-        Vector3 vector = this.cameraToLookAt.transform.position - this.m_Transform.position;
+        Vector3 toCamera = this.cameraToLookAt.transform.position - this.m_Transform.position;
         // This leaves only the height difference, so the look point is the camera's x and z at
         // this object's own height.
-        vector.x = (vector.z = 0f);
-        this.m_Transform.LookAt(this.cameraToLookAt.transform.position - vector);
+        toCamera.x = (toCamera.z = 0f);
+        this.m_Transform.LookAt(this.cameraToLookAt.transform.position - toCamera);
     }
 }
