@@ -64,7 +64,7 @@ public class spreateTexture : MonoBehaviour
         XmlNode map = doc.SelectSingleNode("MyGUI");
         //遍历子节点
         XmlNodeList nodeList = map.ChildNodes;
-        string a, b, c;
+        string texture, size, point;
         // Each child of MyGUI must be an element with a name; its first child holds texture and
         // size, and that child's first grandchild holds point.
         foreach (XmlNode node in nodeList)
@@ -73,22 +73,22 @@ public class spreateTexture : MonoBehaviour
             picName = first.GetAttribute("name");
             XmlNode list = first.FirstChild;
             XmlElement converArea = (XmlElement)list;
-            a = converArea.GetAttribute("texture");
+            texture = converArea.GetAttribute("texture");
             // Only entries whose texture equals pngFile are cut out.
-            if (a == pngFile)
+            if (texture == pngFile)
             {
-                b = converArea.GetAttribute("size");
-                sw.WriteLine(b);
+                size = converArea.GetAttribute("size");
+                sw.WriteLine(size);
                 i++;
                 // size and point are space-separated integers, "width height" and "x y", e.g. "32
                 // 16".
-                string[] spl = b.Split(' ');
+                string[] spl = size.Split(' ');
                 picWidth = Convert.ToInt32(spl[0]);
                 picHeight = Convert.ToInt32(spl[1]);
                 XmlNode rect = converArea.FirstChild.FirstChild;
                 XmlElement pos = (XmlElement)rect;
-                c = pos.GetAttribute("point");
-                string[] spl1 = c.Split(' ');
+                point = pos.GetAttribute("point");
+                string[] spl1 = point.Split(' ');
                 picPos_x = Convert.ToInt32(spl1[0]);
                 picPos_y = Convert.ToInt32(spl1[1]);
                 //新建图片
