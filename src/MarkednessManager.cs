@@ -118,10 +118,10 @@ public class MarkednessManager
     }
     public void BeMarkedness(string name)
     {
-        UIWidget uisprite = GetWidgetByName(name);
-        if(uisprite != null)
+        UIWidget widget = GetWidgetByName(name);
+        if(widget != null)
         {
-            BeMarkedness(uisprite);
+            BeMarkedness(widget);
         }
     }
 
