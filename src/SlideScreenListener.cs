@@ -15,7 +15,7 @@ public class SlideScreenListener : MonoBehaviour {
 	private float m_SumX = 0;
 	private float m_SumY = 0;
 	private const float epsilon = 0.001f;
-	private OnSlideScreen mSSD;
+	private OnSlideScreen m_OnSlideScreen;
 	
 	public const int SLIDE_2_TOP = 1;
 	public const int SLIDE_2_TOP_LEFT = 2;
@@ -41,13 +41,13 @@ public class SlideScreenListener : MonoBehaviour {
 		m_XY_Scale = xyScale < 1.0f ? 1.0f : xyScale;
 		if (ssed is LuaFunction)
 		{
-			mSSD = (slideEvent) => {
+			m_OnSlideScreen = (slideEvent) => {
 				((LuaFunction)ssed).Call((double)slideEvent);
 			};
 		}
 		else
 		{
-			mSSD = ssed as OnSlideScreen;
+			m_OnSlideScreen = ssed as OnSlideScreen;
 		}
 	}
 	
@@ -127,8 +127,8 @@ public class SlideScreenListener : MonoBehaviour {
 	
 	private void oss( int se ) {
 		Debug.Log( ">>>>>>>>>oss slide event = " + se );
-		if( mSSD != null ) {
-			mSSD( se );	
+		if( m_OnSlideScreen != null ) {
+			m_OnSlideScreen( se );	
 		}
 	}
 }
