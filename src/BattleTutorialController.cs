@@ -53,9 +53,9 @@ public class BattleTutorialController : MonoBehaviour
 
     void DelayTrigge_XiaoJie()
     {    
-        TimeEvent te2 = new TimeEvent("timing");
-        te2.TriggerId = 1009;
-        LEventManager.GetInstance().DispatchEvent(te2);
+        TimeEvent timeEvent = new TimeEvent("timing");
+        timeEvent.TriggerId = 1009;
+        LEventManager.GetInstance().DispatchEvent(timeEvent);
     }
 
     void OnDestroy()
