@@ -67,7 +67,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job1_TheBattleSceneFightsFromTheLeaderListsToItsResult()
+    public void TheBattleSceneFightsFromTheLeaderListsToItsResult()
     {
         using LogCapture log = new LogCapture();
         BattleApp app = Battle("", 1);
@@ -87,7 +87,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job2_StageConditionShowsProgressAndFailsInCombat()
+    public void StageConditionShowsProgressAndFailsInCombat()
     {
         using LogCapture log = new LogCapture();
         BattleApp app = Battle("10#0");
@@ -138,7 +138,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job3_DeathsEndTheBattleOnceAndTimeUpIsGameOverThenJudged()
+    public void DeathsEndTheBattleOnceAndTimeUpIsGameOverThenJudged()
     {
         using LogCapture log = new LogCapture();
         BattleApp app = Battle();
@@ -158,7 +158,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job4_EventsAndCountdown()
+    public void EventsAndCountdown()
     {
         Reset();
         LEventManager em = LEventManager.GetInstance();
@@ -192,7 +192,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job5_PauseStopsUnitsCountdownAndBarsUntilResume()
+    public void PauseStopsUnitsCountdownAndBarsUntilResume()
     {
         BattleApp app = Battle();
         Unit enemy = Enemies[0], hero = Heroes[0];
@@ -218,7 +218,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job6_TauntOnlyNormalAttacksAtTheTaunterThenBackToNearest()
+    public void TauntOnlyNormalAttacksAtTheTaunterThenBackToNearest()
     {
         Battle();
         Unit hero = Heroes[0], taunter = Enemies[1];
@@ -249,7 +249,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job6_DashRushWhirlAndLineSpinMoveInsideTheArea()
+    public void DashRushWhirlAndLineSpinMoveInsideTheArea()
     {
         Battle();
         Unit hero = Heroes[0], enemy = Enemies[0];
@@ -293,7 +293,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job7_AssistToolPicksByTypePriorityAndDistance()
+    public void AssistToolPicksByTypePriorityAndDistance()
     {
         Battle();
         Unit a = Heroes[0], b = Heroes[1], e0 = Enemies[0], e1 = Enemies[1];
@@ -341,7 +341,7 @@ public class BattleCoreTests
     }
 
     [Fact]
-    public void Job8_PoFangYingZhiChangeStatesAndReliveBringsTheDeadBack()
+    public void PoFangYingZhiChangeStatesAndReliveBringsTheDeadBack()
     {
         Battle();
         Unit hero = Heroes[0], e0 = Enemies[0], e1 = Enemies[1];

@@ -97,7 +97,7 @@ public class BattleUiTests
     [InlineData(BattleModel.Model_WorldBoss, 1, 2, "WA")]
     [InlineData(BattleModel.Model_GuildBoss, 1, 2, "A")]
     [InlineData(BattleModel.Model_AutoBattle, 1, 2, "")]
-    public void Job1_TheScreenPerMode(BattleModel mode, int fightMode, int chapter, string views)
+    public void TheScreenPerMode(BattleModel mode, int fightMode, int chapter, string views)
     {
         Reset();
         BattleApp.BattleModel = mode;
@@ -115,7 +115,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job1_ArenaLadderAndWorldBossHeaders()
+    public void ArenaLadderAndWorldBossHeaders()
     {
         Reset();
         Leader.Instance.PlayerName = "Me";
@@ -153,7 +153,7 @@ public class BattleUiTests
     static string Digits(string path) => string.Join(" ", System.Array.ConvertAll(Find(path).GetComponentsInChildren<UISprite>(), s => s.spriteName));
 
     [Fact]
-    public void Job2_MenuPausesResumesAndQuits()
+    public void MenuPausesResumesAndQuits()
     {
         Reset();
         Start();
@@ -168,7 +168,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job3_AutoBattleGatesPrefsLadderAndShield()
+    public void AutoBattleGatesPrefsLadderAndShield()
     {
         Reset();
         PlayerPrefs.SetInt("IsAutoBattle", 1);
@@ -216,7 +216,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job4_SkipWinsAtTimeScaleOne()
+    public void SkipWinsAtTimeScaleOne()
     {
         Reset();
         GameObject tips = UIManager.GetInstance().TipsLayer = new GameObject("TipsLayer");
@@ -237,7 +237,7 @@ public class BattleUiTests
     [Theory]
     [InlineData(0, true)]
     [InlineData(1, false)]
-    public void Job4_SkipNeedsPowerAtLeastTheStages(int over, bool skips)
+    public void SkipNeedsPowerAtLeastTheStages(int over, bool skips)
     {
         Reset();
         Leader.Instance.VIPLevel = 3;
@@ -250,7 +250,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job5_CountdownAndConditionTexts()
+    public void CountdownAndConditionTexts()
     {
         Reset();
         Stage.PassCondition = "1#90";
@@ -275,7 +275,7 @@ public class BattleUiTests
     [InlineData("8#0", "最后一个怪不能被主动技能杀死")]
     [InlineData("9#5", "连打目标：5")]
     [InlineData("10#2", "我方阵亡人数不超过：2")]
-    public void Job5_ConditionTextPerType(string condition, string text)
+    public void ConditionTextPerType(string condition, string text)
     {
         Reset();
         Stage.PassCondition = condition;
@@ -284,7 +284,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job6_AvatarEffectsTapLongPressKoAndTips()
+    public void AvatarEffectsTapLongPressKoAndTips()
     {
         Reset();
         BattleUIManager ui = Start();
@@ -322,7 +322,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job7_PopupsAtTheUnitsScreenPosition()
+    public void PopupsAtTheUnitsScreenPosition()
     {
         Reset();
         BattleUIManager ui = Start();
@@ -377,7 +377,7 @@ public class BattleUiTests
     [InlineData(BattleModel.Model_Ladder, "arena_battle_choose_rival")]
     [InlineData(BattleModel.Model_WorldBoss, "worldBoss")]
     [InlineData(BattleModel.Model_Maze, "maze")]
-    public void Job8_EachModesResultNotification(BattleModel mode, string view)
+    public void EachModesResultNotification(BattleModel mode, string view)
     {
         Reset();
         BattleApp.BattleModel = mode;
@@ -391,7 +391,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job8_GuildBossHpRoundedUpAndAutoBattleGoesHome()
+    public void GuildBossHpRoundedUpAndAutoBattleGoesHome()
     {
         Reset();
         BattleApp.BattleModel = BattleModel.Model_GuildBoss;
@@ -415,7 +415,7 @@ public class BattleUiTests
     }
 
     [Fact]
-    public void Job9_LifeBarsCastBarsAndPassiveBanner()
+    public void LifeBarsCastBarsAndPassiveBanner()
     {
         Reset();
         BattleUIManager ui = Start();

@@ -47,7 +47,7 @@ public class DataTests
 
     // The worker's thread and the hand-back to the main thread run through GameApp.LoadExcelData in StartupTests.
     [Fact]
-    public void Job1_EveryTableLandsInGameDataUnderItsKey()
+    public void EveryTableLandsInGameDataUnderItsKey()
     {
         TestHost.Reset();
         ResetData();
@@ -70,7 +70,7 @@ public class DataTests
     }
 
     [Fact]
-    public void Job2_HeroCardsBecomeRoleCardsWithSkillsAndCommands()
+    public void HeroCardsBecomeRoleCardsWithSkillsAndCommands()
     {
         TestHost.Reset();
         ResetData();
@@ -123,7 +123,7 @@ public class DataTests
     }
 
     [Fact]
-    public void Job3_SkillEditorRowsBecomeEffectsAndAnimationData()
+    public void SkillEditorRowsBecomeEffectsAndAnimationData()
     {
         TestHost.Reset();
         ResetData();
@@ -193,7 +193,7 @@ public class DataTests
     }
 
     [Fact]
-    public void Job4_CommandLibraryBuildsEachOperationsCommand()
+    public void CommandLibraryBuildsEachOperationsCommand()
     {
         TestHost.Reset();
         ResetData();
@@ -227,7 +227,7 @@ public class DataTests
     }
 
     [Fact]
-    public void Job5_ConfigsLoadOnceAndTutorialTablesSplitTheirLists()
+    public void ConfigsLoadOnceAndTutorialTablesSplitTheirLists()
     {
         TestHost.Reset();
         ResetData();

@@ -57,7 +57,6 @@ public class ScenesTests
         EngineLoop.RunFrames(3);
     }
 
-    // Issue 4, job 1.
     [Fact]
     public void GotoBattle_GoesThroughLoadingEveryTime()
     {
@@ -73,7 +72,6 @@ public class ScenesTests
         Assert.Equal(new[] { "Loading", "Battle", "Loading", "Battle" }, m_Loaded);
     }
 
-    // Issue 4, job 2.
     [Fact]
     public void MainScene_PreloadsOnceThenRestoresRootMusicAndTransferInfo()
     {
@@ -107,7 +105,6 @@ public class ScenesTests
         Assert.Equal("Loading", m_Loaded[m_Loaded.Count - 2]);
     }
 
-    // Issue 4, job 3.
     [Fact]
     public void ActivityHandler_FirstInstancePersistsSecondDestroysItself()
     {
@@ -135,7 +132,6 @@ public class ScenesTests
         }
     }
 
-    // Issue 4, job 4.
     [Theory]
     [InlineData(BattleModel.WeeklyBoss, "6918")]
     [InlineData(BattleModel.EmeryMaze, "6917")]

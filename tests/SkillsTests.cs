@@ -49,7 +49,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job1_TapFiresTheActiveSkillThroughItsStepsAndBreakRemovesItsEffects()
+    public void TapFiresTheActiveSkillThroughItsStepsAndBreakRemovesItsEffects()
     {
         Battle();
         Unit hero = Hero;
@@ -114,7 +114,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job2_TriggersCheckTheirConditionsAndResetOnFiring()
+    public void TriggersCheckTheirConditionsAndResetOnFiring()
     {
         Battle();
         Unit hero = Hero;
@@ -197,7 +197,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job3_CooldownAccumulatesChangesByPercentAndFreezesAtTheTriggerLimit()
+    public void CooldownAccumulatesChangesByPercentAndFreezesAtTheTriggerLimit()
     {
         Battle();
         Unit hero = Hero;
@@ -230,7 +230,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job3_APassiveUnderHitsFiresEachTimeItsCooldownIsOver()
+    public void APassiveUnderHitsFiresEachTimeItsCooldownIsOver()
     {
         Battle(() => { SkillInfoItem row = GameData.Instance.SkillDictionary[201]; row.SkillType = 3; row.TriggerType = 2; row.CdTime = 2; });
         Unit hero = Hero;
@@ -244,7 +244,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job4_MovementCommandsMoveTheCasterAndItsTargets()
+    public void MovementCommandsMoveTheCasterAndItsTargets()
     {
         Battle();
         Unit hero = Hero;
@@ -276,7 +276,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job5_SneerTauntsWhatItsSelectorPicks()
+    public void SneerTauntsWhatItsSelectorPicks()
     {
         Battle();
         Unit hero = Hero;
@@ -288,7 +288,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job6_SelfAddBuffLastsItsTimeAndRemoveBuffTakesEveryBuffOfThatId()
+    public void SelfAddBuffLastsItsTimeAndRemoveBuffTakesEveryBuffOfThatId()
     {
         Battle();
         Unit hero = Hero;
@@ -311,7 +311,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job7_SkillChangingCommands()
+    public void SkillChangingCommands()
     {
         Battle(() =>   // skill 201 gets a command run before the fight, on its SkillConfig
         {
@@ -351,11 +351,11 @@ public class SkillsTests
         Assert.Equal(-80f, (float)reset.Calculate(hero.UID));
         reset.ExcuteCMD(p, L(hero), 201);
         Assert.Equal(0, Prop(hero, P.BLOCK_MAX_DAMAGE));
-        // Relive: BattleCoreTests.Job8
+        // Relive: BattleCoreTests.PoFangYingZhiChangeStatesAndReliveBringsTheDeadBack
     }
 
     [Fact]
-    public void Job8_ShootFiresABulletPerTargetAtOnceAndIntervalShootSpacesThem()
+    public void ShootFiresABulletPerTargetAtOnceAndIntervalShootSpacesThem()
     {
         BattleApp app = Battle();
         UnitPropData p = Archer.AttributeComp.Prop;
@@ -382,7 +382,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void Job9_SkillEffectsAndCameraShakesComeAtTheirTimes()
+    public void SkillEffectsAndCameraShakesComeAtTheirTimes()
     {
         Battle();
         Unit hero = Hero;

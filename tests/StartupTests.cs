@@ -126,7 +126,6 @@ sealed class LogCapture : IDisposable
 
 public class StartupTests
 {
-    // Issue 3, job 1.
     [Fact]
     public void StartUp_RunsEveryStepThroughDataLoaded()
     {
@@ -155,7 +154,6 @@ public class StartupTests
         Assert.Equal(GameState.Login, GameApp.Instance.State);
     }
 
-    // Issue 3, job 2.
     [Theory]
     [InlineData(null, true, "1")]
     [InlineData("PACKAGE_VERSION=1\nRES_VERSION=0", true, "1")]
@@ -178,7 +176,6 @@ public class StartupTests
         Assert.Equal("PACKAGE_VERSION=" + VersionConfig.PACKAGE_VERSION + "\nRES_VERSION=12\n", Startup.Read("version_config.txt"));
     }
 
-    // Issue 3, job 3.
     [Fact]
     public void ResPathManager_PrefersDownloadedFilesAndReadsTheManifest()
     {
@@ -230,7 +227,6 @@ public class StartupTests
 
     static bool Run(UpgradeManager manager, Func<bool> done) { return Startup.RunUntil(() => { manager.Update(); return done(); }); }
 
-    // Issue 3, job 4.
     [Fact]
     public void HotUpdate_DownloadsNewerFilesThenGoesStraightOn()
     {
@@ -252,7 +248,7 @@ public class StartupTests
         }
     }
 
-    // Issue 14, point 1; "broken": the file an older fetch by the bundle folder's URL left.
+    // "broken": the file an older fetch by the bundle folder's URL left.
     [Theory]
     [InlineData(false, "数据加载完成")]
     [InlineData(true, "加载资源失败！main")]
@@ -276,7 +272,6 @@ public class StartupTests
         Assert.Equal(!broken, File.Exists(Startup.Res + "uiAtlas/main.assetbundle/main.prefab"));
     }
 
-    // Issue 14, point 2.
     [Fact]
     public void NewPackage_ReplacesBundleFolders()
     {
@@ -292,7 +287,6 @@ public class StartupTests
         Assert.Equal("PACKAGE_VERSION=1\nRES_VERSION=2\n", Startup.Read("version_config.txt"));
     }
 
-    // Issue 3, job 5.
     [Fact]
     public void FirstRun_UnpacksZipInitialisesThenPreloads()
     {
@@ -310,7 +304,6 @@ public class StartupTests
         Assert.Equal("PACKAGE_VERSION=1\nRES_VERSION=2\n", Startup.Read("version_config.txt"));
     }
 
-    // Issue 3, job 6.
     [Fact]
     public void ResManager_AnswersFromCacheBundleResourcesThenDownload()
     {
@@ -347,7 +340,6 @@ public class StartupTests
         Assert.Contains("gobal_fixScreen", res.ReqScript("battle").text);
     }
 
-    // Issue 3, job 7.
     [Theory]
     [InlineData("0", true)]
     [InlineData("1", false)]
@@ -366,7 +358,6 @@ public class StartupTests
         Assert.Equal(login, AndroidJavaObject.Calls.Exists(c => c.Method == "Login"));
     }
 
-    // Issue 3, job 8.
     [Fact]
     public void Lua_BattleScreenCallsScriptFunctions()
     {

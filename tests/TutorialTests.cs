@@ -16,7 +16,7 @@ public class TutorialTests
     static void Fire(LEvent e) => LEventManager.GetInstance().DispatchEvent(e);
 
     [Fact]
-    public void Job1_TheTimingRaisedTenSecondsInShowsItsGroup()
+    public void TheTimingRaisedTenSecondsInShowsItsGroup()
     {
         Reset();
         Start(Timing);
@@ -31,7 +31,7 @@ public class TutorialTests
     [InlineData(BattleEventType.EngFull, SkillEvent.ENG_FULL)]
     [InlineData(BattleEventType.ActiveSkillCompleted, SkillEvent.ACTIVE_SKILL_RELEASE_COMPLETED)]
     [InlineData(BattleEventType.UnitDead, UnitEvent.DEAD)]
-    public void Job1_AUnitsEventShowsTheFirstDriveOfItsConfigId(BattleEventType type, string name)
+    public void AUnitsEventShowsTheFirstDriveOfItsConfigId(BattleEventType type, string name)
     {
         Reset();
         Start(Drive(BattleEventType.Timing, 1002, 1), Drive(type, 1002, 2), Drive(type, 1002, 1));
@@ -44,7 +44,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void Job2And3_StepsMarkTalkHandleAndAdvanceOnTheRightTouch()
+    public void StepsMarkTalkHandleAndAdvanceOnTheRightTouch()
     {
         Reset();
         Start(Timing);
@@ -100,7 +100,7 @@ public class TutorialTests
     }
 
     [Fact]
-    public void Job4_TheJumpButtonWinsAtTimeScaleOne()
+    public void TheJumpButtonWinsAtTimeScaleOne()
     {
         Reset();
         Start(Timing);

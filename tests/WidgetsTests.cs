@@ -32,7 +32,7 @@ public class WidgetsTests : System.IDisposable
         return go.AddComponent<T>();
     }
 
-    // Job 1: a hold toggles once, release over the object reports release.
+    // A hold toggles once, release over the object reports release.
     [Fact]
     public void LongPress_HoldTogglesOnceThenReleaseOnSelf()
     {
@@ -94,7 +94,7 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(1L, System.Convert.ToInt64(lua["n"]));
     }
 
-    // Job 2: digit after digit, each settles on its sprite; extra children hidden; callback at the end.
+    // Digit after digit, each settles on its sprite; extra children hidden; callback at the end.
     [Fact]
     public void NumberRoll_SettlesEachDigitThenCallsBack()
     {
@@ -136,7 +136,7 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(1L, System.Convert.ToInt64(lua["done"]));
     }
 
-    // Job 3: view plus two tiles one cell apart; the first tile is recycled to the end once scrolled out.
+    // View plus two tiles one cell apart; the first tile is recycled to the end once scrolled out.
     [Fact]
     public void ScrollItems_FillViewAndRecycleFirstTile()
     {
@@ -159,7 +159,7 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(5, view.transform.childCount);
     }
 
-    // Job 4: a portrait cloned with its stars, level, avatar and quality; its button adds the hero while there is room.
+    // A portrait cloned with its stars, level, avatar and quality; its button adds the hero while there is room.
     [Fact]
     public void Avatar_ClonedPortraitAndButtonAddsHeroWhileRoom()
     {
@@ -218,7 +218,7 @@ public class WidgetsTests : System.IDisposable
         Assert.Null(map.GetComponent<UITexture>().mainTexture);
     }
 
-    // Job 5: a shake jitters the target and restores its pose once the intensity has decayed.
+    // A shake jitters the target and restores its pose once the intensity has decayed.
     [Fact]
     public void ShakeEffect_JitterDecaysAndPoseRestored()
     {
@@ -253,7 +253,7 @@ public class WidgetsTests : System.IDisposable
         Assert.False(SkinColorAnimation.Instance.CheckExist(body.transform));
     }
 
-    // Job 5: particles scaled and queued in front of the parent panel (or above the parent sprite's draw call); gone after LifeTime.
+    // Particles scaled and queued in front of the parent panel (or above the parent sprite's draw call); gone after LifeTime.
     [Fact]
     public void ModelEffect_ScaledAndQueuedOverParent_DestroyedAfterLifeTime()
     {
@@ -359,7 +359,7 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(2f, cam.orthographicSize);
     }
 
-    // Job 6: spine effects and models from the pool under the spine camera on layer 8, placed by their data, gone after LastTime.
+    // Spine effects and models from the pool under the spine camera on layer 8, placed by their data, gone after LastTime.
     [Fact]
     public void Spine_ShownUnderSpineCameraThenDespawned()
     {
@@ -389,7 +389,7 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(0f, anim.time);
     }
 
-    // Job 7: the atlas pieces named in the XML for this texture are cut out, rows kept the right way up.
+    // The atlas pieces named in the XML for this texture are cut out, rows kept the right way up.
     [Fact]
     public void SpreateTexture_CutsNamedPiecesOfTheAtlas()
     {
@@ -415,7 +415,7 @@ public class WidgetsTests : System.IDisposable
         Assert.Equal(atlas.GetPixel(2, 1), piece.GetPixel(1, 0));
     }
 
-    // Job 8: GameTools' loaders through the editor path and the bundle path, with the components they add.
+    // GameTools' loaders through the editor path and the bundle path, with the components they add.
     [Fact]
     public void GameTools_LoadersThroughBothPathsAndComponents()
     {
@@ -484,7 +484,7 @@ public class WidgetsTests : System.IDisposable
             GameTools.ConvertTimeStamp("97445000"));
     }
 
-    // Job 9: work queued from another thread runs on the main thread through the helper's pump.
+    // Work queued from another thread runs on the main thread through the helper's pump.
     [Fact]
     public void MainThreadHelper_PumpsDispatcherAndKeepsFrameCount()
     {
